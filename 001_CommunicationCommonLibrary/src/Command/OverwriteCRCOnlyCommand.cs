@@ -1,0 +1,85 @@
+#region NameSpaces.
+
+using System;
+using CommunicationCommonLibrary.Util;
+
+#endregion
+
+namespace CommunicationCommonLibrary.Command
+{
+    /// <summary>
+    /// Implements the Overwrite CRC only Command.
+    /// </summary>
+    public class OverwriteCRCOnlyCommand : CommandBase, ICommand
+    {   
+          //Private Fields
+
+        #region
+
+            private TestCommandsBytes testCommandObj = null;
+
+        #endregion                                                                                                                                                   
+
+        //Constructor
+
+        #region
+
+            /// <summary>
+            /// Initializes a new instance of the OverwriteCRCOnlyCommand class.
+            /// </summary>
+            public OverwriteCRCOnlyCommand() 
+            {
+                // The sub-command sent is CMD_SYSTEM_TEST_RESET_SENSOR_EEPROM, and both
+                // constructors build the same inner command.
+                this.testCommandObj = new TestCommandsBytes(CommandID.CMD_TEST, CommandTest.CMD_SYSTEM_TEST_RESET_SENSOR_EEPROM);
+            }
+
+            /// <summary>
+            /// Initializes a new instance of the OverwriteCRCOnlyCommand class.
+            /// </summary>
+            /// <param name="paramCommandId"> Identifies the Command.</param>
+            public OverwriteCRCOnlyCommand(CommandID paramCommandId)
+            :base(paramCommandId)
+            {
+                // The paramCommandId only reaches the unused base header. The output is the same
+                // as with the parameterless constructor.
+                this.testCommandObj = new TestCommandsBytes(CommandID.CMD_TEST, CommandTest.CMD_SYSTEM_TEST_RESET_SENSOR_EEPROM);
+            }
+        #endregion
+
+        #region Helper Methods
+
+		/// <summary>
+		/// Adds the field / fields to the existing command.
+		/// </summary>
+		/// <param name="value">Value of the Field.</param>
+		/// <param name="fieldType">Type of the Field.</param>
+		public override void AddField(object value, CommandFieldType fieldType)
+		{
+            // Fields go to the inner test command, after its sub-command byte, in call order.
+            this.testCommandObj.AddField(value, fieldType);
+		}
+
+		/// <summary>
+		/// Adds the field / fields to the existing command.
+		/// </summary>
+		/// <param name="byteArray">Value of the field / fields being added.</param>
+		public override void AddField(byte[] byteArray)
+		{
+            // Raw bytes are appended to the inner command's payload, after any earlier fields.
+            this.testCommandObj.AddField(byteArray);
+		}
+
+		/// <summary>
+		/// Gets the bytes representation of the command.
+		/// </summary>
+		/// <returns>Bytes representation of the command.</returns>
+		public override byte[] GetCommandBytes()
+		{
+            // The test framing is used here: 0x55, length, header, payload and CRC.
+            return this.testCommandObj.GetTestCommandsBytes();
+		}
+
+        #endregion	
+    }
+}

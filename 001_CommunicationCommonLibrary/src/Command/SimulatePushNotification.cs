@@ -1,0 +1,67 @@
+#region NameSpaces.
+
+using System;
+using CommunicationCommonLibrary.Util;
+
+#endregion
+
+namespace CommunicationCommonLibrary.Command
+{
+    /// <summary>
+    /// Implements the Simulate Push Notification Command.
+    /// </summary>
+    public class SimulatePushNotification : CommandBase, ICommand
+    {
+        /// <summary>
+        /// All fields and framing go through this inner test command. The base-class fields and
+        /// header of this object are never used for the output.
+        /// </summary>
+        private TestCommandsBytes testCommandObj=null;
+
+        /// <summary>
+        /// Initializes a new instance of the SimulatePushNotification class.
+        /// </summary>
+        /// <param name="paramCommandId"> Identifies the Command.</param>
+        public SimulatePushNotification(CommandID paramCommandId)
+            : base(paramCommandId)
+        {
+            // The frame is sent as CMD_TEST with the push-notification sub-command. The
+            // paramCommandId passed in does not change the bytes produced.
+            this.testCommandObj = new TestCommandsBytes(CommandID.CMD_TEST, CommandTest.CMD_SYSTEM_TEST_SIMU_PUSH_NOTIF);
+        }
+
+		/// <summary>
+		/// Adds the field / fields to the existing command.
+		/// </summary>
+		/// <param name="value">Value of the Field.</param>
+		/// <param name="fieldType">Type of the Field.</param>
+		public override void AddField(object value, CommandFieldType fieldType)
+		{
+           // Fields go to the inner test command, after its sub-command byte. Fields added on the
+           // base would not appear in the output.
+           this.testCommandObj.AddField(value, fieldType);
+		}
+
+		/// <summary>
+		/// Adds the field / fields to the existing command.
+		/// </summary>
+		/// <param name="byteArray">Value of the field / fields being added.</param>
+		public override void AddField(byte[] byteArray)
+		{
+            // Raw bytes are appended to the inner command's payload, after any earlier fields.
+            this.testCommandObj.AddField(byteArray);
+		}
+
+		/// <summary>
+		/// Gets the bytes representation of the command.
+		/// </summary>
+		/// <returns>Bytes representation of the command.</returns>
+		public override byte[] GetCommandBytes()
+		{
+            // The test framing is used here instead of the base GetCommandBytes, so the output has
+            // the 0x55 start byte, a length and a CRC around CMD_TEST.
+            return this.testCommandObj.GetTestCommandsBytes();
+		}
+        
+    }
+}

@@ -1,0 +1,15 @@
+namespace CommunicationCommonLibrary.Registers
+{
+    /// <summary>
+    /// Buffer-start pointer field; the hex display and register I/O all come from
+    /// RegisterHexTextBox.
+    /// </summary>
+    public class LRBatteryLogBufferStart : RegisterHexTextBox
+    {
+
+        public LRBatteryLogBufferStart(object paramArg)
+            : base(paramArg)
+        {
+        }
+    }
+}

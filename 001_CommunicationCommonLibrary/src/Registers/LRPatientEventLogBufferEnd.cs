@@ -1,0 +1,14 @@
+namespace CommunicationCommonLibrary.Registers
+{
+    /// <summary>
+    /// Buffer-end pointer field; the hex display and register I/O all come from RegisterHexTextBox.
+    /// </summary>
+    public class LRPatientEventLogBufferEnd : RegisterHexTextBox
+    {
+
+        public LRPatientEventLogBufferEnd(object paramArg)
+            : base(paramArg)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+using CommunicationCommonLibrary.Command;
+using CommunicationCommonLibrary.Response;
+using CommunicationCommonLibrary.Util;
+
+namespace CommunicationCommonLibrary.Registers
+{
+    /// <summary>
+    /// Threshold handled in tenths by RegisterInTenthsTextBox, which this class does not override.
+    /// </summary>
+    public class PMRMaximumCalibrationRateThreshold : RegisterInTenthsTextBox
+    {
+        public PMRMaximumCalibrationRateThreshold(Object paramArg)
+            : base(paramArg)
+        {
+        }
+    }
+}

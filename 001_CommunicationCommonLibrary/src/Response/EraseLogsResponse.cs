@@ -1,0 +1,21 @@
+using CommunicationCommonLibrary.Connection;
+using CommunicationCommonLibrary.Driver;
+using CommunicationCommonLibrary.Interface;
+using CommunicationCommonLibrary.Command;
+using CommunicationCommonLibrary.Common;
+using CommunicationCommonLibrary.Util;
+
+
+namespace CommunicationCommonLibrary.Response
+{
+    /// <summary>
+    /// No payload fields are parsed. The base handles the reply.
+    /// </summary>
+    public class EraseLogsResponse : ResponseBase, IResponse
+    {
+        public EraseLogsResponse(TCPMessage tcpMessage)
+            : base(tcpMessage)
+        {
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Linq;
+
+using CommunicationCommonLibrary.Connection;
+
+namespace CommunicationCommonLibrary.Response
+{ 
+    /// <summary>
+    /// Reply giving the first and last blood glucose record numbers held by the reader.
+    /// </summary>
+    public class ReadFirstandLastBloodGluDataRecordNumbersResponse : ResponseBase, IResponse
+    {
+        public ushort firstRecordNo;
+        public ushort lastRecordNo;
+
+        public ReadFirstandLastBloodGluDataRecordNumbersResponse(TCPMessage tcpMessage)
+            : base(tcpMessage)
+        {
+            // Both numbers are two-byte values at offsets 0 and 2, so the payload needs at least 4
+            // bytes.
+            firstRecordNo = BitConverter.ToUInt16((responseMessageBytes.ToArray()), (ushort)Offset.firstRecordNo);
+            lastRecordNo = BitConverter.ToUInt16((responseMessageBytes.ToArray()), (ushort)Offset.lastRecordNo);
+        }
+
+        private static class Offset
+        {
+            public const ushort firstRecordNo = 0;
+            public const ushort lastRecordNo = 2;
+        }
+
+        private static class Size
+        {
+            public const ushort firstRecordNo = 2;
+            public const ushort lastRecordNo = 2;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using CommunicationCommonLibrary.Util;
+
+namespace CommunicationCommonLibrary.Command
+{
+    /// <summary>
+    /// Adds no members of its own; the command ID passed in and any fields added through the base
+    /// class decide the bytes it produces.
+    /// </summary>
+    public class ReadAllEEPROMBlocksCommand : CommandBase, ICommand
+    {
+        #region constructor
+
+        //
+        //constructor
+        //
+        public ReadAllEEPROMBlocksCommand(CommandID paramCommandId)
+            : base(paramCommandId)
+        {
+
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using CommunicationCommonLibrary.Util;
+
+
+namespace CommunicationCommonLibrary.Command
+{
+    /// <summary>
+    /// Adds no members of its own; the command ID passed in and any fields added through the base
+    /// class decide the bytes it produces.
+    /// </summary>
+    public class ReadSingleEEPROMBlockCommand : CommandBase, ICommand
+    {
+        #region constructor
+
+        //
+        //constructor
+        //
+        public ReadSingleEEPROMBlockCommand(CommandID paramCommandId)
+            : base(paramCommandId)
+        {
+
+        }
+        #endregion
+
+    }
+}

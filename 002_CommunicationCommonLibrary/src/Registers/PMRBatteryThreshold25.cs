@@ -1,0 +1,12 @@
+namespace CommunicationCommonLibrary.Registers
+{
+    /// <summary>
+    /// Text register with no behaviour beyond RegisterTextBox.
+    /// </summary>
+    public class PMRBatteryThreshold25 : RegisterTextBox
+    {
+        public PMRBatteryThreshold25(object paramArg) : base(paramArg)
+        {
+        }
+    }
+}

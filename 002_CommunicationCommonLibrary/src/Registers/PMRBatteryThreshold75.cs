@@ -1,0 +1,12 @@
+namespace CommunicationCommonLibrary.Registers
+{
+    /// <summary>
+    /// Text register with no behaviour beyond RegisterTextBox.
+    /// </summary>
+    public class PMRBatteryThreshold75 : RegisterTextBox
+    {
+        public PMRBatteryThreshold75(object paramArg) : base(paramArg)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace CommunicationCommonLibrary.Registers
+{
+    /// <summary>
+    /// Text register with no behaviour beyond RegisterTextBox.
+    /// </summary>
+    public class PMRSensorDays3CountThreshold : RegisterTextBox
+    {
+        public PMRSensorDays3CountThreshold(object paramArg) : base(paramArg)
+        {
+        }
+    }
+}

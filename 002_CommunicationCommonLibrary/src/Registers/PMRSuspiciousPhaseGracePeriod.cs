@@ -1,0 +1,11 @@
+namespace CommunicationCommonLibrary.Registers
+{
+    public class PMRSuspiciousPhaseGracePeriod : RegisterNumericUpDown
+    {
+        public PMRSuspiciousPhaseGracePeriod(object paramArg) : base(paramArg)
+        {
+            // 65535 is the largest unsigned 16-bit value.
+            this.Maximum = 65535;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+using CommunicationCommonLibrary.Util;
+using CommunicationCommonLibrary.Response;
+using CommunicationCommonLibrary.Command;
+
+
+namespace CommunicationCommonLibrary.Registers
+{
+    /// <summary>
+    /// Text box control for one register, using all the base RegisterTextBox behaviour.
+    /// </summary>
+    public class PTRPredictive2Value : RegisterTextBox
+    {
+        public PTRPredictive2Value(Object paramArg)
+            : base(paramArg)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using CommunicationCommonLibrary.Util;
+using CommunicationCommonLibrary.Connection;
+
+namespace CommunicationCommonLibrary.Response
+{
+    /// <summary>
+    /// Nothing is parsed here; any handling of the reply is left to ResponseBase.
+    /// </summary>
+    public class GetRegisterValuesUsbResponse : ResponseBase, IResponse
+    {
+        public GetRegisterValuesUsbResponse(TCPMessage tcpMessage)
+            : base(tcpMessage)
+        {
+        }
+
+    }
+}

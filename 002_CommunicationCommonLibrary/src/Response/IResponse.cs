@@ -1,0 +1,7 @@
+namespace CommunicationCommonLibrary.Response
+{
+    public interface IResponse
+    {
+        byte[] GetResponseBytes();
+    }
+}

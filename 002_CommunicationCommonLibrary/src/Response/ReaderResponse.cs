@@ -1,0 +1,4 @@
+namespace CommunicationCommonLibrary.Response
+{
+    public delegate void TCPMessageEventHandler(ReaderResponseEventArgs e);
+}
