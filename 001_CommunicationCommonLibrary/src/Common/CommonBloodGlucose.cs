@@ -338,5 +338,16 @@ namespace CommunicationCommonLibrary.Common
 
             return strCalibraionUse;
         }
+
+        /// <summary>
+        /// This method will return the Suspicious Sub State text.
+        /// </summary>
+        /// <param name="btCode">byte</param>
+        /// <returns>string</returns>
+        public static string GetSuspiciousSubState(byte btCode)
+        {
+            // The sub-state codes are not listed anywhere, so the code is shown as its number.
+            return Convert.ToString(btCode);
+        }
     }
 }

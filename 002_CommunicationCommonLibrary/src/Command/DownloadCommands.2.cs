@@ -3,7 +3,7 @@ using System.Globalization;
 using CommunicationCommonLibrary.Util;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Connection;
-using CommunicationCommonLibrary.Connection.Transmitter;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 
 namespace CommunicationCommonLibrary.Command
 {
@@ -21,8 +21,8 @@ namespace CommunicationCommonLibrary.Command
                 ResponseStatus status = ResponseStatus.NO_DATA;
                 // The register address is passed on without its "0x" prefix; address and width
                 // both vary with log type and firmware version.
-                string flahRegisterAddress = QuickCommands.GetRegisterAddress(CommandID.READ_FLASH_REGISTER_N_BYTES, logType, fwFullVersion).Replace("0x", "");
-                int noOfBytes = QuickCommands.GetRegisterNoOfBytes(CommandID.READ_FLASH_REGISTER_N_BYTES, logType, fwFullVersion);
+                string flahRegisterAddress = QuickCommands.GetRegisterAddress(CommandID.CMD_CSR_DATE_LOG_BUFFER, logType, fwFullVersion).Replace("0x", "");
+                int noOfBytes = QuickCommands.GetRegisterNoOfBytes(CommandID.CMD_CSR_DATE_LOG_BUFFER, logType, fwFullVersion);
                 status = QuickCommands.ReadFlashRegisterMemory(flahRegisterAddress, noOfBytes, CommandTimeout.CMD_ALL);
 
                 if (status == ResponseStatus.OK)

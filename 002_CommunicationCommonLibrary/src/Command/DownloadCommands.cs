@@ -403,10 +403,10 @@ namespace CommunicationCommonLibrary.Command
                 // The register address depends on the firmware version, because register layouts
                 // can differ between builds. The "0x" prefix is stripped because
                 // ReadFlashRegisterMemory is given bare hex digits.
-                string regAddress = QuickCommands.GetRegisterAddress(CommandID.CMD_READ_NBYTE_FROM_NAMED_ADDRESS, logType, FWVersion).Replace("0x", "");
+                string regAddress = QuickCommands.GetRegisterAddress(CommandID.CMD_CSR_DATE_LOG_BUFFER, logType, FWVersion).Replace("0x", "");
                 // The register width (2, 3 or 4 bytes) chooses the decoding branch below. The
                 // width comes from the same firmware-specific definition as the address.
-                int regLength = QuickCommands.GetRegisterNoOfBytes(CommandID.CMD_READ_NBYTE_FROM_NAMED_ADDRESS, logType, FWVersion);
+                int regLength = QuickCommands.GetRegisterNoOfBytes(CommandID.CMD_CSR_DATE_LOG_BUFFER, logType, FWVersion);
                 // If this read does not return OK, its status is returned unchanged and recordNo
                 // stays 0.
                 status = QuickCommands.ReadFlashRegisterMemory(regAddress, regLength, CommandTimeout.CMD_ALL);

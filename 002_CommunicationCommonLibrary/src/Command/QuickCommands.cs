@@ -764,7 +764,7 @@ namespace CommunicationCommonLibrary.Command
         /// <summary>
         /// Read Algorithm Parameter Format
         /// </summary>
-        public static UInt16 GetAlgorithmParameterFormatVersion(UInt16 defaultVersion)
+        public static UInt16 GetAlgorithmParameterFormatVersion(UInt16 defaultVersion = 0)
         {
             UInt16 algoParamsVersion = defaultVersion;
             try

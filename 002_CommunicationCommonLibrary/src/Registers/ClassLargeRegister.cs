@@ -4,7 +4,7 @@ using System.IO;
 using CommunicationCommonLibrary.Util;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Response;
-using CommunicationCommonLibrary.Connection.Transmitter;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 
 namespace CommunicationCommonLibrary.Registers
 {

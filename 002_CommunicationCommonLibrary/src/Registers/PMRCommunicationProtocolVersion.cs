@@ -1,5 +1,5 @@
 using CommunicationCommonLibrary.Command;
-using CommunicationCommonLibrary.Connection.Transmitter;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;
 using System;

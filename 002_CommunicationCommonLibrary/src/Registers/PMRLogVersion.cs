@@ -1,5 +1,5 @@
 using CommunicationCommonLibrary.Util;
-using CommunicationCommonLibrary.Connection.Transmitter;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 using CommunicationCommonLibrary.Response;
 using System;
 using System.Text;

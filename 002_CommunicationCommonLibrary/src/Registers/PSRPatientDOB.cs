@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Connection;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 using CommunicationCommonLibrary.Event;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;

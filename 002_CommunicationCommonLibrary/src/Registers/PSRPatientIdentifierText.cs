@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Connection;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;
 
@@ -30,7 +31,7 @@ namespace CommunicationCommonLibrary.Registers
                 ResponseStatus responseStatus;
                 // Without the "0x" prefix the address has the same form as the ones the other
                 // reads are given.
-                string register = QuickCommands.GetRegisterAddress(CommandID.CMD_SENS_PARA, "PSRPatientIdentifierLength", "");
+                string register = QuickCommands.GetRegisterAddress(CommandID.CMD_CSR_PATIENT_SETTINGS_REGISTERS, "PSRPatientIdentifierLength", "");
                 register = register.Replace("0x", "");
                 responseStatus = QuickCommands.ReadFlashRegisterMemory(register, 2, CommandTimeout.CMD_ALL);
                 if (responseStatus == ResponseStatus.OK)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Connection;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;
 

@@ -4,7 +4,7 @@ using System.Text;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;
-using CommunicationCommonLibrary.Connection.Transmitter;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 using System.Windows.Forms;
 using System.Diagnostics;
 using CommunicationCommonLibrary.Connection;

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using CommunicationCommonLibrary;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Connection;
+using static CommunicationCommonLibrary.Connection.Transmitter;
 using CommunicationCommonLibrary.Event;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;

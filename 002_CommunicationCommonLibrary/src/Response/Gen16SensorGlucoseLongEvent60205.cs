@@ -188,8 +188,8 @@ namespace CommunicationCommonLibrary.Response
         {
             string type = "";
             string liveSignalOn2 = "Signal On 2";
-            string sENSOR_START_STOP_REGISTER = Command.QuickCommands.GetRegisterAddress(Util.CommandID.ReadFlashRegisterItem, "PSREEPROMBegin", "").Replace("0x", "");
-            int sENSOR_START_STOP_REG_BYTES = Command.QuickCommands.GetRegisterNoOfBytes(Util.CommandID.ReadFlashRegisterItem, "PSREEPROMBegin", "");
+            string sENSOR_START_STOP_REGISTER = Command.QuickCommands.GetRegisterAddress(Util.CommandID.CMD_CSR_PATIENT_SETTINGS_REGISTERS, "PSREEPROMBegin", "").Replace("0x", "");
+            int sENSOR_START_STOP_REG_BYTES = Command.QuickCommands.GetRegisterNoOfBytes(Util.CommandID.CMD_CSR_PATIENT_SETTINGS_REGISTERS, "PSREEPROMBegin", "");
             // Reads the register 7 slots past PSREEPROMBegin. With a base of 100 hex and 2-byte
             // registers that is 10E. The "0x" is stripped above because a HexNumber parse rejects
             // the prefix, and "X" writes the address back without one.

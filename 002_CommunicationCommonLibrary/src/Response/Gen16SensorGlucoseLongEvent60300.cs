@@ -413,9 +413,9 @@ namespace CommunicationCommonLibrary.Response
 
             string signalName = "Signal On 2";
 
-            string strRefAddress = QuickCommands.GetRegisterAddress(CommandID.GetCalibration, "PSREEPROMBegin");
+            string strRefAddress = QuickCommands.GetRegisterAddress(CommandID.CMD_CSR_PATIENT_SETTINGS_REGISTERS, "PSREEPROMBegin");
             strRefAddress = strRefAddress.Replace("0x", "");
-            var size = QuickCommands.GetRegisterNoOfBytes(CommandID.GetCalibration, "PSREEPROMBegin");
+            var size = QuickCommands.GetRegisterNoOfBytes(CommandID.CMD_CSR_PATIENT_SETTINGS_REGISTERS, "PSREEPROMBegin");
             // Reads the register 7 register-widths past PSREEPROMBegin. For example, a base of
             // 0x100 with a size of 2 reads address 0x10E.
             var status = QuickCommands.ReadFlashRegisterMemory((uint.Parse(strRefAddress, NumberStyles.HexNumber) + (7 * size)).ToString("X"), size);

@@ -9,7 +9,7 @@ namespace CommunicationCommonLibrary.Response
 
     using CommunicationCommonLibrary.Common;
     using CommunicationCommonLibrary.Command;
-    using CommunicationCommonLibrary.Connection.Transmitter;
+    using static CommunicationCommonLibrary.Connection.Transmitter;
 
     /// <summary>
     /// Decodes one extended raw-sensor record laid out as fixed little-endian fields; field
@@ -445,8 +445,8 @@ namespace CommunicationCommonLibrary.Response
             // The header's wording depends on a device memory value. This reads the register 7
             // register-widths past the PSREEPROMBegin address, which means a transmitter round
             // trip happens every time a header is built.
-            string strAddress = QuickCommands.GetRegisterAddress(CommandID.READFLASH, "PSREEPROMBegin").Replace("0x", "");
-            int NoOfByte = QuickCommands.GetRegisterNoOfBytes(CommandID.READFLASH, "PSREEPROMBegin");
+            string strAddress = QuickCommands.GetRegisterAddress(CommandID.CMD_CSR_PATIENT_SETTINGS_REGISTERS, "PSREEPROMBegin").Replace("0x", "");
+            int NoOfByte = QuickCommands.GetRegisterNoOfBytes(CommandID.CMD_CSR_PATIENT_SETTINGS_REGISTERS, "PSREEPROMBegin");
 
             // The address is parsed as hex, offset by 7 x NoOfByte, and formatted back to hex
             // without a "0x" prefix. For example, 0x100 with 2-byte registers becomes "10E".

@@ -70,7 +70,7 @@ namespace CommunicationCommonLibrary.Response
                 // legacy decoding.
                 if (algorithmFormatVersion >= 5)
                 {
-                    GlucoseAlertFlag = CommonSensorGlucose.Gen16GetGlucoseAlertFlags(eventBytes.ToArray()[Offset.GlucoseAlertFlag], (ushort)100);
+                    GlucoseAlertFlag = CommonSensorGlucose.Gen16GetGlucoseAlertFlags(eventBytes.ToArray()[Offset.GlucoseAlertFlag], (byte)100);
                 }
                 else
                 {
@@ -99,7 +99,7 @@ namespace CommunicationCommonLibrary.Response
                 DateEvent = DateUtil.SensorDateToDisplayDate(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.SensorReadDate), false);
                 TimeEvent = DateUtil.SensorTimeToDisplayTime(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.SensorReadTime), false);
                 GlucoseValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.SensorGlucoseValue));
-                GlucoseAlertFlag = CommonSensorGlucose.Gen16GetGlucoseAlertFlags(eventBytes.ToArray()[Offset.GlucoseAlertFlag], (ushort)100);
+                GlucoseAlertFlag = CommonSensorGlucose.Gen16GetGlucoseAlertFlags(eventBytes.ToArray()[Offset.GlucoseAlertFlag], (byte)100);
             }
             catch (Exception ex)
             {

@@ -361,7 +361,7 @@ namespace CommunicationCommonLibrary.Util
     /// </summary>
     public enum ProgressStatus
     {
-        NOT_STARTED, ERROR, SUCCESS
+        NOT_STARTED, ERROR, SUCCESS, IN_PROGRESS
     }
     /// <summary>
     /// Available Glucose Meters name
