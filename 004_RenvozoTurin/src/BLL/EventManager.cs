@@ -214,8 +214,8 @@ namespace Renvozo.Turin.BLL
                             {
                                 UserID = u.UserID,
                                 Email = u.Email,
-                                TransmitterID = u.SensorID,
-                                SensorID = u.TransmitterID,
+                                TransmitterID = u.TransmitterID,
+                                SensorID = u.SensorID,
                                 EventDate = e.EventDate,
                                 TotalCnt = context.Events.Where(e2 => (e2.EventTypeID == 10
                                                                     || e2.EventTypeID == 3)

@@ -33,9 +33,8 @@ namespace Renvozo.Turin.BLL
         
         public static Renvozo.Turin.Model.Enumerations.GlucoseTarget GetGlucoseTarget(Renvozo.Turin.Data.Event turinEvent, User user, User patient)
         {
-            // Thresholds come from a freshly constructed UserSetting, so user and patient do not
-            // affect the result.
-            Renvozo.Turin.Data.UserSetting setting = new Renvozo.Turin.Data.UserSetting();
+            // Thresholds are those stored for the patient, or for the user when no patient is given.
+            UserPreferences setting = new UserManager().GetUserPrefsByID((patient ?? user).UserID).First();
 
             // Low threshold is exclusive for Below; a value equal to the high threshold counts as
             // Above.
@@ -58,7 +57,7 @@ namespace Renvozo.Turin.BLL
         /// </summary>
         public static Renvozo.Turin.Model.Enumerations.GlucoseTarget GetGlucoseTargetForDistributionRpt(Renvozo.Turin.Data.Event turinEvent, User user, User patient)
         {
-            Renvozo.Turin.Data.UserSetting setting = new Renvozo.Turin.Data.UserSetting();
+            UserPreferences setting = new UserManager().GetUserPrefsByID((patient ?? user).UserID).First();
 
             if (turinEvent.Value < setting.GlucoseAlarmLowThreshold)
             {

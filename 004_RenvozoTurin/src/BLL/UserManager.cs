@@ -392,8 +392,8 @@ namespace Renvozo.Turin.BLL
 			try
 			{
 				User userByEmail = GetUserByEmail(email);
-				byte[] bytes = Renvozo.Turin.Utility.SHA256.EncryptToBytes(userByEmail.Email, password);
-				if (userByEmail.PasswordHash.Equals(bytes))
+				string hash = Renvozo.Turin.Utility.SHA256.EncryptToString(userByEmail.Email, password);
+				if (userByEmail.PasswordHash.Equals(hash))
 				{
 					return true;
 				}

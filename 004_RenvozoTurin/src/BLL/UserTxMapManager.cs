@@ -36,7 +36,7 @@ namespace Renvozo.Turin.BLL
                 .Where( h => h.cf.Status == (int)AssociationState.Active && h.cf.UserId == userID)
                 .Select(h => new GCMRegistrationModel()
                 {
-                    UserID = h.cf.FollowerUserID ?? 0,
+                    UserID = h.cf.FollowerUserID,
                     DeviceGCMRegCode = h.utx.GCMRegKey,
                     DeviceSerialNumber = h.utx.UniqueSNo,
                     Status = h.cf.Status
@@ -80,7 +80,7 @@ namespace Renvozo.Turin.BLL
                 .Where(h => h.cf.Status == (int)AssociationState.Active && h.cf.UserId == userID && h.cf.FollowerUserID == followerUserID)
                 .Select(h => new GCMRegistrationModel()
                 {
-                    UserID = h.cf.FollowerUserID ?? 0,
+                    UserID = h.cf.FollowerUserID,
                     DeviceGCMRegCode = h.utx.GCMRegKey,
                     DeviceSerialNumber = h.utx.UniqueSNo,
                     Status = h.cf.Status

@@ -113,6 +113,9 @@ namespace Renvozo.Turin.Data
                 .HasMany(e => e.UserLogins)
                 .WithRequired(e => e.User)
                 .WillCascadeOnDelete(false);
+
+            modelBuilder.Entity<Care_Followers>().HasKey(e => e.FollowerID);
+            modelBuilder.Entity<CurrentValue>().HasKey(e => e.CGID);
         }
     }
 }

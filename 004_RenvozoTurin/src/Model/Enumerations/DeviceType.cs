@@ -14,6 +14,10 @@ namespace Renvozo.Turin.Model.Enumerations
         [EnumMember]
         OBRIDEXMeter   = 1,
         [EnumMember]
-        OBRIDEXFile    = 2
+        OBRIDEXFile    = 2,
+        [EnumMember]
+        Transmitter    = 3,
+        [EnumMember]
+        OBRIDEXReader  = 4
     }
 }

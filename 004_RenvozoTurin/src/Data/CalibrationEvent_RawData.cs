@@ -1,0 +1,14 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Renvozo.Turin.Data
+{
+    /// <summary>
+    /// Raw-data row of a CalibrationEvent; nothing reads or writes it, so only its key is declared.
+    /// </summary>
+    public class CalibrationEvent_RawData
+    {
+        [Key]
+        public System.Guid RawDataID { get; set; }
+    }
+}

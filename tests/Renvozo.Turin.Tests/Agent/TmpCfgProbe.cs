@@ -1,0 +1,1 @@
+namespace Renvozo.Turin.Tests.Agent { public class TmpCfgProbe { [Xunit.Fact] public void Cfg() { Xunit.Assert.Equal("false", System.Configuration.ConfigurationManager.AppSettings["CheckHostsFile"]); } } }
