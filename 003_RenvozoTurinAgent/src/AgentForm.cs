@@ -390,11 +390,11 @@ namespace Renvozo.Turin.Agent
                     PortStatus resultCode;
                     resultCode = Transmitter.ConnectTransmitter(port);
 
-                    if (resultCode == PortStatus.NONTRANSMITTERDEVICE)
+                    if (resultCode == PortStatus.PORT_NOT_READER)
                     {
                         return false;
                     }
-                    else if (resultCode == PortStatus.INVALIDPORT)
+                    else if (resultCode == PortStatus.PORT_OPEN_FAILED)
                     {
                         return false;
                     }
@@ -658,13 +658,13 @@ namespace Renvozo.Turin.Agent
         {
             switch (respStatus)
             {
-                case ResponseStatus.SUCCESS:
+                case ResponseStatus.OK:
                     bDataAvailable = true;
                     break;
-                case ResponseStatus.FAILURE_NORECORDS:
+                case ResponseStatus.NO_DATA:
                     break;
                 default:
-                    bProgressStatus = ProgressStatus.FAILURE_DEVICE;
+                    bProgressStatus = ProgressStatus.ERROR;
                     break;
             }
         }
@@ -737,9 +737,9 @@ namespace Renvozo.Turin.Agent
 
                     // Every log is tried even when an earlier one failed; failures show only in
                     // bProgressStatus.
-                    CheckResponseStatus(DownloadLog(CommandID.MATH_PARAMETER_LOG, "Download Math Parameter Log"), ref bDataAvailable, ref bProgressStatus);
-                    CheckResponseStatus(DownloadLog(CommandID.ALERT_HISTORY_LOG, "Download Alert Log"), ref bDataAvailable, ref bProgressStatus);
-                    CheckResponseStatus(DownloadLog(CommandID.ERROR_LOG, "Download Error Log"), ref bDataAvailable, ref bProgressStatus);
+                    CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_MATHEMATICAL_PARAMETER_LOG, "Download Math Parameter Log"), ref bDataAvailable, ref bProgressStatus);
+                    CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_ALERT_LOG, "Download Alert Log"), ref bDataAvailable, ref bProgressStatus);
+                    CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_ERROR_LOG, "Download Error Log"), ref bDataAvailable, ref bProgressStatus);
                     ResponseStatus respStatus;
                     // These are culture-sensitive string comparisons, not numeric ones. "2.0a" and
                     // "2.0b" sit between "2.09" and "2.0c" and take the one-pair blood glucose
@@ -748,36 +748,36 @@ namespace Renvozo.Turin.Agent
                     if (string.Compare(firmwareversion_str, "2.09") > 0 && (string.Compare(firmwareversion_str, "2.0c") < 0))
                     {
                         Console.WriteLine("--- Download one pair of date/time BGM (<2.01)");
-                        respStatus = DownloadLog(CommandID.BLOOD_GLUCOSE_LOG, "Download Blood Glucose Log");
+                        respStatus = DownloadLog(CommandID.CMD_DOWNLOAD_BLOOD_GLUCOSE_DATA_LOG, "Download Blood Glucose Log");
                     }
                     else
                     {
                         if (string.Compare(firmwareversion_str, "2.01") < 0)
                         {
                             Console.WriteLine("--- Download one pair of date/time BGM (<2.01)");
-                            respStatus = DownloadLog(CommandID.BLOOD_GLUCOSE_LOG, "Download Blood Glucose Log");
+                            respStatus = DownloadLog(CommandID.CMD_DOWNLOAD_BLOOD_GLUCOSE_DATA_LOG, "Download Blood Glucose Log");
                         }
                         else
                         {
                             Console.WriteLine("--- Download two pairs of date/time BGM (>=2.01)");
-                            respStatus = DownloadLog(CommandID.BLOOD_GLUCOSE_v201_LOG, "Download Blood Glucose Log");
+                            respStatus = DownloadLog(CommandID.CMD_DOWNLOAD_BLOOD_GLUCOSE_DATA_LOG, "Download Blood Glucose Log");
                         }
                     }
 
                     CheckResponseStatus(respStatus, ref bDataAvailable, ref bProgressStatus);
 
-                    CheckResponseStatus(DownloadLog(CommandID.PATIENT_EVENT_LOG, "Download Patient Event Log"), ref bDataAvailable, ref bProgressStatus);
-                    CheckResponseStatus(DownloadLog(CommandID.BATTERY_LOG, "Download Battery Log"), ref bDataAvailable, ref bProgressStatus);
-                    CheckResponseStatus(DownloadLog(CommandID.MISELLANEOUS_EVENT_LOG, "Download Miscellaneous Event Log"), ref bDataAvailable, ref bProgressStatus);
-                    CheckResponseStatus(DownloadLog(CommandID.SENSOR_GLUCOSE_LOG, "Download Sensor Glucose Data Log"), ref bDataAvailable, ref bProgressStatus);
+                    CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_PATIENT_EVENT_LOG, "Download Patient Event Log"), ref bDataAvailable, ref bProgressStatus);
+                    CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_BATTERY_LOG, "Download Battery Log"), ref bDataAvailable, ref bProgressStatus);
+                    CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_MISCELLANEOUS_EVENT_LOG, "Download Miscellaneous Event Log"), ref bDataAvailable, ref bProgressStatus);
+                    CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_SENSOR_GLUCOSE_DATA_LOG, "Download Sensor Glucose Data Log"), ref bDataAvailable, ref bProgressStatus);
 
                     if (AppGlobals.isOTWTransmitter() == 1)
-                        CheckResponseStatus(DownloadLog(CommandID.BOOT_LOG, "Download Boot Log"), ref bDataAvailable, ref bProgressStatus);
+                        CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_BOOTLOADER_LOG, "Download Boot Log"), ref bDataAvailable, ref bProgressStatus);
 
                     // The Glucose Algo Log is only available in FW Greater than or equal to 6.04.01
                     if (AppGlobals.FWVERSION >= 60401)
                     {
-                        CheckResponseStatus(DownloadLog(CommandID.GLUCOSE_ALGO_LOG, "Download Glucose Algo Log"), ref bDataAvailable, ref bProgressStatus);
+                        CheckResponseStatus(DownloadLog(CommandID.CMD_DOWNLOAD_GLUCOSE_ALGO_DATA_LOG, "Download Glucose Algo Log"), ref bDataAvailable, ref bProgressStatus);
                     }
                 }
                 return;
@@ -1073,7 +1073,7 @@ namespace Renvozo.Turin.Agent
 
         public ResponseStatus DownloadLog(CommandID cmdID, string message)
         {
-            ResponseStatus response = ResponseStatus.FAILURE_DEVICE;
+            ResponseStatus response = ResponseStatus.ERROR;
             byte[] response_bytes	= null;
             uint first_rec_no;
             uint last_rec_no;
@@ -1097,35 +1097,35 @@ namespace Renvozo.Turin.Agent
                 // and end addresses, not by record-range commands. SpecialDownloadLog reports no
                 // status and swallows its own errors, so the result is SUCCESS unless the sensor
                 // log has no records.
-                if (cmdID == CommandID.SENSOR_GLUCOSE_LOG || cmdID == CommandID.BOOT_LOG || cmdID == CommandID.GLUCOSE_ALGO_LOG)
+                if (cmdID == CommandID.CMD_DOWNLOAD_SENSOR_GLUCOSE_DATA_LOG || cmdID == CommandID.CMD_DOWNLOAD_BOOTLOADER_LOG || cmdID == CommandID.CMD_DOWNLOAD_GLUCOSE_ALGO_DATA_LOG)
                 {
-                    response = ResponseStatus.SUCCESS;
+                    response = ResponseStatus.OK;
                     // memoryAddressMapping is filled by InitializeMemoryAddressMapping in
                     // performDownloadData, which must run first. A log missing from the map ends
                     // in the catch below with FAILURE_DEVICE.
                     MemoryAddressSpan logSpan = ((MemoryAddressSpan)MemoryAddressMap.memoryAddressMapping[cmdID]);
                     StringBuilder CSV = new StringBuilder("");
-                    if (cmdID == CommandID.SENSOR_GLUCOSE_LOG)
+                    if (cmdID == CommandID.CMD_DOWNLOAD_SENSOR_GLUCOSE_DATA_LOG)
                     {
                         // A zero first or last record number is taken to mean the sensor glucose
                         // log is empty.
                         if (first_rec_no != 0 && last_rec_no != 0)
                         {
-                            SpecialDownloadLog(LogType.RAW_SERSOR, logSpan.StartAddress, logSpan.EndAddress, CSV, bg: null);
+                            SpecialDownloadLog(LogType.SENSORLONG, logSpan.StartAddress, logSpan.EndAddress, CSV, bg: null);
                         }
                         else
                         {
-                            response = ResponseStatus.FAILURE_NORECORDS;
+                            response = ResponseStatus.NO_DATA;
                             return response;
                         }
                     }
-                    else if (cmdID == CommandID.BOOT_LOG)
+                    else if (cmdID == CommandID.CMD_DOWNLOAD_BOOTLOADER_LOG)
                     {
-                        SpecialDownloadLog(LogType.BOOT, logSpan.StartAddress, logSpan.EndAddress, CSV, bg: null);
+                        SpecialDownloadLog(LogType.BOOTLOADER, logSpan.StartAddress, logSpan.EndAddress, CSV, bg: null);
                     }
                     else
                     {
-                        SpecialDownloadLog(LogType.GLUCOSE_ALGO_LOG, logSpan.StartAddress, logSpan.EndAddress, CSV, bg: null);
+                        SpecialDownloadLog(LogType.GLUCOSEALGO, logSpan.StartAddress, logSpan.EndAddress, CSV, bg: null);
                     }
 
                     if (CSV.Length > 0)
@@ -1154,11 +1154,11 @@ namespace Renvozo.Turin.Agent
                         System.Console.WriteLine(" ---- resp status: " + response.ToString());
                         // No records, or any other failure, ends this log at once; blocks already
                         // saved stay.
-                        if (response == ResponseStatus.FAILURE_NORECORDS)
+                        if (response == ResponseStatus.NO_DATA)
                         {
                             return response;
                         }
-                        else if (response != ResponseStatus.SUCCESS)
+                        else if (response != ResponseStatus.OK)
                         {
                             return response;
                         }
@@ -1176,7 +1176,7 @@ namespace Renvozo.Turin.Agent
                             response = ReadResponseBytesInBlocks(cmdID, curStRec, last_rec_no, outputBytes, false);
                         }
 
-                        if (response != ResponseStatus.SUCCESS)
+                        if (response != ResponseStatus.OK)
                         {
                             return response;
                         }
@@ -1201,17 +1201,17 @@ namespace Renvozo.Turin.Agent
                     }
                 }
 
-                if (response != ResponseStatus.SUCCESS)
+                if (response != ResponseStatus.OK)
                 {
                     return response;
                 }
 
-                return ResponseStatus.SUCCESS;
+                return ResponseStatus.OK;
             }
             catch (Exception ex)
             {
                 Console.WriteLine("------ Exception " + ex.Message);
-                return ResponseStatus.FAILURE_DEVICE;
+                return ResponseStatus.ERROR;
             }
         }
         /// <summary>
@@ -1221,17 +1221,17 @@ namespace Renvozo.Turin.Agent
         /// </summary>
         private ResponseStatus ReadResponseBytesInBlocks(CommandID cmdID, uint startingRecord, uint lastRecord, StringBuilder CSV, bool checkHeaderStatus = true)
         {
-            ResponseStatus response = ResponseStatus.FAILURE_DEVICE;
-            ResponseStatus respStatus = ResponseStatus.SUCCESS;
+            ResponseStatus response = ResponseStatus.ERROR;
+            ResponseStatus respStatus = ResponseStatus.OK;
             List<ILogEvent> logEventCol = null;
 
             try
             {
-                response = Transmitter.ReadTCPMessage(CommandTimeout.DOWNLOAD_TIMEOUT);
-                if (response == ResponseStatus.SUCCESS)
+                response = Transmitter.ReadTCPMessage(CommandTimeout.CMD_DOWNLOAD);
+                if (response == ResponseStatus.OK)
                 {
                     response = DownloadCommands.GetEventCollection(cmdID, AppGlobals.AlgorithmFormatVersion, out logEventCol, AppGlobals.FWVERSION);
-                    if (response != ResponseStatus.SUCCESS)
+                    if (response != ResponseStatus.OK)
                     {
                         respStatus = response;
                     }
@@ -1274,7 +1274,7 @@ namespace Renvozo.Turin.Agent
         {
             try
             {
-                if (Transmitter.ReadTCPMessage(CommandTimeout.SHORT_TIMEOUT) == ResponseStatus.SUCCESS)
+                if (Transmitter.ReadTCPMessage(CommandTimeout.CMD_ALL) == ResponseStatus.OK)
                 {
                     // The slice counts three characters per byte, two digits and the separating
                     // space. Skipping 12 characters drops the first four bytes, and 4096 * 3 - 1 =
@@ -1319,7 +1319,7 @@ namespace Renvozo.Turin.Agent
 
                 // Boot records are read without a type byte, so their size stays as the event
                 // reports it.
-                if (logTYpe != LogType.BOOT)
+                if (logTYpe != LogType.BOOTLOADER)
                 {
                     recordSize += 1; // Add one for the Type byte
                 }
@@ -1342,7 +1342,7 @@ namespace Renvozo.Turin.Agent
                     String hexAddress = iAddress.ToString("X6");
 
                     // Progress text goes only to a supplied worker, and BOOT scans report none.
-                    if (bg != null && logTYpe != LogType.BOOT)
+                    if (bg != null && logTYpe != LogType.BOOTLOADER)
                     {
                         if (totalRecords > 0)
                         {
@@ -1406,7 +1406,7 @@ namespace Renvozo.Turin.Agent
                             }
                             else
                             {
-                                if (logTYpe != LogType.BOOT)
+                                if (logTYpe != LogType.BOOTLOADER)
                                 {
                                     break;
                                 }
@@ -1414,7 +1414,7 @@ namespace Renvozo.Turin.Agent
                         }
                         // This is still true only if the inner loop stopped on an empty record,
                         // since every record resets the flag.
-                        if (ISCOMPLETE_EMPTY_RECORD && logTYpe != LogType.BOOT)
+                        if (ISCOMPLETE_EMPTY_RECORD && logTYpe != LogType.BOOTLOADER)
                         {
                             break;
                         }
@@ -1441,8 +1441,8 @@ namespace Renvozo.Turin.Agent
             try
             {
                 CommunicationCommonLibrary.Connection.Transmitter.Port.DataReceived -= new System.IO.Ports.SerialDataReceivedEventHandler(CommunicationCommonLibrary.Connection.Transmitter.Port.ReaderSerialPort_DataReceived);
-                command = CommandFactory.GetCommand(CommandID.READ_4096);
-                command.AddField(startingAddress, CommandFieldType.HEX);
+                command = CommandFactory.GetCommand(CommandID.CMD_GET_LARGE_SEGMENT_DATA_MEMORY);
+                command.AddField(startingAddress, CommandFieldType.ThreeByteAddressField);
 
                 commandBytes = command.GetCommandBytes();
                 Transmitter.SendTCPMessage(commandBytes, 0, commandBytes.Count());
@@ -1467,7 +1467,7 @@ namespace Renvozo.Turin.Agent
                 uint first_rec_no;
                 uint last_rec_no;
                 ushort record_size = LogEventFactory.GetEvent(logTYpe, null, false, AppGlobals.FWVERSION, (int)AppGlobals.AlgorithmFormatVersion, AppGlobals.MEMORYMAPVERSION).GetSize();
-                if (logTYpe != LogType.BOOT)
+                if (logTYpe != LogType.BOOTLOADER)
                 {
                     ++record_size;	// Add one for the Type byte
                 }
@@ -1475,9 +1475,9 @@ namespace Renvozo.Turin.Agent
                 List<ILogEvent> BGMLogList = new List<ILogEvent>();
                 // Sensor glucose records are fetched first so each algorithm record can take the
                 // global counter of the sensor record with the same date and time.
-                if (logTYpe == LogType.GLUCOSE_ALGO_LOG)
+                if (logTYpe == LogType.GLUCOSEALGO)
                 {
-                    BGMLogList = GetLogCollection(LogType.RAW_SERSOR, bg);
+                    BGMLogList = GetLogCollection(LogType.SENSORLONG, bg);
                 }
 
                 ushort SendLoopCount = (ushort)(4096 / record_size);
@@ -1492,7 +1492,7 @@ namespace Renvozo.Turin.Agent
                     string readData = string.Empty;
                     String hexAddress = iAddress.ToString("X6");
 
-                    if (bg != null && logTYpe != LogType.BOOT)
+                    if (bg != null && logTYpe != LogType.BOOTLOADER)
                     {
                         if (totalRecords > 0)
                         {
@@ -1566,7 +1566,7 @@ namespace Renvozo.Turin.Agent
                             {
                                 ILogEvent logEvent = LogEventFactory.GetEvent(logTYpe, lbyteList, true, AppGlobals.FWVERSION, (int)AppGlobals.AlgorithmFormatVersion, AppGlobals.MEMORYMAPVERSION);
                                 string tempCSV;
-                                if (logTYpe == LogType.GLUCOSE_ALGO_LOG)
+                                if (logTYpe == LogType.GLUCOSEALGO)
                                 {
                                     // Find returns the first match, so with duplicate timestamps
                                     // the earliest sensor record in read order supplies the
@@ -1599,13 +1599,13 @@ namespace Renvozo.Turin.Agent
                             }
                             else
                             {
-                                if (logTYpe != LogType.BOOT)
+                                if (logTYpe != LogType.BOOTLOADER)
                                 {
                                     break;
                                 }
                             }
                         }
-                        if (ISCOMPLETE_EMPTY_RECORD && logTYpe != LogType.BOOT)
+                        if (ISCOMPLETE_EMPTY_RECORD && logTYpe != LogType.BOOTLOADER)
                         {
                             break;
                         }
@@ -1676,8 +1676,8 @@ namespace Renvozo.Turin.Agent
 
             try
             {
-                command = CommandFactory.GetCommand(CommandID.READ_4096);
-                command.AddField(startingAddress, CommandFieldType.HEX);
+                command = CommandFactory.GetCommand(CommandID.CMD_GET_LARGE_SEGMENT_DATA_MEMORY);
+                command.AddField(startingAddress, CommandFieldType.ThreeByteAddressField);
                 commandBytes = command.GetCommandBytes();
                 Transmitter.SendTCPMessage(commandBytes, 0, commandBytes.Count());
             }
@@ -1691,7 +1691,7 @@ namespace Renvozo.Turin.Agent
             try
             {
                 string readBLockBytesPerRecord = string.Empty;
-                if (Transmitter.ReadTCPMessage(CommandTimeout.SHORT_TIMEOUT) == ResponseStatus.SUCCESS)
+                if (Transmitter.ReadTCPMessage(CommandTimeout.CMD_ALL) == ResponseStatus.OK)
                 {
                     readBLockBytesPerRecord = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ').Substring(12, (4096 * 3) - 1);
 
@@ -1725,7 +1725,7 @@ namespace Renvozo.Turin.Agent
                 bProgressStatus = ProgressStatus.SUCCESS;
                 bool HeaderStatus = false;
                 AppGlobals.isVeniceSensor();
-                ushort recordSize = LogEventFactory.GetEvent(LogType.RAW_SERSOR, null, false, AppGlobals.FWVERSION, (int)AppGlobals.AlgorithmFormatVersion, "").GetSize();
+                ushort recordSize = LogEventFactory.GetEvent(LogType.SENSORLONG, null, false, AppGlobals.FWVERSION, (int)AppGlobals.AlgorithmFormatVersion, "").GetSize();
                 recordSize++; // Add one for the Type byte
                 ushort SendLoopCount = (ushort)(4096 / recordSize);
                 uint recordsProcessed = 0;
@@ -1772,7 +1772,7 @@ namespace Renvozo.Turin.Agent
                             if (!ISCOMPLETE_EMPTY_RECORD)
                             {
                                 string tempCSV;
-                                ILogEvent ilo = LogEventFactory.GetEvent(LogType.RAW_SERSOR, lbyteList, true, AppGlobals.FWVERSION, (int)AppGlobals.AlgorithmFormatVersion, "");
+                                ILogEvent ilo = LogEventFactory.GetEvent(LogType.SENSORLONG, lbyteList, true, AppGlobals.FWVERSION, (int)AppGlobals.AlgorithmFormatVersion, "");
                                 tempCSV = ilo.GetCSVLine(HeaderStatus);
                                 HeaderStatus = true;
                                 readData = readData + tempCSV + "\n";
@@ -1791,19 +1791,19 @@ namespace Renvozo.Turin.Agent
             }
             catch (Exception ex)
             {
-                bProgressStatus = ProgressStatus.FAILURE_DEVICE;
+                bProgressStatus = ProgressStatus.ERROR;
             }
         }
         private ResponseStatus ReadResponseBytesInBlocksPhoenix(CommandID cmdID, uint startingRecord, uint lastRecord, StringBuilder CSV, bool checkHeaderStatus = true)
         {
-            ResponseStatus response = ResponseStatus.FAILURE_DEVICE;
-            ResponseStatus respStatus = ResponseStatus.SUCCESS;
+            ResponseStatus response = ResponseStatus.ERROR;
+            ResponseStatus respStatus = ResponseStatus.OK;
             List<ILogEvent> logEventCol = null;
 
             try
             {
-                response = Transmitter.ReadTCPMessage(CommandTimeout.DOWNLOAD_TIMEOUT);
-                if (response == ResponseStatus.SUCCESS)
+                response = Transmitter.ReadTCPMessage(CommandTimeout.CMD_DOWNLOAD);
+                if (response == ResponseStatus.OK)
                 {
                     response = DownloadCommands.GetEventCollection(cmdID, AppGlobals.AlgorithmFormatVersion, out logEventCol, 0);
                     if (logEventCol != null && logEventCol.Count > 0)
@@ -2024,9 +2024,9 @@ namespace Renvozo.Turin.Agent
         {
             csvHeader = "";
             String appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion.ToString();
-            for (LogHeaderType cmdType = LogHeaderType.STUDY; cmdType <= LogHeaderType.SYSTEM_ALGO_SETTINGS; cmdType++)
+            for (LogHeaderType cmdType = LogHeaderType.VERSION; cmdType <= LogHeaderType.ATCCALVALUES; cmdType++)
             {
-                if (cmdType == LogHeaderType.STUDY)
+                if (cmdType == LogHeaderType.VERSION)
                 {
                     csvHeader += CommunicationCommonLibrary.Command.DownloadCommands.PrepareHeaderCSV(cmdType, "Client", appVersion);
                 }
@@ -2108,9 +2108,9 @@ namespace Renvozo.Turin.Agent
             Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
             csvHeader = "";
             String appVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion.ToString();
-            for (LogHeaderType cmdType = LogHeaderType.STUDY; cmdType <= LogHeaderType.SYSTEM_ALGO_SETTINGS; cmdType++)
+            for (LogHeaderType cmdType = LogHeaderType.VERSION; cmdType <= LogHeaderType.ATCCALVALUES; cmdType++)
             {
-                if (cmdType == LogHeaderType.STUDY)
+                if (cmdType == LogHeaderType.VERSION)
                 {
                     csvHeader += CommunicationCommonLibrary.Command.DownloadCommands.PrepareHeaderCSV(cmdType, "Germany Diagnostic Application", appVersion);
                 }

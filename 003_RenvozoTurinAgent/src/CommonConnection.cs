@@ -69,16 +69,16 @@ namespace Renvozo.Turin.Agent
         {
             try
             {
-                PortStatus status = PortStatus.MSG_INVALID_LOG;
+                PortStatus status = PortStatus.PORT_OPEN_FAILED;
                 status = Transmitter.ConnectTransmitter(port);
                 
                 // Only these two statuses count as failure; any other status from
                 // ConnectTransmitter is treated as a successful connection.
-                if (PortStatus.MSG_INVALID_LOG == status)
+                if (PortStatus.PORT_OPEN_FAILED == status)
                 {
                     return false;
                 }
-                else if (PortStatus.MSG_INVALID_COMMAND == status)
+                else if (PortStatus.PORT_OPEN_FAILED == status)
                 {
                     return false;
                 }
@@ -166,7 +166,7 @@ namespace Renvozo.Turin.Agent
             {
                            
 
-                ResponseStatus rStatus = ResponseStatus.InvalidResponse;
+                ResponseStatus rStatus = ResponseStatus.INVALID_RESPONSE;
 
                 byte[] bytesResponse = null;
 
@@ -208,7 +208,7 @@ namespace Renvozo.Turin.Agent
                 AppGlobals.agentFormPtr.progressBarForm.updateProgressText(message, false, false);
                 AppGlobals.agentFormPtr.progressBarForm.SetProgressBarMax((int)(recordsToDownload));
 
-                if (cmdID == CommandID.Cmd_Download_Sensor_Logs)
+                if (cmdID == CommandID.CMD_DOWNLOAD_SENSOR_GLUCOSE_DATA_LOG)
                 {
                     rStatus = ResponseStatus.OK;
 
@@ -228,7 +228,7 @@ namespace Renvozo.Turin.Agent
                     }
                     else // 00000 is return represents no Raw sensor logs available
                     {
-                        rStatus = ResponseStatus.Failed;
+                        rStatus = ResponseStatus.NO_DATA;
 
                         return rStatus;
                     }
@@ -254,7 +254,7 @@ namespace Renvozo.Turin.Agent
 
                         rStatus = DownloadCommands.SendDownloadCommand(cmdID, i, recordEnd, out bytesResponse);
 
-                        if (ResponseStatus.Failed == rStatus)
+                        if (ResponseStatus.NO_DATA == rStatus)
                         {
                             return rStatus;
                         }
@@ -310,7 +310,7 @@ namespace Renvozo.Turin.Agent
             }
             catch (Exception)
             {
-                return ResponseStatus.InvalidResponse;
+                return ResponseStatus.INVALID_RESPONSE;
             }
         }
         /// <summary>
@@ -364,8 +364,8 @@ namespace Renvozo.Turin.Agent
         {
             try
             {
-                ICommand cmd = CommandFactory.GetCommand(CommandID.Cmd_Get_Raw_Sensor_Bytes);
-                cmd.AddField(startingAddress, CommandFieldType.HexData5);
+                ICommand cmd = CommandFactory.GetCommand(CommandID.CMD_GET_LARGE_SEGMENT_DATA_MEMORY);
+                cmd.AddField(startingAddress, CommandFieldType.ThreeByteAddressField);
 
                 byte[] commandBytes = cmd.GetCommandBytes();
                 Transmitter.SendTCPMessage(commandBytes, 0, commandBytes.Count());
@@ -387,7 +387,7 @@ namespace Renvozo.Turin.Agent
 
             try
             {
-                ResponseStatus status = Transmitter.ReadTCPMessage(CommandTimeout.Till_Human_Response);
+                ResponseStatus status = Transmitter.ReadTCPMessage(CommandTimeout.CMD_LONG_RESPONSE);
 
                 if (status == ResponseStatus.OK)
                 {
@@ -504,7 +504,7 @@ namespace Renvozo.Turin.Agent
                         if (!zeroBytes)
                         {
                             // Passing true turns the 28 raw bytes into a raw-sensor CSV row.
-                            string rsrecord = new SensorGlucoseLongEvent(byteTemp, true).GetCSVLine();
+                            string rsrecord = new SensorGlucoseLongEvent(byteTemp, true).GetCSVLine(true);
 
                             // Rows are joined with a bare '\n', while the header row above ends in
                             // "\r\n".
@@ -541,13 +541,13 @@ namespace Renvozo.Turin.Agent
 		/// <returns>returns the response status</returns>
 		private ResponseStatus ReadResponseBytesInBlocksPhoenix(CommandID cmdID, uint startingRecord, uint lastRecord, StringBuilder CSV, bool checkHeaderStatus = true)
         {
-            ResponseStatus status = ResponseStatus.InvalidResponse;
+            ResponseStatus status = ResponseStatus.INVALID_RESPONSE;
             ResponseStatus returnStatus = ResponseStatus.OK;
 
             List<ILogEvent> events = null;
             try
             {
-                status = Transmitter.ReadTCPMessage(CommandTimeout.Till_Human_Response);
+                status = Transmitter.ReadTCPMessage(CommandTimeout.CMD_LONG_RESPONSE);
 
                 if (status == ResponseStatus.OK)
                 {
@@ -605,7 +605,7 @@ namespace Renvozo.Turin.Agent
             bool success = true;
             if (!Transmitter.Port.IsTransmitterConnected())
             {
-                MessageBox.Show(Messages.MSG_READER_NOT_CONNECTED, "Transmitter Not Connected", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(Properties.TurinAgentRes.Message_Transmitter_Not_Connected, "Transmitter Not Connected", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
             try
@@ -799,9 +799,9 @@ namespace Renvozo.Turin.Agent
             string transmitterPCVersion = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion.ToString();
             // Relies on the LogHeaderType values from SoftwareUtility through
             // PatientSettingOptionsHeader being consecutive.
-            for (var headerType = LogHeaderType.SoftwareUtility; headerType <= LogHeaderType.PatientSettingOptionsHeader; headerType += 1)
+            for (var headerType = LogHeaderType.VERSION; headerType <= LogHeaderType.ATCCALVALUES; headerType += 1)
             {
-                if (headerType == LogHeaderType.SoftwareUtility)
+                if (headerType == LogHeaderType.VERSION)
                 {
                     // Only the software-utility header carries the "TM" tag and this assembly's
                     // file version.

@@ -18,7 +18,6 @@ using Renvozo.Turin.USB.OBRIDEX.Responses;
 using Renvozo.Turin.USB;
 using RestSharp;
 using log4net;
-using Renvozo.Turin.BLL.Repo;
 using Renvozo.Turin.BLL;
 using CommunicationCommonLibrary.Connection;
 

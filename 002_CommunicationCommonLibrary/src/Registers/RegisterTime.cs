@@ -79,7 +79,7 @@ namespace CommunicationCommonLibrary.Registers
                 else
                 {
                     this.CustomFormat = "hh:mm:ss tt";
-                    this.Text = paramValue;
+                    this.Value = DateTime.Parse(paramValue);
                 }
             }
             catch (Exception)
@@ -129,7 +129,7 @@ namespace CommunicationCommonLibrary.Registers
                     if (sensorTime == "00:00:00")
                     {
                         this.CustomFormat = "hh:mm:ss tt";
-                        this.Text = sensorTime;
+                        this.Value = DateTime.Parse(sensorTime);
                         return true;
                     }
 

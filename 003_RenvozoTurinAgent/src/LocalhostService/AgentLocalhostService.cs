@@ -129,11 +129,11 @@ namespace Renvozo.Turin.Agent.LocalhostService
 
             switch (deviceType)
             {
-                case DeviceType.Roche:
+                case DeviceType.RocheMeter:
                     Log.Logger.Debug(@"GetDeviceAdaptor: Roche Meter selected");
                     return new RocheACUCDeviceAdaptor();
 
-                case DeviceType.OBRIDEX:
+                case DeviceType.OBRIDEXMeter:
                     Log.Logger.Debug(@"GetDeviceAdaptor: OBRIDEX Meter selected");
                     string comport = ConfigurationManager.AppSettings[@"Comport"];
 
@@ -179,7 +179,7 @@ namespace Renvozo.Turin.Agent.LocalhostService
 
                     return new OBRIDEXReaderDeviceAdaptor(comport);
 
-                case DeviceType.File:
+                case DeviceType.OBRIDEXFile:
                     Log.Logger.Debug(@"GetDeviceAdaptor: OBRIDEX File selected");
                     OpenFileDialog selectFileDialog = new OpenFileDialog
                     {
@@ -491,13 +491,13 @@ namespace Renvozo.Turin.Agent.LocalhostService
         {
             try
             {
-                PortStatus status = PortStatus.portNotFound;
+                PortStatus status = PortStatus.PORT_OPEN_FAILED;
                 status = Transmitter.ConnectTransmitter(port);
-                if (status == PortStatus.portNotFound)
+                if (status == PortStatus.PORT_OPEN_FAILED)
                 {
                     return false;
                 }
-                else if (status == PortStatus.portInUse)
+                else if (status == PortStatus.PORT_OPEN_FAILED)
                 {
                     return false;
                 }
@@ -535,14 +535,14 @@ namespace Renvozo.Turin.Agent.LocalhostService
         {
             try
             {
-                PortStatus status = PortStatus.portNotFound;
+                PortStatus status = PortStatus.PORT_OPEN_FAILED;
                 status = Transmitter.ConnectTransmitter(port);
 
-                if (status == PortStatus.portNotFound)
+                if (status == PortStatus.PORT_OPEN_FAILED)
                 {
                     return false;
                 }
-                else if (status == PortStatus.portInUse)
+                else if (status == PortStatus.PORT_OPEN_FAILED)
                 {
                     return false;
                 }
@@ -925,59 +925,7 @@ namespace Renvozo.Turin.Agent.LocalhostService
         /// <returns></returns>
         private double GetTotalBlocksToDownload()
         {
-            // First 8 download blocks (registers are single)
-            long download_blocks = (long)Math.Ceiling((decimal)(totalRegistersToDownload - 8) / 10) + 8;
-            ushort downloadBlockSize;
-            uint firstRecordNumber;
-            uint lastRecordNumber;
-
-            // Offset command
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.GET_ALL_OFFSET_DOWNLOAD_CNT, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.GET_ALL_OFFSET_DOWNLOAD_CNT, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            // The record span is last minus first, with no +1, so a log of one record adds 0
-            // blocks. Example: records 0 to 250 with a block size of 50 add ceil(250/50) = 5. If
-            // last is lower than first, the uint subtraction wraps and produces a very large
-            // count.
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
-
-            // SG command
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.GET_READ_EVENT_LOG_NEW_DOWNLOSD_CNT, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.GET_READ_EVENT_LOG_NEW_DOWNLOSD_CNT, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
-
-            // User event command
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.GET_PATIENT_EVENT_LOG_NEW_DOWNLOAD_CNT, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.GET_PATIENT_EVENT_LOG_NEW_DOWNLOAD_CNT, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
-
-            // Cal event command
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.GET_METER_AND_CAL_DOWNLOAD_CNT, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.GET_METER_AND_CAL_DOWNLOAD_CNT, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
-
-            // Alert event command
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.GET_ALERT_EVENT_LOG_NEW_DOWNLOAD_CNT, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.GET_ALERT_EVENT_LOG_NEW_DOWNLOAD_CNT, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
-
-            // TRM event command
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.GET_TRM_EVENT_LOG_NEW_DOWNLOAD_CNT, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.GET_TRM_EVENT_LOG_NEW_DOWNLOAD_CNT, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
-
-            // Battery data line download count
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.DOWNLOAD_BATTERY_DATA_LINE, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.DOWNLOAD_BATTERY_DATA_LINE, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
-
-            // Historical log download count. Variable only upload 3 blocks
-            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.DOWNLOAD_HISTORICAL_LOG, 0);
-            DownloadCommands.GetFirstLastRecordNumber(CommandID.DOWNLOAD_HISTORICAL_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
-            // The historical log counts only a third of its blocks. Example: a span of 900 with a
-            // block size of 100 gives ceil(9/3) = 3.
-            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize / 3);
-
-            return download_blocks;
+            return DownloadCommands.GetTotalBlocksToDownload(Helper.GetFullFirmwareVersion());
         }
 
 
@@ -985,16 +933,16 @@ namespace Renvozo.Turin.Agent.LocalhostService
         {
             // Success marks data as available; notWanted leaves both flags unchanged; every other
             // status stops the process.
-            if (respStatus == ResponseStatus.success)
+            if (respStatus == ResponseStatus.OK)
             {
                 bDataAvailable = true;
                 return;
             }
 
-            if (respStatus == ResponseStatus.notWanted)
+            if (respStatus == ResponseStatus.NO_DATA)
                 return;
 
-            bProgressStatus = ProgressStatus.processstop;
+            bProgressStatus = ProgressStatus.ERROR;
             return;
         } // CheckResponseStatus
 
@@ -1006,8 +954,8 @@ namespace Renvozo.Turin.Agent.LocalhostService
                 // ReadResponseBytes_RawSensorBytes adds it back in its finally block, so the two
                 // must be called as a pair.
                 Transmitter.Port.DataReceived -= new SerialDataReceivedEventHandler(Transmitter.Port.ReaderSerialPort_DataReceived);
-                MemoryDumpCommand memDump = new MemoryDumpCommand();
-                memDump.AddField((object)startingAddress, CommandFieldType.UInt32);
+                ICommand memDump = CommandFactory.GetCommand(CommandID.CMD_GET_LARGE_SEGMENT_DATA_MEMORY);
+                memDump.AddField((object)startingAddress, CommandFieldType.QuadByteField);
                 byte[] commandBytes = memDump.GetCommandBytes();
                 Transmitter.SendTCPMessage(commandBytes, 0, commandBytes.Count<byte>());
             }
@@ -1022,7 +970,7 @@ namespace Renvozo.Turin.Agent.LocalhostService
             {
                 // Only a successful read returns data; a timeout or other status gives an empty
                 // string.
-                if (Transmitter.ReadTCPMessage(CommandTimeout.historicalLog) == ResponseStatus.success)
+                if (Transmitter.ReadTCPMessage(CommandTimeout.CMD_DOWNLOAD) == ResponseStatus.OK)
                     return  (Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' '));//Remove TCP Rx Packet header
                   
                 return string.Empty;
@@ -1162,10 +1110,10 @@ namespace Renvozo.Turin.Agent.LocalhostService
             // This relies on LogHeaderType having consecutive values from SystemHeader to
             // DownloadRange; only the system header carries the "TM" tag and the executable
             // version.
-            for (LogHeaderType logHeader = LogHeaderType.SystemHeader; logHeader <= LogHeaderType.DownloadRange; logHeader++)
+            for (LogHeaderType logHeader = LogHeaderType.VERSION; logHeader <= LogHeaderType.ATCCALVALUES; logHeader++)
             {
                 // Don't perform heavy weight reads if this is a interrim save
-                if (logHeader == LogHeaderType.SystemHeader)
+                if (logHeader == LogHeaderType.VERSION)
                     csvHeader += DownloadCommands.PrepareHeaderCSV(logHeader, "TM", currentVersion, false, 0, "");
                 else
                     csvHeader += DownloadCommands.PrepareHeaderCSV(logHeader, "", "", false, 0, "");

@@ -46,7 +46,7 @@ namespace Renvozo.Turin.Agent.Utility
 
             var response1 = QuickCommands.ReadFlashRegisterMemory("0104", 2, (CommandTimeout)4000);
 
-            if (response1 != ResponseStatus.SUCCESS)
+            if (response1 != ResponseStatus.OK)
                 isOTWTrans = -1;
             else
             {

@@ -1,1 +1,0 @@
-namespace Renvozo.Turin.Tests.Agent { public class TmpCfgProbe { [Xunit.Fact] public void Cfg() { Xunit.Assert.Equal("false", System.Configuration.ConfigurationManager.AppSettings["CheckHostsFile"]); } } }
