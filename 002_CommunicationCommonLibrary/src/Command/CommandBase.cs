@@ -10,7 +10,7 @@ namespace CommunicationCommonLibrary.Command
     /// <summary>
     /// Collects body fields and frames them as: start byte 0x55, message length, header, body, CRC.
     /// </summary>
-    public class CommandBase
+    public class CommandBase : ICommand
     {
         public CommandHeader cmdHeader = new CommandHeader();
         /// <summary>
