@@ -123,6 +123,12 @@ namespace Renvozo.Turin.Agent
         private void AgentForm_Load(object sender, EventArgs e)
         {
             Log.Logger.Debug("AgentForm_Load");
+            // Mono raises Load again each time ShowInTaskbar recreates the window (minimize, tray
+            // Open); the form loads once, as on Windows.
+            if (appFirstLoad)
+            {
+                return;
+            }
             // Set first because the thread-exception handler and other classes reach this form
             // through the pointer.
             AppGlobals.agentFormPtr = this;
@@ -179,6 +185,10 @@ namespace Renvozo.Turin.Agent
             String strVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             versionNum.Text = "v" + strVersion;
             SetVisibility(true);
+
+            // Local web API; its endpoint, webHttp and CORS behaviours are in App.config
+            _host = new System.ServiceModel.Web.WebServiceHost(typeof(LocalhostService.AgentLocalhostService), new Uri("http://localhost:" + GetDefaultPort() + "/"));
+            _host.Open();
         }
 
         /// <summary>

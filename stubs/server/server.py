@@ -10,7 +10,7 @@ Usage: python3 server.py [--port 8085] [--dir stubs/server/received]
 Upload answer "[status,n,m]": status 0 saved, -1 decode error, -2 unknown token,
 -3 unknown device type; n = log records received (sensor glucose counted by the
 record size the agent uses for its algorithm/firmware version, the other logs by
-the end-start+1 of their 7-byte header [units][start 3][end 3]); m = data slots
+the end-start+1 of their header [start 2][end 2]...); m = data slots
 received (offset, sg, mg, patient, alert that are not null).
 """
 import argparse, base64, binascii, json, os, re, secrets, time
@@ -21,7 +21,7 @@ HERE = os.path.dirname(os.path.abspath(__file__))
 TOKEN_PATH, EVENTS_PATH, USERID_PATH = "/token", "/api/DeviceEvents", "/api/UserIDByEmail"
 DEVICE_TYPES = {"RocheMeter", "OBRIDEXMeter", "OBRIDEXFile", "OBRIDEXReader", "Transmitter"}
 LOG_SLOTS = ("sgBytes", "mgBytes", "patientBytes", "alertBytes")
-HEADER = 7  # [units 1][start record 3][end record 3], little-endian record numbers
+HEADER = 7  # sensor glucose: [units 1][start record 3][end record 3], little-endian record numbers
 
 with open(os.path.join(HERE, "users.json")) as f:
     USERS = json.load(f)  # user name (e-mail) -> {"password", "userID"}
@@ -47,7 +47,7 @@ def count_records(ev):
         if k not in data:
             continue
         b = data[k]
-        if len(b) < HEADER:
+        if len(b) < (HEADER if k == "sgBytes" else 4):
             raise ValueError(k + " shorter than its header")
         if k == "sgBytes":
             size = sensor_record_size(int(ev["algorithmVersion"]), int(ev["fwVersion"]))
@@ -55,7 +55,7 @@ def count_records(ev):
                 raise ValueError("sgBytes is not a whole number of %d-byte records" % size)
             records += (len(b) - HEADER) // size
         else:
-            records += int.from_bytes(b[4:7], "little") - int.from_bytes(b[1:4], "little") + 1
+            records += int.from_bytes(b[2:4], "little") - int.from_bytes(b[0:2], "little") + 1
     return records, len(data)
 
 
@@ -110,7 +110,7 @@ class Handler(BaseHTTPRequestHandler):
         if path == TOKEN_PATH:
             form = {k: v[0] for k, v in parse_qs(body.decode()).items()}
             name = form.get("username", "")
-            if form.get("grant_type") != "password" or USERS.get(name, {}).get("password") != form.get("password"):
+            if form.get("grant_type") != "password" or name not in USERS or USERS[name]["password"] != form.get("password"):
                 return self.reply(400, json.dumps({"error": "invalid_grant",
                                   "error_description": "The user name or password is incorrect."}), "application/json")
             token = secrets.token_urlsafe(24)

@@ -8,7 +8,7 @@ log records in the flash ranges of MemoryAddressMap (enums of Connection/Phoenix
 transmitter.json. Frames: request 55 | len(2, LE) | cmd | fields | CRC16 (LE), reply 55 | len | cmd|0x80 |
 payload | CRC16; the CRC (poly 0x1021, init 0) covers the length bytes, the ID and the payload.
 Served: ping, unlock, 1/2/4/N-byte register reads and writes, log downloads by record range, 4 KB page
-reads (0x29) and current date/time get/set. Every frame is logged to stderr.
+reads (0x29), the test read of N raw bytes (0x60 07) and current date/time get/set. Every frame is logged to stderr.
 
 Usage: python3 simulator.py --link <dir>/COM7 [--data transmitter.json]
 """
@@ -225,6 +225,8 @@ class Transmitter:
             value = f[5:] if cmd == 0x31 else f[3:]
             self.mem[addr:addr + len(value)] = value
             return rsp + f
+        if cmd == 0x60 and f[:1] == b'\x07':              # test read of N raw bytes: 07 addr(3) n(2) -> addr + n + bytes
+            return rsp + f[1:6] + self.read(int.from_bytes(f[1:4], 'little'), struct.unpack('<H', f[4:6])[0])
         if cmd == 0x29:                                   # 4 KB page: addr(3) -> 4096 bytes
             return rsp + self.read(int.from_bytes(f[:3], 'little'), 4096)
         if cmd == 0x39:                                   # unlock: reserved(1) + key(4) = serial ^ model ^ version

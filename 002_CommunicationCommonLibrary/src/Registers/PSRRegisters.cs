@@ -284,9 +284,9 @@ namespace CommunicationCommonLibrary.Registers
           
             ResponseStatus result;
 
-            // The picker's value is sent as its time of day in 24-hour "HH:mm:ss" form, and the
-            // date part is dropped.
-            TimeField objTimeField = new TimeField(this.Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
+            // The picker's local value is sent as its GMT time of day (ReadData shows GMT as local)
+            // in 24-hour "HH:mm:ss" form, and the date part is dropped.
+            TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
 
               result = QuickCommands.WriteFlashRegisterMemory(objTimeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
               
@@ -377,9 +377,9 @@ namespace CommunicationCommonLibrary.Registers
           
             ResponseStatus result;
 
-            // The picker's value is sent as its time of day in 24-hour "HH:mm:ss" form, and the
-            // date part is dropped.
-            TimeField objTimeField = new TimeField(this.Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
+            // The picker's local value is sent as its GMT time of day (ReadData shows GMT as local)
+            // in 24-hour "HH:mm:ss" form, and the date part is dropped.
+            TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
 
               result = QuickCommands.WriteFlashRegisterMemory(objTimeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
               

@@ -67,8 +67,9 @@ namespace CommunicationCommonLibrary.Registers
 				status = QuickCommands.ReadFlashRegisterMemory(regAddress, noOfBytes, CommandTimeout.CMD_ALL);
 				if (status == ResponseStatus.OK)
 				{
-                    // The whole message body is shown, not just the noOfBytes register bytes.
-                    if(!ShowData(Connection.Transmitter.Port.tcpMessage.messageBody.ToArray(), noOfBytes, out errorMessage))
+                    // Only the register bytes are shown, at the offsets GetCSVLine uses: 4 for 1, 2, 4
+                    // byte registers, 6 otherwise.
+                    if(!ShowData(Connection.Transmitter.Port.tcpMessage.messageBody.GetRange((noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4) ? 4 : 6, noOfBytes).ToArray(), noOfBytes, out errorMessage))
                         return false;
 					return true;
 				}

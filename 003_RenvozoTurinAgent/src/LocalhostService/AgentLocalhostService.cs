@@ -629,6 +629,8 @@ namespace Renvozo.Turin.Agent.LocalhostService
                     deviceID = deviceAdaptor.GetDeviceID();
 
                     int nRecords = deviceAdaptor.GetDeviceNumberOfRecords();
+                    AppGlobals.AlgorithmFormatVersion = deviceAdaptor.GetAlgorithmFormatVersion();
+                    AppGlobals.FWVERSION = deviceAdaptor.GetFullFirmwareVersion();
                     // When a device has no records, true is returned after a warning, so an empty
                     // device does not count as a failure.
                     if (nRecords == 0)
@@ -664,7 +666,7 @@ namespace Renvozo.Turin.Agent.LocalhostService
                         Log.Logger.Debug(@"ReadAndUploadDeviceData: Device does NOT support resume points");
                     }
 
-                    eventsData = deviceAdaptor.GetDeviceData(0);   // Range ignored (retrieves all), filters are not supported in USI version
+                    eventsData = deviceAdaptor.GetDeviceData(AppGlobals.AlgorithmFormatVersion);   // Retrieves all, filters are not supported in USI version
                     AppGlobals.agentFormPtr.progressBarForm.IncrementProgress();
 
 
@@ -779,6 +781,8 @@ namespace Renvozo.Turin.Agent.LocalhostService
                     jsonObj.deviceType = deviceType;
                     jsonObj.deviceName = deviceName;
                     jsonObj.deviceID = deviceID;
+                    jsonObj.algorithmVersion = AppGlobals.AlgorithmFormatVersion;
+                    jsonObj.fwVersion = AppGlobals.FWVERSION;
 
                     // unpack byte[][] eventsData into jsonObj.offsetBytes, jsonObj.sgBytes, jsonObj.mgBytes, jsonObj.patientBytes, jsonObj.alertBytes
                     jsonObj.offsetBytes = Convert.ToBase64String(eventsData[0]);
@@ -820,13 +824,12 @@ namespace Renvozo.Turin.Agent.LocalhostService
                     {
                         Log.Logger.Debug(@"ReadAndUploadDeviceData: UploadDeviceEvents return = AgentServerServiceResult.DataSaved");
 
-                        AppGlobals.agentFormPtr.progressBarForm.updateProgressText(TurinAgentRes.Message_Format_EventsUploadSummary, false, false);
+                        AppGlobals.agentFormPtr.progressBarForm.updateProgressText(string.Format(TurinAgentRes.Message_Format_EventsUploadSummary, iresult[1], iresult[2]), false, false);
                         AppGlobals.agentFormPtr.progressBarForm.RemoveProgressBar();
 
-                        // On success the application exits once the message box is closed, so the
-                        // return below is reached only if the box returns something other than OK.
-                        if (MessageBox.Show(TurinAgentRes.Message_Format_EventsUploadSummary) == DialogResult.OK)
-                            Application.Exit();
+                        // The agent keeps running: exiting here would close the host (FormClosing)
+                        // before this call's reply reaches the web page.
+                        MessageBox.Show(string.Format(TurinAgentRes.Message_Format_EventsUploadSummary, iresult[1], iresult[2]));
                     }
                     else
                     {

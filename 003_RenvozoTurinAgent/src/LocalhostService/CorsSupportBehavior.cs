@@ -23,10 +23,37 @@ namespace Renvozo.Turin.Agent.LocalhostService
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
             endpointDispatcher.DispatchRuntime.MessageInspectors.Add(new CorsMessageInspector());
+            endpointDispatcher.DispatchRuntime.OperationSelector = new PreflightOperationSelector(endpointDispatcher.DispatchRuntime.OperationSelector);
         }
 
         public void Validate(ServiceEndpoint endpoint)
         {
+        }
+
+        /// <summary>
+        /// Sends a preflight to GetAgentInfo, which only reads the agent version, so that it never
+        /// runs the operation it names (Mono's webHttp selector ignores the method, and the
+        /// unhandled operation skips the inspector); every other request goes to the webHttp selector.
+        /// </summary>
+        private class PreflightOperationSelector : IDispatchOperationSelector
+        {
+            private readonly IDispatchOperationSelector selector;
+
+            public PreflightOperationSelector(IDispatchOperationSelector selector)
+            {
+                this.selector = selector;
+            }
+
+            public string SelectOperation(ref Message message)
+            {
+                object property;
+                if (message.Properties.TryGetValue(HttpRequestMessageProperty.Name, out property) &&
+                    ((HttpRequestMessageProperty)property).Method == "OPTIONS")
+                {
+                    return "GetAgentInfo";
+                }
+                return selector.SelectOperation(ref message);
+            }
         }
 
         private class CorsMessageInspector : IDispatchMessageInspector

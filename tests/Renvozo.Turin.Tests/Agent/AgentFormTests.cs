@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Renvozo.Turin.Tests.Agent
 {
+    [Collection("AgentForm")]
     public class AgentFormTests
     {
         /// <summary>
