@@ -82,7 +82,7 @@ namespace CommunicationCommonLibrary.Util
         /// </summary>
         public static string BytesToASCII(byte[] bytes)
         {
-            return Encoding.ASCII.GetString(bytes).Trim('\0');
+            return Encoding.ASCII.GetString(bytes).TrimEnd('\0');
         }
 
         public static bool ByteArraysEqual(byte[] first, byte[] second)
