@@ -19,73 +19,34 @@ namespace Renvozo.Turin.Tests.Agent
 {
     /// <summary>
     /// The agent's local web API as a web page calls it: AgentForm runs on its own UI thread and opens
-    /// the host on DefaultPort, the test sends HTTP GETs (with an Origin header) to it. The sign-in and
-    /// upload server stand-in (stubs/server) runs on the port of RestApiUploadURL with a temporary folder
-    /// (the test App.config keeps both ports apart from the start command's), and the simulated
-    /// transmitter is started where an operation reads it. Message boxes the service shows are read and closed through the
-    /// WinForms API. Needs the README test command's LD_PRELOAD, MONO_PATH and LD_LIBRARY_PATH and an X display.
+    /// the host on DefaultPort, the tests send HTTP GETs (with an Origin header) to it. Message boxes the
+    /// service shows are read and closed through the WinForms API. Needs the README test command's
+    /// LD_PRELOAD, MONO_PATH and LD_LIBRARY_PATH and an X display.
     /// </summary>
     [Collection("AgentForm")]
-    public class LocalhostServiceTests : IDisposable
+    public class LocalhostServiceTests : IClassFixture<LocalhostServiceTests.HostedAgent>
     {
         private const string User = "patient@example.com";
         private const string Password = "Secret123";
 
         private static readonly ResourceManager Res = new ResourceManager("Renvozo.Turin.Agent.Properties.TurinAgentRes", typeof(AgentForm).Assembly);
 
-        private readonly string root = FindRoot();
-        private readonly string received = Path.Combine(Path.GetTempPath(), "received-" + Guid.NewGuid().ToString("N"));
-        private readonly Process server;
-        private readonly int apiPort = int.Parse(ConfigurationManager.AppSettings["DefaultPort"]);
-        private SimulatorFixture simulator;
-        private AgentForm form;
-        private Thread uiThread;
+        private readonly HostedAgent agent;
 
-        public LocalhostServiceTests()
+        public LocalhostServiceTests(HostedAgent agent)
         {
-            // Under Mono the first URL encoding of System.Web (RestSharp's query parameters) looks its
-            // encoder up in the web configuration, which in the test's AppDomain empties the appSettings
-            // the agent reads (the agent's own process is not affected); the default encoder set first avoids it.
-            HttpEncoder.Current = new HttpEncoder();
-            int serverPort = new Uri(ConfigurationManager.AppSettings["RestApiUploadURL"]).Port;
-            server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(root, "stubs", "server", "server.py")
-                + "\" --port " + serverPort + " --dir \"" + received + "\"") { UseShellExecute = false });
-            WaitForPort(serverPort);
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                if (form != null && form.IsHandleCreated)
-                {
-                    form.Invoke(new MethodInvoker(form.Close));
-                    uiThread.Join(10000);
-                }
-            }
-            finally
-            {
-                if (simulator != null)
-                {
-                    simulator.Dispose();
-                }
-                server.Kill();
-                server.WaitForExit();
-                Directory.Delete(received, true);
-            }
+            this.agent = agent;
         }
 
         [Fact]
         public void GetAgentInfoAnswersTheVersionWithCorsHeadersAndPreflightIsAnswered()
         {
-            StartAgent(false);
-
-            using (HttpWebResponse preflight = Send("OPTIONS", "ReadAndUploadDeviceData"))
+            using (HttpWebResponse preflight = agent.Send("OPTIONS", "ReadAndUploadDeviceData"))
             {
                 Assert.Equal(HttpStatusCode.OK, preflight.StatusCode);
                 Assert.Equal("*", preflight.Headers["Access-Control-Allow-Origin"]);
             }
-            string body = Get("GetAgentInfo");
+            string body = agent.Get("GetAgentInfo");
 
             JObject info = JObject.Parse(body);
             Assert.True((bool)info["Success"]);
@@ -99,35 +60,33 @@ namespace Renvozo.Turin.Tests.Agent
         [Fact]
         public void ReadAndUploadDeviceDataUploadsTheTransmittersRecords()
         {
-            StartAgent(true);
-            JObject logs = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(root, "stubs", "transmitter", "transmitter.json")))["logs"];
+            JObject logs = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(agent.Root, "stubs", "transmitter", "transmitter.json")))["logs"];
             int records = new[] { "sensor_glucose", "blood_glucose", "patient", "alert" }.Sum(log => ((JArray)logs[log]["records"]).Count);
+            int uploads = Directory.GetFiles(agent.Received, "DeviceEvents_*.json").Length;
 
-            Task<string> call = Task.Run(() => Get(ReadAndUpload(Password, "OBRIDEXMeter")));
+            Task<string> call = Task.Run(() => agent.Get(ReadAndUpload(Password, "OBRIDEXMeter")));
 
-            Assert.Equal(string.Format(Res.GetString("Message_Format_EventsUploadSummary"), records, 5), CloseMessageBox());
+            Assert.Equal(string.Format(Res.GetString("Message_Format_EventsUploadSummary"), records, 5), agent.CloseMessageBox());
             Assert.Equal("true", call.Result);
-            Assert.Single(Directory.GetFiles(received, "DeviceEvents_*.json"));
+            Assert.Equal(uploads + 1, Directory.GetFiles(agent.Received, "DeviceEvents_*.json").Length);
         }
 
         [Fact]
         public void ReadAndUploadDeviceDataWithAWrongPasswordShowsInvalidCredentialsAndAnswersFalse()
         {
-            StartAgent(false);
+            Task<string> call = Task.Run(() => agent.Get(ReadAndUpload("wrong", "OBRIDEXMeter")));
 
-            Task<string> call = Task.Run(() => Get(ReadAndUpload("wrong", "OBRIDEXMeter")));
-
-            Assert.Equal(Res.GetString("Invalid_Username_Password"), CloseMessageBox());
+            Assert.Equal(Res.GetString("Invalid_Username_Password"), agent.CloseMessageBox());
             Assert.Equal("false", call.Result);
         }
 
         [Fact]
         public void ReadAndUploadDeviceDataWithAnUnknownDeviceTypeAnswersFalse()
         {
-            StartAgent(false);
+            int files = Directory.GetFiles(agent.Received).Length;
 
-            Assert.Equal("false", Get(ReadAndUpload(Password, "Pump")));
-            Assert.Empty(Directory.GetFiles(received));
+            Assert.Equal("false", agent.Get(ReadAndUpload(Password, "Pump")));
+            Assert.Equal(files, Directory.GetFiles(agent.Received).Length);
         }
 
         /// <summary>
@@ -136,118 +95,166 @@ namespace Renvozo.Turin.Tests.Agent
         [Fact]
         public void DownloadDeviceDataConnectsTheTransmitterAndAnswersTrue()
         {
-            StartAgent(true);
-            int pings = CountPings();
+            int pings = agent.CountPings();
 
-            string answer = Get("DownloadDeviceData?userName=" + Uri.EscapeDataString(User) + "&pw=" + Password
+            string answer = agent.Get("DownloadDeviceData?userName=" + Uri.EscapeDataString(User) + "&pw=" + Password
                 + "&deviceType=OBRIDEXMeter&siteUrl=" + Uri.EscapeDataString(ConfigurationManager.AppSettings["USIAMToken"]));
 
             Assert.Equal("true", answer);
-            Assert.True(CountPings() > pings);
+            Assert.True(agent.CountPings() > pings);
         }
 
-        /// <summary>
-        /// Starts AgentForm the way Program does, on a UI thread of its own; its Load opens the host.
-        /// </summary>
-        private void StartAgent(bool withTransmitter)
-        {
-            if (withTransmitter)
-            {
-                simulator = new SimulatorFixture();
-            }
-            using (ManualResetEventSlim loaded = new ManualResetEventSlim())
-            {
-                uiThread = new Thread(() =>
-                {
-                    form = new AgentForm();
-                    form.Load += (sender, e) => loaded.Set();
-                    Application.Run(form);
-                });
-                uiThread.IsBackground = true;
-                uiThread.SetApartmentState(ApartmentState.STA);
-                uiThread.Start();
-                Assert.True(loaded.Wait(30000), "AgentForm did not load");
-            }
-            WaitForPort(apiPort);
-        }
-
-        private string ReadAndUpload(string pw, string deviceType)
+        private static string ReadAndUpload(string pw, string deviceType)
         {
             return "ReadAndUploadDeviceData?userName=" + Uri.EscapeDataString(User) + "&pw=" + pw + "&deviceType=" + deviceType
                 + "&serverUploadURL=" + Uri.EscapeDataString(ConfigurationManager.AppSettings["RestApiUploadURL"]) + "&updateMeterDateTime=false";
         }
 
-        private int CountPings()
-        {
-            return simulator.Log.Split('\n').Count(line => line.Trim() == "[transmitter] > 01");
-        }
-
         /// <summary>
-        /// Waits for the message box the service shows, returns its text and closes it on its own thread.
+        /// The sign-in and upload server stand-in (stubs/server) on the port of RestApiUploadURL with a
+        /// temporary folder (the test App.config keeps its ports apart from the start command's), the
+        /// simulated transmitter, and AgentForm started the way Program does, on a UI thread of its own.
         /// </summary>
-        private string CloseMessageBox()
+        public sealed class HostedAgent : IDisposable
         {
-            for (int i = 0; i < 1200; i++)
+            private readonly Process server;
+            private readonly SimulatorFixture simulator;
+            private readonly Thread uiThread;
+            private readonly int apiPort = int.Parse(ConfigurationManager.AppSettings["DefaultPort"]);
+            private AgentForm form;
+
+            public string Root { get; } = FindRoot();
+
+            public string Received { get; } = Path.Combine(Path.GetTempPath(), "received-" + Guid.NewGuid().ToString("N"));
+
+            public HostedAgent()
             {
-                Form box = (Form)form.Invoke(new Func<Form>(() =>
-                    Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")));
-                if (box != null)
+                // Under Mono the first URL encoding of System.Web (RestSharp's query parameters) looks its
+                // encoder up in the web configuration, which in the test's AppDomain empties the appSettings
+                // the agent reads (the agent's own process is not affected); the default encoder set first avoids it.
+                HttpEncoder.Current = new HttpEncoder();
+                int serverPort = new Uri(ConfigurationManager.AppSettings["RestApiUploadURL"]).Port;
+                simulator = new SimulatorFixture();
+                server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "server", "server.py")
+                    + "\" --port " + serverPort + " --dir \"" + Received + "\"") { UseShellExecute = false });
+                using (ManualResetEventSlim loaded = new ManualResetEventSlim())
                 {
-                    string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                    box.Invoke(new MethodInvoker(box.Close));
-                    return text;
+                    uiThread = new Thread(() =>
+                    {
+                        form = new AgentForm();
+                        form.Load += (sender, e) => loaded.Set();
+                        Application.Run(form);
+                    });
+                    uiThread.IsBackground = true;
+                    uiThread.SetApartmentState(ApartmentState.STA);
+                    uiThread.Start();
+                    loaded.Wait(30000);
                 }
-                Thread.Sleep(100);
+                try
+                {
+                    WaitForPort(serverPort);
+                    WaitForPort(apiPort);
+                }
+                catch
+                {
+                    Dispose();
+                    throw;
+                }
             }
-            throw new TimeoutException("no message box was shown");
-        }
 
-        private string Get(string pathAndQuery)
-        {
-            using (HttpWebResponse response = Send("GET", pathAndQuery))
-            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-            {
-                return reader.ReadToEnd();
-            }
-        }
-
-        private HttpWebResponse Send(string method, string pathAndQuery)
-        {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + apiPort + "/" + pathAndQuery);
-            request.Method = method;
-            request.Headers["Origin"] = "http://page.example";
-            request.Timeout = 120000;
-            request.KeepAlive = false; // each test hosts anew on the same port
-            return (HttpWebResponse)request.GetResponse();
-        }
-
-        private static void WaitForPort(int port)
-        {
-            for (int i = 0; i < 100; i++)
+            public void Dispose()
             {
                 try
                 {
-                    using (new TcpClient("127.0.0.1", port))
+                    if (form != null && form.IsHandleCreated)
                     {
-                        return;
+                        form.Invoke(new MethodInvoker(form.Close));
+                        uiThread.Join(10000);
                     }
                 }
-                catch (SocketException)
+                finally
                 {
-                    Thread.Sleep(100);
+                    simulator.Dispose();
+                    server.Kill();
+                    server.WaitForExit();
+                    if (Directory.Exists(Received))
+                    {
+                        Directory.Delete(Received, true);
+                    }
                 }
             }
-            throw new TimeoutException("nothing listens on port " + port);
-        }
 
-        private static string FindRoot()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "Renvozo.Turin.sln")))
+            public int CountPings()
             {
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+                return simulator.Log.Split('\n').Count(line => line.Trim() == "[transmitter] > 01");
             }
-            return dir;
+
+            /// <summary>
+            /// Waits for the message box the service shows, returns its text and closes it on its own thread.
+            /// </summary>
+            public string CloseMessageBox()
+            {
+                for (int i = 0; i < 1200; i++)
+                {
+                    Form box = (Form)form.Invoke(new Func<Form>(() =>
+                        Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")));
+                    if (box != null)
+                    {
+                        string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                        box.Invoke(new MethodInvoker(box.Close));
+                        return text;
+                    }
+                    Thread.Sleep(100);
+                }
+                throw new TimeoutException("no message box was shown");
+            }
+
+            public string Get(string pathAndQuery)
+            {
+                using (HttpWebResponse response = Send("GET", pathAndQuery))
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+
+            public HttpWebResponse Send(string method, string pathAndQuery)
+            {
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + apiPort + "/" + pathAndQuery);
+                request.Method = method;
+                request.Headers["Origin"] = "http://page.example";
+                request.Timeout = 120000;
+                return (HttpWebResponse)request.GetResponse();
+            }
+
+            private static void WaitForPort(int port)
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    try
+                    {
+                        using (new TcpClient("127.0.0.1", port))
+                        {
+                            return;
+                        }
+                    }
+                    catch (SocketException)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
+                throw new TimeoutException("nothing listens on port " + port);
+            }
+
+            private static string FindRoot()
+            {
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "Renvozo.Turin.sln")))
+                {
+                    dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+                }
+                return dir;
+            }
         }
     }
 }
