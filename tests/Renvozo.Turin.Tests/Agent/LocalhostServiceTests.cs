@@ -23,7 +23,7 @@ namespace Renvozo.Turin.Tests.Agent
     /// service shows are read and closed through the WinForms API. Needs the README test command's
     /// LD_PRELOAD, MONO_PATH and LD_LIBRARY_PATH and an X display.
     /// </summary>
-    [Collection("AgentForm")]
+    [Collection("WebApi")]
     public class LocalhostServiceTests : IClassFixture<LocalhostServiceTests.HostedAgent>
     {
         private const string User = "patient@example.com";
@@ -224,6 +224,7 @@ namespace Renvozo.Turin.Tests.Agent
                 request.Method = method;
                 request.Headers["Origin"] = "http://page.example";
                 request.Timeout = 120000;
+                request.KeepAlive = false;
                 return (HttpWebResponse)request.GetResponse();
             }
 

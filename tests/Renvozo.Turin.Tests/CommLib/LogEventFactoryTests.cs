@@ -6,9 +6,18 @@ using Xunit;
 
 namespace Renvozo.Turin.Tests.CommLib
 {
+    /// <summary>
+    /// Runs with the simulated 6.04.01 transmitter connected: the patient-event layout is fixed
+    /// from the connected transmitter's firmware at the first use of that type.
+    /// </summary>
+    [Collection("Simulator")]
     public class LogEventFactoryTests
     {
         private const int Fw = 60401;
+
+        public LogEventFactoryTests(SimulatorFixture simulator)
+        {
+        }
 
         /// <summary>
         /// One record of each log the agent downloads, firmware 6.04.01 (memory map 5.02): the
