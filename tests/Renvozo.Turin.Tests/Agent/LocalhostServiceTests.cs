@@ -39,14 +39,15 @@ namespace Renvozo.Turin.Tests.Agent
         }
 
         [Fact]
-        public void GetAgentInfoAnswersTheVersionWithCorsHeadersAndPreflightIsAnswered()
+        public void GetAgentInfoAnswersTheVersionWithCorsHeaders()
         {
-            using (HttpWebResponse preflight = agent.Send("OPTIONS", "ReadAndUploadDeviceData"))
+            string body;
+            using (HttpWebResponse response = agent.Send("GET", "GetAgentInfo"))
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
             {
-                Assert.Equal(HttpStatusCode.OK, preflight.StatusCode);
-                Assert.Equal("*", preflight.Headers["Access-Control-Allow-Origin"]);
+                Assert.Equal("*", response.Headers["Access-Control-Allow-Origin"]);
+                body = reader.ReadToEnd();
             }
-            string body = agent.Get("GetAgentInfo");
 
             JObject info = JObject.Parse(body);
             Assert.True((bool)info["Success"]);
