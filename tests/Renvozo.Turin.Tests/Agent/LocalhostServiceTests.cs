@@ -151,6 +151,10 @@ namespace Renvozo.Turin.Tests.Agent
                     uiThread.Start();
                     loaded.Wait(30000);
                 }
+                // Under Mono the service's calls run on pool threads, not on the window's thread as on
+                // Windows, so the window's 2 s port check would share the serial port with them: it is stopped.
+                form.Invoke(new MethodInvoker(() => ((System.Windows.Forms.Timer)typeof(AgentForm)
+                    .GetField("timerReaderConnected", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Enabled = false));
                 try
                 {
                     WaitForPort(serverPort);
