@@ -8,9 +8,9 @@ Users and passwords come from users.json beside this file.
 Usage: python3 server.py [--port 8085] [--dir stubs/server/received]
 
 Upload answer "[status,n,m]": status 0 saved, -1 decode error, -2 unknown token,
--3 unknown device type; n = log records received (sensor glucose counted by the
-record size the agent uses for its algorithm/firmware version, the other logs by
-the end-start+1 of their header [start 2][end 2]...); m = data slots
+-3 unknown device type; n = log records received (the end-start+1 of each log's header:
+sensor glucose [units 1][start 3][end 3]..., the others [start 2][end 2]...;
+a meter's records travel one per slot, 8 bytes each); m = data slots
 received (offset, sg, mg, patient, alert that are not null).
 """
 import argparse, base64, binascii, json, os, re, secrets, time
@@ -28,20 +28,14 @@ with open(os.path.join(HERE, "users.json")) as f:
 TOKENS = {}  # access token -> user name
 
 
-def sensor_record_size(algo, fw):
-    """Same choice as LaunchForm's sensor check: 27, 41, 97 or 92 bytes."""
-    if algo < 5:
-        return 27
-    if fw >= 60401:
-        return 41
-    if fw == 60205 or fw >= 60207:
-        return 97
-    return 92
-
-
 def count_records(ev):
     """Decodes the slots; returns (records, slots). Raises ValueError on a bad slot."""
     data = {k: base64.b64decode(ev[k], validate=True) for k in ("offsetBytes",) + LOG_SLOTS if ev.get(k) is not None}
+    if ev.get("deviceType") == "RocheMeter":
+        # The meter's records travel one per slot, 8 bytes each.
+        if any(len(b) != 8 for b in data.values()):
+            raise ValueError("a meter record is not 8 bytes")
+        return len(data), len(data)
     records = 0
     for k in LOG_SLOTS:
         if k not in data:
@@ -50,10 +44,7 @@ def count_records(ev):
         if len(b) < (HEADER if k == "sgBytes" else 4):
             raise ValueError(k + " shorter than its header")
         if k == "sgBytes":
-            size = sensor_record_size(int(ev["algorithmVersion"]), int(ev["fwVersion"]))
-            if (len(b) - HEADER) % size:
-                raise ValueError("sgBytes is not a whole number of %d-byte records" % size)
-            records += (len(b) - HEADER) // size
+            records += int.from_bytes(b[4:7], "little") - int.from_bytes(b[1:4], "little") + 1
         else:
             records += int.from_bytes(b[2:4], "little") - int.from_bytes(b[0:2], "little") + 1
     return records, len(data)
