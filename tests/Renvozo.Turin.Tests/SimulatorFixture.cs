@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using CommunicationCommonLibrary.Connection;
@@ -22,6 +23,9 @@ namespace Renvozo.Turin.Tests
         private readonly StringBuilder log = new StringBuilder();
         private readonly string previousDirectory = Environment.CurrentDirectory;
 
+        /// <summary>The repository root (the folder that holds stubs/), found upwards from the test assembly.</summary>
+        public static readonly string Root = FindRoot();
+
         /// <summary>The temporary folder that holds the COM7 link.</summary>
         public string Folder { get; }
 
@@ -37,15 +41,10 @@ namespace Renvozo.Turin.Tests
                 throw new InvalidOperationException("LD_PRELOAD does not name stubs/out/libptyshim.so (build it with stubs/build.sh "
                     + "and run the tests with the README test command): without it Mono cannot open the simulator's serial port.");
             }
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "stubs", "transmitter", "simulator.py")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
             Folder = Path.Combine(Path.GetTempPath(), "simulator-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
 
-            ProcessStartInfo startInfo = new ProcessStartInfo("python3", "\"" + Path.Combine(root, "stubs", "transmitter", "simulator.py")
+            ProcessStartInfo startInfo = new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "transmitter", "simulator.py")
                 + "\" --link \"" + Path.Combine(Folder, PortName) + "\"" + (dataFile == null ? "" : " --data \"" + dataFile + "\""));
             startInfo.UseShellExecute = false;
             startInfo.RedirectStandardError = true;
@@ -83,6 +82,36 @@ namespace Renvozo.Turin.Tests
             }
             Environment.CurrentDirectory = previousDirectory;
             Directory.Delete(Folder, true);
+        }
+
+        /// <summary>Waits until a stand-in server the test started listens on 127.0.0.1:port.</summary>
+        public static void WaitForPort(int port)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                    {
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new TimeoutException("nothing listens on port " + port);
+        }
+
+        private static string FindRoot()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "transmitter", "simulator.py")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            return root;
         }
     }
 

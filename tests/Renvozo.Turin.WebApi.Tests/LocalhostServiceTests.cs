@@ -61,7 +61,7 @@ namespace Renvozo.Turin.Tests.Agent
         [Fact]
         public void ReadAndUploadDeviceDataUploadsTheTransmittersRecords()
         {
-            JObject logs = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(agent.Root, "stubs", "transmitter", "transmitter.json")))["logs"];
+            JObject logs = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(SimulatorFixture.Root, "stubs", "transmitter", "transmitter.json")))["logs"];
             int records = new[] { "sensor_glucose", "blood_glucose", "patient", "alert" }.Sum(log => ((JArray)logs[log]["records"]).Count);
             int uploads = Directory.GetFiles(agent.Received, "DeviceEvents_*.json").Length;
 
@@ -124,8 +124,6 @@ namespace Renvozo.Turin.Tests.Agent
             private readonly int apiPort = int.Parse(ConfigurationManager.AppSettings["DefaultPort"]);
             private AgentForm form;
 
-            public string Root { get; } = FindRoot();
-
             public string Received { get; } = Path.Combine(Path.GetTempPath(), "received-" + Guid.NewGuid().ToString("N"));
 
             public HostedAgent()
@@ -136,7 +134,7 @@ namespace Renvozo.Turin.Tests.Agent
                 HttpEncoder.Current = new HttpEncoder();
                 int serverPort = new Uri(ConfigurationManager.AppSettings["RestApiUploadURL"]).Port;
                 simulator = new SimulatorFixture();
-                server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "server", "server.py")
+                server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(SimulatorFixture.Root, "stubs", "server", "server.py")
                     + "\" --port " + serverPort + " --dir \"" + Received + "\"") { UseShellExecute = false });
                 using (ManualResetEventSlim loaded = new ManualResetEventSlim())
                 {
@@ -157,8 +155,8 @@ namespace Renvozo.Turin.Tests.Agent
                     .GetField("timerReaderConnected", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Enabled = false));
                 try
                 {
-                    WaitForPort(serverPort);
-                    WaitForPort(apiPort);
+                    SimulatorFixture.WaitForPort(serverPort);
+                    SimulatorFixture.WaitForPort(apiPort);
                 }
                 catch
                 {
@@ -231,35 +229,6 @@ namespace Renvozo.Turin.Tests.Agent
                 request.Timeout = 120000;
                 request.KeepAlive = false;
                 return (HttpWebResponse)request.GetResponse();
-            }
-
-            private static void WaitForPort(int port)
-            {
-                for (int i = 0; i < 100; i++)
-                {
-                    try
-                    {
-                        using (new TcpClient("127.0.0.1", port))
-                        {
-                            return;
-                        }
-                    }
-                    catch (SocketException)
-                    {
-                        Thread.Sleep(100);
-                    }
-                }
-                throw new TimeoutException("nothing listens on port " + port);
-            }
-
-            private static string FindRoot()
-            {
-                string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(dir, "Renvozo.Turin.sln")))
-                {
-                    dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-                }
-                return dir;
             }
         }
     }

@@ -24,7 +24,6 @@ namespace Renvozo.Turin.Tests.Agent
     /// </summary>
     public class DiagnosticLogTests
     {
-        private static readonly string Root = FindRoot();
 
         public DiagnosticLogTests()
         {
@@ -56,11 +55,11 @@ namespace Renvozo.Turin.Tests.Agent
         {
             string received = Path.Combine(Path.GetTempPath(), "received-" + Guid.NewGuid().ToString("N"));
             int port = new Uri(System.Configuration.ConfigurationManager.AppSettings["SiteURL"]).Port;
-            Process server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "server", "server.py")
+            Process server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(SimulatorFixture.Root, "stubs", "server", "server.py")
                 + "\" --port " + port + " --dir \"" + received + "\"") { UseShellExecute = false });
             try
             {
-                WaitForPort(port);
+                SimulatorFixture.WaitForPort(port);
                 using (new SimulatorFixture())
                 using (AgentForm form = new AgentForm())
                 {
@@ -121,7 +120,7 @@ namespace Renvozo.Turin.Tests.Agent
         public void AnEmptyLogIsNotRequested()
         {
             string data = Path.GetTempFileName();
-            File.WriteAllText(data, File.ReadAllText(Path.Combine(Root, "stubs", "transmitter", "transmitter.json"))
+            File.WriteAllText(data, File.ReadAllText(Path.Combine(SimulatorFixture.Root, "stubs", "transmitter", "transmitter.json"))
                 .Replace("\"alert\": {\"first\": 1, \"records\": [", "\"alert\": {\"first\": 1, \"records\": [], \"unused\": ["));
             try
             {
@@ -170,34 +169,6 @@ namespace Renvozo.Turin.Tests.Agent
         private static void SetAppGlobal(string name, object value)
         {
             typeof(AgentForm).Assembly.GetType("Renvozo.Turin.Agent.Utility.AppGlobals").GetField(name).SetValue(null, value);
-        }
-
-        private static string FindRoot()
-        {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "stubs", "server", "server.py")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            return root;
-        }
-
-        private static void WaitForPort(int port)
-        {
-            for (int i = 0; ; i++)
-            {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", port))
-                    {
-                        return;
-                    }
-                }
-                catch (SocketException) when (i < 50)
-                {
-                    Thread.Sleep(100);
-                }
-            }
         }
     }
 }

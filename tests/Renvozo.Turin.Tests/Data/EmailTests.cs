@@ -12,16 +12,6 @@ namespace Renvozo.Turin.Tests.Data
 {
     public class EmailTests
     {
-        private static string SinkScript()
-        {
-            var dir = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "stubs", "smtp", "smtp_sink.py")))
-            {
-                dir = dir.Parent;
-            }
-            return Path.Combine(dir.FullName, "stubs", "smtp", "smtp_sink.py");
-        }
-
         [Fact]
         public void SendEmail_DeliversTheMessageToTheSmtpServer()
         {
@@ -30,7 +20,7 @@ namespace Renvozo.Turin.Tests.Data
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var sink = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" {1} \"{2}\"", SinkScript(), port, folder)) { UseShellExecute = false, RedirectStandardOutput = true });
+            var sink = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(SimulatorFixture.Root, "stubs", "smtp", "smtp_sink.py"), port, folder)) { UseShellExecute = false, RedirectStandardOutput = true });
             try
             {
                 Assert.StartsWith("listening", sink.StandardOutput.ReadLine());
