@@ -928,7 +928,59 @@ namespace Renvozo.Turin.Agent.LocalhostService
         /// <returns></returns>
         private double GetTotalBlocksToDownload()
         {
-            return DownloadCommands.GetTotalBlocksToDownload(Helper.GetFullFirmwareVersion());
+            // First 8 download blocks (registers are single)
+            long download_blocks = (long)Math.Ceiling((decimal)(totalRegistersToDownload - 8) / 10) + 8;
+            ushort downloadBlockSize;
+            uint firstRecordNumber;
+            uint lastRecordNumber;
+
+            // Offset command
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_MATHEMATICAL_PARAMETER_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_MATHEMATICAL_PARAMETER_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            // The record span is last minus first, with no +1, so a log of one record adds 0
+            // blocks. Example: records 0 to 250 with a block size of 50 add ceil(250/50) = 5. If
+            // last is lower than first, the uint subtraction wraps and produces a very large
+            // count.
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
+
+            // SG command
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_SENSOR_GLUCOSE_DATA_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_SENSOR_GLUCOSE_DATA_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
+
+            // User event command
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_PATIENT_EVENT_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_PATIENT_EVENT_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
+
+            // Cal event command
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_BLOOD_GLUCOSE_DATA_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_BLOOD_GLUCOSE_DATA_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
+
+            // Alert event command
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_ALERT_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_ALERT_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
+
+            // TRM event command
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_MISCELLANEOUS_EVENT_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_MISCELLANEOUS_EVENT_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
+
+            // Battery data line download count
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_BATTERY_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_BATTERY_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize);
+
+            // Historical log download count. Variable only upload 3 blocks
+            downloadBlockSize = Helper.GetDownloadBlockSize(CommandID.CMD_DOWNLOAD_GLUCOSE_ALGO_DATA_LOG, 0);
+            DownloadCommands.GetFirstLastRecordNumber(CommandID.CMD_DOWNLOAD_GLUCOSE_ALGO_DATA_LOG, firmwareversion_str, out firstRecordNumber, out lastRecordNumber);
+            // The historical log counts only a third of its blocks. Example: a span of 900 with a
+            // block size of 100 gives ceil(9/3) = 3.
+            download_blocks = download_blocks + (long)Math.Ceiling((decimal)(lastRecordNumber - firstRecordNumber) / (decimal)downloadBlockSize / 3);
+
+            return download_blocks;
         }
 
 

@@ -16,7 +16,7 @@ namespace Renvozo.Turin.BLL
         protected const bool txActive = true;
         /// <summary>
         /// Lists the user's current sensor: rows whose serial number equals the user's
-        /// TransmitterID.
+        /// SensorID.
         /// </summary>
         public List<SensorModel> GetSensorByID(int userID, bool active = true)
         {
@@ -24,7 +24,7 @@ namespace Renvozo.Turin.BLL
             EversenseHarmony context = this.GetContext();
             var Sn = (from s in context.Sensors
                         join u in context.Users on s.UserId equals u.UserID
-                        where u.UserID == userID && u.Active == active && u.TransmitterID == s.SensorSerialNo
+                        where u.UserID == userID && u.Active == active && u.SensorID == s.SensorSerialNo
                         select new Renvozo.Turin.Model.SensorModel
                         {
                             SensorID = s.SensorID,

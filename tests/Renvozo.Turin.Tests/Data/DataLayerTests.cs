@@ -187,11 +187,13 @@ namespace Renvozo.Turin.Tests.Data
                 var sn = new Sensor { UserId = user.UserID, InsertionDateTime = new DateTime(2021, 2, 1) };
                 manager.SetDefaultValues(sn);
                 sn.SensorSerialNo = serial;
+                sn.SensorMEP = "1,2,3,4,5";
                 manager.InsertUpdateSensor(sn);
             }
 
             Assert.Equal("SN2", new UserManager().GetUserByID(user.UserID).SensorID);
             Assert.Equal("SN1", manager.GetAllSensorByID(user.UserID).Single().SensorSerialNo);
+            Assert.Equal("SN2", manager.GetSensorByID(user.UserID).Single().SensorSerialNo);
         }
 
         [SQLiteFact]
