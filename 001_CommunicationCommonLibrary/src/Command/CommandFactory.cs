@@ -38,7 +38,7 @@ namespace CommunicationCommonLibrary.Command
         {
             string commandClass = (string)hashtable[commandNumber];
 
-            if (commandClass == "")
+            if (string.IsNullOrEmpty(commandClass))
             {
                 commandClass = typeof(CommandBase).FullName;
             }
