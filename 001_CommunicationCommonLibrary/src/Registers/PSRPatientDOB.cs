@@ -45,8 +45,8 @@ namespace CommunicationCommonLibrary.Registers
             {
                 errorMessage = "";
                 // The value "65535" and the literal placeholder "DDMMYYYY" both mean no date is
-                // stored. The picker is blanked with a single-space custom format, and Text is
-                // cleared so WriteData can tell that the field is empty.
+                // stored. The picker is blanked with a single-space custom format, which WriteData
+                // checks to tell that the field is empty, and Text is cleared.
                 if (paramValue == "65535" || paramValue == "DDMMYYYY")
                 {
                     Format = DateTimePickerFormat.Custom;
@@ -129,9 +129,9 @@ namespace CommunicationCommonLibrary.Registers
             try
             {
                 ResponseStatus resp;
-                // An empty Text only comes from the blanked state set in ShowData. In that case
+                // The single-space custom format only comes from the blanked state set in ShowData. In that case
                 // the placeholder is written back so the stored value still reads as no date.
-                if (this.Text == "")
+                if (this.Format == DateTimePickerFormat.Custom && this.CustomFormat == " ")
                 {
                     resp = QuickCommands.WriteFlashRegisterMemory(Helper.ASCIIToBytes("DDMMYYYY"), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
                 }
