@@ -89,7 +89,13 @@ namespace CommunicationCommonLibrary.Registers
                             }
                         }
 
-                        // The selection is put off until the next VisibleChanged event, because
+                        if (this.Visible)
+                        {
+                            this.SelectedIndex = defaultIndex;
+                            return true;
+                        }
+
+                        // While hidden, the selection is put off until the next VisibleChanged event, because
                         // selecting on a hidden bound combo may not hold. The handler removes
                         // itself so it runs only once.
                         EventHandler visibleChangedHandler = null;
