@@ -159,9 +159,9 @@ namespace CommunicationCommonLibrary.Registers
             try
             {
                 ResponseStatus status;
-                // Empty text writes 65535, the erased value, so a cleared field reads back as
+                // Empty or blank text writes 65535, the erased value, so a cleared field reads back as
                 // blank.
-                if (this.Text == "")
+                if (this.Text.Trim() == "")
                 {
                     status = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress,noOfBytes, CommandTimeout.CMD_ALL);
 
