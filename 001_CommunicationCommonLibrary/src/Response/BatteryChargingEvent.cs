@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using CommunicationCommonLibrary.Util;
 
 namespace CommunicationCommonLibrary.Response
@@ -64,9 +65,9 @@ namespace CommunicationCommonLibrary.Response
                 else
                 {
                     // The raw count is scaled by 0.006 V per unit, for example 700 gives 4.2 V.
-                    // The result is formatted with the current culture, so the decimal separator
-                    // can be a comma and add an extra CSV column.
-                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), 7)*0.006 );
+                    // The result is formatted with the invariant culture, so the decimal separator
+                    // is always a dot and cannot add an extra CSV column.
+                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), 7)*0.006, CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception ex)
