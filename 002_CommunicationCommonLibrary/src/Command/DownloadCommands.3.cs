@@ -27,13 +27,13 @@ namespace CommunicationCommonLibrary.Command
             string fmtVersion = "";
             string reqVersion = "";
 
-            // For versions 60401 and above, the memory-map version chooses the result. Any value
+            // For versions 60401 and above other than 70003, the memory-map version chooses the result. Any value
             // other than "5.02" or "5.01", including the default empty string, leaves reqVersion
-            // empty and yields "FORMATVERSION,\r\n". Because 60205 and 70003 are both tested only
-            // after the ">= 60401" branch, 70003 never reaches the "3.1" match.
+            // empty and yields "FORMATVERSION,\r\n". 70003 is kept out of the ">= 60401" branch
+            // so that it reaches the "3.1" match.
             if (fwFullVersion == 70001) // Phoenix 3.0
                 reqVersion = "3.0";
-            else if (fwFullVersion >= 60401)
+            else if (fwFullVersion >= 60401 && fwFullVersion != 70003)
             {
                 if (memoryMapVer == "5.02") // Phoenix 5.1 or later
                     reqVersion = "5.1";
