@@ -114,6 +114,10 @@ namespace CommunicationCommonLibrary.Connection
                                     {
                                         DataState = TransportState.WaitingForMessageLength;
                                     }
+                                    else if (TransmitterTimer.TimedOut)
+                                    {
+                                        RxTimedOut = true;
+                                    }
 
                                 }
                                 break;
