@@ -57,7 +57,7 @@ namespace CommunicationCommonLibrary.Registers
             {
                 // The hex column and the displayed value both come from what this read leaves in
                 // Port.tcpMessage and Text, so it must run first.
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 // Reply lengths of 1, 2 or 4 bytes start at offset 4 of the message body, and
                 // other lengths start at offset 6. This slice is the raw hex column, and it must
@@ -158,7 +158,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 // Lengths of 1, 2 or 4 start at body offset 4, and others at offset 6. This is the
                 // raw hex column.
@@ -221,7 +221,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 // The raw hex column starts at offset 4 for lengths of 1, 2 or 4, and at offset 6
                 // otherwise.
@@ -311,7 +311,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -371,7 +371,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -459,7 +459,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -519,7 +519,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -607,7 +607,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -667,7 +667,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -755,7 +755,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -815,7 +815,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -904,7 +904,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
@@ -964,7 +964,7 @@ namespace CommunicationCommonLibrary.Registers
 
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage)) return false;
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                     CSV += "0x" + Helper.BytesToString(Port.tcpMessage.messageBody.GetRange(4, noOfBytes).ToArray()) + ",";
