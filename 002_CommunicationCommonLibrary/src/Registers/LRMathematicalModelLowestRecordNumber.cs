@@ -16,14 +16,17 @@ namespace CommunicationCommonLibrary.Registers
         }
 
         /// <summary>
-        /// The base read's result is ignored; a text that does not parse as a number throws and
+        /// A failed base read returns false; a text that does not parse as a number throws and
         /// returns false.
         /// </summary>
         public override bool ReadData(String regAddress, Int32 noOfBytes, out string errorMessage)
         {
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage))
+                {
+                    return false;
+                }
                 // 0xFFFF is 65535, the erased two-byte value, and is shown as 0.
                 if (Convert.ToUInt32(Text) == 0xFFFF)
                 {
@@ -49,7 +52,10 @@ namespace CommunicationCommonLibrary.Registers
             object rtnVal = "";
             try
             {
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage))
+                {
+                    return false;
+                }
 
                 if (noOfBytes == 1 || noOfBytes == 2 || noOfBytes == 4)
                 {
