@@ -114,7 +114,7 @@ namespace CommunicationCommonLibrary.Registers
         }
 
         /// <summary>
-        /// An empty Text means the picker is blank, so the placeholder "DDMMYYYY" is written.
+        /// An empty or whitespace Text means the picker is blank, so the placeholder "DDMMYYYY" is written.
         /// Otherwise the picker's date is written as "ddMMyyyy" ASCII.
         /// </summary>
         public override bool WriteData(string regAddress, int noOfBytes, out string errorMessage)
@@ -123,7 +123,7 @@ namespace CommunicationCommonLibrary.Registers
             try
             {
                 ResponseStatus responceStatus;
-                if (Text == "")
+                if (Text.Trim() == "")
                     responceStatus = QuickCommands.WriteFlashRegisterMemory(Helper.ASCIIToBytes("DDMMYYYY"), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
                 else
                     responceStatus = QuickCommands.WriteFlashRegisterMemory(Helper.ASCIIToBytes(Value.ToString(@"ddMMyyyy")), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
