@@ -298,9 +298,9 @@ namespace CommunicationCommonLibrary.Registers
                 }
                 else
                 { 
-                    // Convert.ToInt16 throws for 32768 to 65534, so raw values with the top bit
-                    // set, other than 65535, fail here and ShowData returns false.
-                    shortValue = Convert.ToInt16(paramValue);
+                    // Parsed as UInt16 and then cast, which wraps in unchecked code, so raw values
+                    // with the top bit set become negative readings.
+                    shortValue = (Int16)Convert.ToUInt16(paramValue);
                     // BitConverter.GetBytes follows the host byte order, which is little-endian on
                     // Windows; GetAccelerometer receives the low byte first.
                     this.Text = CommonSensorGlucose.GetAccelerometer(BitConverter.GetBytes(shortValue));
@@ -365,9 +365,13 @@ namespace CommunicationCommonLibrary.Registers
                     // Show Transmitters Data
                     String responseValue = ResponseFactory.ProcessFlashRegisterResponse(Transmitter.Port.tcpMessage, noOfBytes); 
 
-                    // The ShowData result is ignored, so on a conversion error the CSV holds the
-                    // previous or unchanged Text and the method still returns true.
-                    ShowData(responseValue, noOfBytes, out errorMessage);
+                    // On a conversion error the error text fills the value column and the method
+                    // returns false.
+                    if (!ShowData(responseValue, noOfBytes, out errorMessage))
+                    {
+                        CSV += errorMessage;
+                        return false;
+                    }
                     
                     CSV += this.Text;
                     return true;
