@@ -61,6 +61,9 @@ namespace CommunicationCommonLibrary.Registers
                 System.Boolean flag = false;
                 errorMessage = "";
 
+                for (int i = 0; i < Items.Count; i++)
+                    SetItemChecked(i, false);
+
                 if (flags == 0)
                 {
                     // A zero byte has no set bits, so it is shown by checking item 0 rather than
@@ -154,9 +157,12 @@ namespace CommunicationCommonLibrary.Registers
             errorMessage = "";
             try
             {
-                // Sends the control's display text, not the checked state, converted to noOfBytes
+                // Sends the combined bits of the checked items, converted to noOfBytes
                 // bytes.
-                ResponseStatus cmdStatus = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray(this.Text, noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                byte flags = 0;
+                foreach (KeyValuePair<BitSetting, string> item in CheckedItems)
+                    flags |= (byte)item.Key;
+                ResponseStatus cmdStatus = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray(flags.ToString(), noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
                 if (cmdStatus == ResponseStatus.OK)
                 {
                     string regValue = ResponseFactory.ProcessFlashRegisterResponse(Connection.Transmitter.Port.tcpMessage, noOfBytes);
