@@ -75,8 +75,8 @@ namespace CommunicationCommonLibrary.Registers
                 {
                     // Register values arrive as decimal or "0x"-prefixed strings. Only the low
                     // byte is kept before it is cast to BitSetting; for example "0x102" parses as
-                    // 102 and truncates to 102.
-                    this.SelectedValue = (BitSetting)(Byte)uint.Parse(paramValue.Replace("0x", "")); //PCGUI-2302
+                    // 258 and truncates to 2.
+                    this.SelectedValue = (BitSetting)(Byte)(paramValue.StartsWith("0x") ? Convert.ToUInt32(paramValue.Substring(2), 16) : uint.Parse(paramValue)); //PCGUI-2302
                 }
                 else
                 {
