@@ -194,9 +194,9 @@ namespace CommunicationCommonLibrary.Registers
             try
             {
                 ResponseStatus writesFlashRegisterResponseStatus;
-                // An empty Text means the field is blank, and blank is written back as the 65535
-                // sentinel.
-                if (this.Text == "")
+                // An empty or whitespace-only Text means the field is blank, and blank is written
+                // back as the 65535 sentinel.
+                if (this.Text.Trim() == "")
                 {
                     writesFlashRegisterResponseStatus = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), 
                         regAddress, noOfBytes, CommandTimeout.CMD_ALL);
