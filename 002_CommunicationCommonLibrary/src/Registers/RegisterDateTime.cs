@@ -37,7 +37,7 @@ namespace CommunicationCommonLibrary.Registers
 
             // A Custom format is needed before CustomFormat takes effect; "hh" with "tt" gives a
             // 12-hour clock with an AM/PM marker.
-            this.CustomFormat = shortDatePattern + " hh:mm:ss tt";
+            this.CustomFormat = shortDatePattern + (string.IsNullOrEmpty(myDTFI.AMDesignator) || string.IsNullOrEmpty(myDTFI.PMDesignator) ? " HH:mm:ss" : " hh:mm:ss tt");
             this.ShowUpDown = true;
             Anchor = (System.Windows.Forms.AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left;
 
@@ -62,7 +62,7 @@ namespace CommunicationCommonLibrary.Registers
 
                 Format = DateTimePickerFormat.Custom;
 
-                this.CustomFormat = shortDatePattern + " hh:mm:ss tt";
+                this.CustomFormat = shortDatePattern + (string.IsNullOrEmpty(myDTFI.AMDesignator) || string.IsNullOrEmpty(myDTFI.PMDesignator) ? " HH:mm:ss" : " hh:mm:ss tt");
         }
 
         #region IRegisterControl Members
@@ -122,7 +122,7 @@ namespace CommunicationCommonLibrary.Registers
 
                     Format = DateTimePickerFormat.Custom;
 
-                    CustomFormat = shortDatePattern + " hh:mm:ss tt";
+                    CustomFormat = shortDatePattern + (string.IsNullOrEmpty(myDTFI.AMDesignator) || string.IsNullOrEmpty(myDTFI.PMDesignator) ? " HH:mm:ss" : " hh:mm:ss tt");
 
                     // paramValue must parse under the current culture's date format; if it does
                     // not, the exception is caught and false is returned.
@@ -191,7 +191,7 @@ namespace CommunicationCommonLibrary.Registers
 
                         Format = DateTimePickerFormat.Custom;
 
-                        this.CustomFormat = shortDatePattern + " hh:mm:ss tt";
+                        this.CustomFormat = shortDatePattern + (string.IsNullOrEmpty(myDTFI.AMDesignator) || string.IsNullOrEmpty(myDTFI.PMDesignator) ? " HH:mm:ss" : " hh:mm:ss tt");
 
                         Value = localDateTime;
 
@@ -260,8 +260,12 @@ namespace CommunicationCommonLibrary.Registers
                 // Write Time
                 //
                 string regAddressNextString = (Convert.ToUInt32(regAddress, 16) + 2).ToString("x").PadLeft(4, '0');
-                // Only the status of this second write is checked, so a failure of the date write
-                // alone is not reported.
+                // A failed date write is reported before the time write is attempted.
+                if (responseStatus != ResponseStatus.OK)
+                {
+                    errorMessage = Util.Helper.GetReaderErrorMessage(responseStatus, true);
+                    return false;
+                }
                 responseStatus = QuickCommands.WriteFlashRegisterMemory(timeReg.GetRange(2, 2).ToArray(), regAddressNextString, 2, CommandTimeout.CMD_ALL);
 
                 if (responseStatus == ResponseStatus.OK)
@@ -405,7 +409,7 @@ namespace CommunicationCommonLibrary.Registers
 
                         Format = DateTimePickerFormat.Custom;
 
-                        this.CustomFormat = shortDatePattern + " hh:mm:ss tt";
+                        this.CustomFormat = shortDatePattern + (string.IsNullOrEmpty(myDTFI.AMDesignator) || string.IsNullOrEmpty(myDTFI.PMDesignator) ? " HH:mm:ss" : " hh:mm:ss tt");
 
                         Value = localDateTime;
 
