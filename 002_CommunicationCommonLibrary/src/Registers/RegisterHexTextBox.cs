@@ -46,18 +46,16 @@ namespace CommunicationCommonLibrary.Registers
                     switch (noOfBytes)
                     {
                         case 2:
-                            // The displayed digits come from the byte order BitConverter produces,
-                            // which is little-endian on Windows, with leading characters cut off.
-                            // For a value of 1, GetBytes gives 01 00 00 00; if BytesToString
-                            // renders two hex characters per byte, Substring(4) leaves the last
-                            // two bytes.
-                            this.Text = "0x" + Helper.BytesToString(BitConverter.GetBytes(number)).Substring(4);  // Remove extra bytes. 
+                            // The displayed digits are the number formatted as hex, most significant
+                            // digit first, padded to two hex characters per byte.
+                            // For a value of 1, this gives 0001.
+                            this.Text = "0x" + number.ToString("X4");  // Two bytes. 
                             break;
                         case 3:
-                            this.Text = "0x" + Helper.BytesToString(BitConverter.GetBytes(number)).Substring(2);   // Remove extra bytes
+                            this.Text = "0x" + number.ToString("X6");   // Three bytes
                             break;
                         default:
-                            this.Text = "0x" + Helper.BytesToString(BitConverter.GetBytes(number)).Substring(2);
+                            this.Text = "0x" + number.ToString("X8");
                             break;                        
                     }
                 }
