@@ -38,9 +38,8 @@ namespace CommunicationCommonLibrary.Registers
             else
             {
                 // Rounds the entry to one decimal place and writes it back, so 2.56 becomes "2.6"
-                // and 7 becomes "7"; the "00.0" pattern's leading zero is dropped by the float
-                // round trip.
-                Text = Convert.ToString(Convert.ToSingle(String.Format("{0:00.0}", t_Result)));
+                // and 7 becomes "7".
+                Text = Convert.ToString(decimal.Round(t_Result, 1, MidpointRounding.AwayFromZero));
                 return true;
             }
 		}
