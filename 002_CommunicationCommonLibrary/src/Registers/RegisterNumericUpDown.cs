@@ -38,6 +38,13 @@ namespace CommunicationCommonLibrary.Registers
         {
             errorMessage = "";
 
+            decimal enteredValue;
+            if (!decimal.TryParse(Text, out enteredValue))
+            {
+                errorMessage = "Value of field is not a valid number";
+                return false;
+            }
+
             //
             // Check that the value is with the valid range
             //
