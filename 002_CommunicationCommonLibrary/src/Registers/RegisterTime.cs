@@ -173,14 +173,21 @@ namespace CommunicationCommonLibrary.Registers
             try
             {
                 ResponseStatus writesFlashRegisterResponseStatus;
-                // Value is always set on a picker, so there is no blank-to-sentinel path here. A
-                // blanked field writes whatever time the picker still holds.
+                // Value is always set on a picker, so a blanked field (single-space format) is
+                // detected by its format and stores the no-time sentinel.
+                if (this.CustomFormat == " ")
+                {
+                    writesFlashRegisterResponseStatus = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
+                else
+                {
                 DateTime uniDateTime = this.Value;
                 // Only the UTC time of day is kept, so the stored time differs from the shown one
                 // by the local UTC offset.
                 uniDateTime = uniDateTime.ToUniversalTime();
                 TimeField timeField = new TimeField(uniDateTime.ToString("HH:mm:ss"), CommandFieldType.TimeField);
                 writesFlashRegisterResponseStatus = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
 
                 if (writesFlashRegisterResponseStatus == ResponseStatus.OK)
                 {
