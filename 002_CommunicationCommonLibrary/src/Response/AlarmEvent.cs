@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommunicationCommonLibrary.Util;
 
 namespace CommunicationCommonLibrary.Response
@@ -113,10 +114,10 @@ namespace CommunicationCommonLibrary.Response
                     GlucoseValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.GlucoseValue));
 
                     // The rate is signed, in tenths: -25 is shown as "-2.5" and 13 as "1.3".
-                    // ToString uses the current culture's decimal separator.
+                    // ToString uses the invariant culture's decimal separator.
                     Int16 intGlucoseRateValue = BitConverter.ToInt16(eventBytes.ToArray(), Offset.GlucoseRateValue);
                     float rate = (Convert.ToSingle(intGlucoseRateValue) / 10);
-                    GlucoseRateValue = rate.ToString("0.0");
+                    GlucoseRateValue = rate.ToString("0.0", CultureInfo.InvariantCulture);
 
                     AlertThreshold = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AlertThreshold));
                 }
