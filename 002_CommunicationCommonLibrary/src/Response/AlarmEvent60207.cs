@@ -153,7 +153,7 @@ namespace CommunicationCommonLibrary.Response
                     // The rate is stored in signed tenths. For example, -25 is shown as -2.5.
                     var realGlucoseRate = Convert.ToSingle(glucoseRate) / 10;
 
-                    GlucoseRateValue = realGlucoseRate.ToString("0.0");
+                    GlucoseRateValue = realGlucoseRate.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
 
                     AlertThreshold = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AlertThreshold));
                 }
