@@ -110,12 +110,12 @@ namespace CommunicationCommonLibrary.Response
                         UInt16 signalStrength2 = BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AdditionalInfo + 2);
                         UInt16 diagBytes = BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AdditionalInfo + 4);
                         UInt16 contFaults = BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AdditionalInfo + 6);
-                        // Each of the four 16-bit words is tested only at bit 11 (0x800). A word
-                        // of 0x0800 sets its flag, while 0x07FF does not.
-                        int contFaultsBit11 = (signalStrength1 & 0x800);
-                        int contFaultsBit12 = (signalStrength2 & 0x800);
-                        int contFaultsBit13 = (diagBytes & 0x800);
-                        int contFaultsBit14 = (contFaults & 0x800);
+                        // Bits 11 to 14 of the fault word are tested. A word of 0x0800 sets the
+                        // first flag, while 0x07FF sets none.
+                        int contFaultsBit11 = (contFaults & 0x800);
+                        int contFaultsBit12 = (contFaults & 0x1000);
+                        int contFaultsBit13 = (contFaults & 0x2000);
+                        int contFaultsBit14 = (contFaults & 0x4000);
                         // Flag names are joined with "/", so all four set gives "Temperature/Sign
                         // On/Ref On/LED Volt".
                         if (contFaultsBit11 != 0)
