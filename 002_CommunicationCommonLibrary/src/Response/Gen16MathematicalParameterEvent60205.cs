@@ -86,8 +86,8 @@ namespace CommunicationCommonLibrary.Response
                     // Indexes 33 and 34 are reached only when the record declares more than 33
                     // values.
                     if (i == 0 || 
-                        i == 22 ||
-                        i == 25 ||
+                        i == 17 ||
+                        i == 19 ||
                         i == 33 ||
                         i == 34)
                     {
