@@ -2,6 +2,7 @@ using CommunicationCommonLibrary.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 namespace CommunicationCommonLibrary.Response
 {
@@ -97,9 +98,9 @@ namespace CommunicationCommonLibrary.Response
                     else
                     {
                         // Every other slot is reinterpreted as an IEEE single. Its text form
-                        // depends on the current culture and could contain a comma, which would
+                        // uses the invariant culture, so it never contains a comma that would
                         // split the CSV field.
-                        mathrecord = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), tempOffset));
+                        mathrecord = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), tempOffset), CultureInfo.InvariantCulture);
                         tempOffset += 4;
                     }
 
