@@ -1,6 +1,7 @@
 using CommunicationCommonLibrary.Util;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CommunicationCommonLibrary.Response
@@ -94,8 +95,8 @@ namespace CommunicationCommonLibrary.Response
                     }
                     else
                     {
-                        // Remaining slots are singles, formatted in the current culture.
-                        mathrecord = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), tempOffset));
+                        // Remaining slots are singles, formatted in the invariant culture.
+                        mathrecord = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), tempOffset), CultureInfo.InvariantCulture);
                         tempOffset += 4;
                     }
 
