@@ -1,6 +1,7 @@
 using CommunicationCommonLibrary.Util;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CommunicationCommonLibrary.Response
@@ -84,7 +85,7 @@ namespace CommunicationCommonLibrary.Response
                     }
                     else
                     {
-                        mathrecord = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), temp_offset));
+                        mathrecord = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), temp_offset), CultureInfo.InvariantCulture);
                     }
 
                     MathParams.Add(mathrecord);
