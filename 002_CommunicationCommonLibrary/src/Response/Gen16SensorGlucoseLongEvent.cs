@@ -126,15 +126,14 @@ namespace CommunicationCommonLibrary.Response
                 // Signed tenths. For example, a raw value of -25 gives -2.5, which is shown as
                 // "-2.50".
                 var ftrendValue = BitConverter.ToInt16(eventBytes.ToArray(), Offset.TrendValue) / 10.0f;
-                TrendValue = string.Format("{0:f2}", ftrendValue);
+                TrendValue = string.Format(culture, "{0:f2}", ftrendValue);
 
                 GlucoseValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.GlucoseValue));
 
                 for (int i = 0; i < NUM_OF_ALGO_PARAMETER; i++)
                 {
-                    // Each parameter is a 4-byte float, converted with the current culture's
-                    // number format rather than en-US.
-                    string AlgoParameter = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AlgoParameters + i * ALGO_PARAMETER_EACH_SIZE));
+                    // Each parameter is a 4-byte float, converted with the en-US number format.
+                    string AlgoParameter = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AlgoParameters + i * ALGO_PARAMETER_EACH_SIZE), culture);
                     AlgoParameters.Add(AlgoParameter);
                 }
                 AccelerometerValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AccelerometerValue));
@@ -239,7 +238,7 @@ namespace CommunicationCommonLibrary.Response
                 csvLine += Led0to255 + ",";
                 csvLine += TrendValue + ",";
                 csvLine += CommonSensorGlucose.GetMultiPurposeAccelerometerField(CommunicationCommonLibrary.Util.Helper.ToByteArray(AccelerometerValue,2)) + ",";
-                csvLine += Convert.ToString(AccelerometerTemperature) + ",";
+                csvLine += Convert.ToString(AccelerometerTemperature, CultureInfo.InvariantCulture) + ",";
                 AlgoParameters.ForEach(x => { csvLine += x + ","; });
                 csvLine += Convert.ToString(GlucoseValue) + ",";
                 csvLine += "mg/dL,";
