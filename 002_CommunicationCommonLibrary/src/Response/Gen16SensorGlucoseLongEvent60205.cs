@@ -86,23 +86,23 @@ namespace CommunicationCommonLibrary.Response
 
                 // The trend is a signed tenth-unit value, so a raw -25 becomes "-2.50".
                 float f = BitConverter.ToInt16(eventBytes.ToArray(), Offset.TrendValue) / 10f;
-                TrendValue = string.Format("{0:f2}", f);
+                TrendValue = string.Format(CultureInfo.InvariantCulture, "{0:f2}", f);
 
                 GlucoseValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.GlucoseValue));
 
-                MddmISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmISFGlucose));
-                MddmBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBloodGlucose));
-                MddmUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmUnaltaredBloodGlucose));
-                MddmDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmDiffusionTime));
-                RatioISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioISFGlucose));
-                RatioBGValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGValue));
-                RatioUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioUnaltaredBloodGlucose));
-                RatioDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioDiffusionTime));
-                MEPValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPValue));
-                MEPReferenceChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPReferenceChannelInstability));
-                MEPDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPDrift));
-                MEPLowReferenceValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPLowReferenceValue));
-                MEPSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPSpike));
+                MddmISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmISFGlucose), CultureInfo.InvariantCulture);
+                MddmBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBloodGlucose), CultureInfo.InvariantCulture);
+                MddmUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmUnaltaredBloodGlucose), CultureInfo.InvariantCulture);
+                MddmDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmDiffusionTime), CultureInfo.InvariantCulture);
+                RatioISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioISFGlucose), CultureInfo.InvariantCulture);
+                RatioBGValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGValue), CultureInfo.InvariantCulture);
+                RatioUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioUnaltaredBloodGlucose), CultureInfo.InvariantCulture);
+                RatioDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioDiffusionTime), CultureInfo.InvariantCulture);
+                MEPValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPValue), CultureInfo.InvariantCulture);
+                MEPReferenceChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPReferenceChannelInstability), CultureInfo.InvariantCulture);
+                MEPDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPDrift), CultureInfo.InvariantCulture);
+                MEPLowReferenceValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPLowReferenceValue), CultureInfo.InvariantCulture);
+                MEPSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPSpike), CultureInfo.InvariantCulture);
                 AccelerometerValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AccelerometerValue));
                 
                 //Computation: AccelerometerTemperature [degree Celsius] = 24 [degree Celsius] + 0.5 * accelerometer temperature [LSB]
@@ -255,7 +255,7 @@ namespace CommunicationCommonLibrary.Response
                 // AccelY and AccelZ columns.
                 csvLine += Common.CommonSensorGlucose.Gen16ExGetMultiPurposeAccelerometerField(Util.Helper.ToByteArray(AccelerometerValue, 2)) + ",";
 
-                csvLine += Convert.ToString(AccelerometerTemperature) + ",";
+                csvLine += Convert.ToString(AccelerometerTemperature, CultureInfo.InvariantCulture) + ",";
                 csvLine += MddmISFGlucose + ",";
                 csvLine += MddmBloodGlucose + ",";
                 csvLine += MddmUnaltaredBloodGlucose + ",";
