@@ -239,7 +239,7 @@ namespace CommunicationCommonLibrary.Response
                 // A raw trend of -15 becomes -1.5 and is written as "-1.50".
                 float temptrendValue = Convert.ToSingle(TrendValue) / 10;
 
-                csvLine = csvLine + string.Format("{0:f2}", temptrendValue) + ",";
+                csvLine = csvLine + string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:f2}", temptrendValue) + ",";
                 // An all-ones sensor ID is written as N/A.
                 if (Convert.ToUInt32(SensorID) == 0xFFFFFFFF)
                 {
