@@ -2,6 +2,7 @@ namespace CommunicationCommonLibrary.Response
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
 
     using CommunicationCommonLibrary.Common;
     using CommunicationCommonLibrary.Util;
@@ -172,142 +173,142 @@ namespace CommunicationCommonLibrary.Response
                 // gives 23, and 0x04 gives 26.
                 this.AccelerometerTemperature = 24 + (0.5 * (sbyte)eventBytes.ToArray()[GlucoseAlgoEvent60400.Offset.AccelerometerTemperature]);
                 // All values from here on are 4-byte floats in the machine's byte order. They are
-                // turned into text with Convert.ToString, so the decimal separator follows the
-                // current culture.
+                // turned into text with the invariant culture, so the decimal separator is always
+                // a period.
                 this.GlucoseWithSuspFS =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.GlucoseWithSuspFS));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.GlucoseWithSuspFS), CultureInfo.InvariantCulture);
                 this.GlucoseWithoutSuspFS =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.GlucoseWithoutSuspFS));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.GlucoseWithoutSuspFS), CultureInfo.InvariantCulture);
                 this.Temperature =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.Temperature));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.Temperature), CultureInfo.InvariantCulture);
                 this.RefTemperature =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.RefTemperature));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.RefTemperature), CultureInfo.InvariantCulture);
                 this.DualGainW1 =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.DualGainW1));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.DualGainW1), CultureInfo.InvariantCulture);
                 this.SigOnOff_nA =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.SigOnOff_nA));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.SigOnOff_nA), CultureInfo.InvariantCulture);
 
                 /*optional info*/
                 this.S1_1PGC_OpacityMF1Predicted =
                     Convert.ToString(
                         BitConverter.ToSingle(
                             eventBytes.ToArray(),
-                            GlucoseAlgoEvent60400.Offset.S1_1PGC_OpacityMF1Predicted));
+                            GlucoseAlgoEvent60400.Offset.S1_1PGC_OpacityMF1Predicted), CultureInfo.InvariantCulture);
                 this.S1_SGC_sminest =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_SGC_sminest));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_SGC_sminest), CultureInfo.InvariantCulture);
                 this.S1_SGC_smaxest =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_SGC_smaxest));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_SGC_smaxest), CultureInfo.InvariantCulture);
                 this.S1_ISF_Glucose =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_ISF_Glucose));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_ISF_Glucose), CultureInfo.InvariantCulture);
                 this.S1_UnalteredBloodGlucose =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_UnalteredBloodGlucose));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_UnalteredBloodGlucose), CultureInfo.InvariantCulture);
                 this.S1_DiffusionTimeSec =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_DiffusionTimeSec));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_DiffusionTimeSec), CultureInfo.InvariantCulture);
                 this.S1_BloodGlucoseBeforeDenoising =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_BloodGlucoseBeforeDenoising));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_BloodGlucoseBeforeDenoising), CultureInfo.InvariantCulture);
                 this.S1_TrendBeforeDenoising =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_TrendBeforeDenoising));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_TrendBeforeDenoising), CultureInfo.InvariantCulture);
                 this.S1_BloodGlucoseOriginal =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_BloodGlucoseOriginal));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_BloodGlucoseOriginal), CultureInfo.InvariantCulture);
                 this.S1_BloodGlucose =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_BloodGlucose));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S1_BloodGlucose), CultureInfo.InvariantCulture);
                 this.S2_2PGC_NMopPredicted =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_2PGC_NMopPredicted));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_2PGC_NMopPredicted), CultureInfo.InvariantCulture);
                 this.S2_2PGC_MopPredicted =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_2PGC_MopPredicted));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_2PGC_MopPredicted), CultureInfo.InvariantCulture);
                 this.S2_ISF_Glucose =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_ISF_Glucose));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_ISF_Glucose), CultureInfo.InvariantCulture);
                 this.S2_UnalteredBloodGlucose =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_UnalteredBloodGlucose));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_UnalteredBloodGlucose), CultureInfo.InvariantCulture);
                 this.S2_DiffusionTimeSec =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_DiffusionTimeSec));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_DiffusionTimeSec), CultureInfo.InvariantCulture);
                 this.S2_BloodGlucoseBeforeDenoising =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_BloodGlucoseBeforeDenoising));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_BloodGlucoseBeforeDenoising), CultureInfo.InvariantCulture);
                 this.S2_TrendBeforeDenoising =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_TrendBeforeDenoising));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_TrendBeforeDenoising), CultureInfo.InvariantCulture);
                 this.S2_BloodGlucoseOriginal =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_BloodGlucoseOriginal));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_BloodGlucoseOriginal), CultureInfo.InvariantCulture);
                 this.S2_BloodGlucose =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_BloodGlucose));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.S2_BloodGlucose), CultureInfo.InvariantCulture);
                 this.MepSpike =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.MepSpike));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.MepSpike), CultureInfo.InvariantCulture);
                 this.MepLowRef =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.MepLowRef));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.MepLowRef), CultureInfo.InvariantCulture);
                 this.MepDrift =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.MepDrift));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.MepDrift), CultureInfo.InvariantCulture);
                 this.MepRefChannelInstability =
                     Convert.ToString(
                         BitConverter.ToSingle(
                             eventBytes.ToArray(),
-                            GlucoseAlgoEvent60400.Offset.MepRefChannelInstability));
+                            GlucoseAlgoEvent60400.Offset.MepRefChannelInstability), CultureInfo.InvariantCulture);
                 this.Mep =
                     Convert.ToString(
                         BitConverter.ToSingle(
-                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.Mep));
+                            eventBytes.ToArray(), GlucoseAlgoEvent60400.Offset.Mep), CultureInfo.InvariantCulture);
                 this.BloodGlucoseTrendValue =
                     Convert.ToString(
                         BitConverter.ToSingle(
                             eventBytes.ToArray(),
-                            GlucoseAlgoEvent60400.Offset.BloodGlucoseTrendValue));
+                            GlucoseAlgoEvent60400.Offset.BloodGlucoseTrendValue), CultureInfo.InvariantCulture);
                 this.BloodGlucoseTrendValueRSquare =
                     Convert.ToString(
                         BitConverter.ToSingle(
                             eventBytes.ToArray(),
-                            GlucoseAlgoEvent60400.Offset.BloodGlucoseTrendValueRSquare));
+                            GlucoseAlgoEvent60400.Offset.BloodGlucoseTrendValueRSquare), CultureInfo.InvariantCulture);
                 // This is the last byte of the record, at offset 139.
                 this.SignalQualitFlags =
                     Convert.ToString(
@@ -482,7 +483,7 @@ namespace CommunicationCommonLibrary.Response
                 // accelerometer bytes. They are rebuilt from the stored text.
                 details = details + CommonSensorGlucose.Gen16ExGetMultiPurposeAccelerometerField(
                     Helper.ToByteArray(this.AccelerometerValue, 2)) + ",";
-                details = details + Convert.ToString(this.AccelerometerTemperature) + ",";
+                details = details + Convert.ToString(this.AccelerometerTemperature, CultureInfo.InvariantCulture) + ",";
                 details = details + CommonSensorGlucose.Gen16ExGetTrend(
                     Helper.ToByteArray(this.AccelerometerValue, 2)) + ",";
                 details = details + this.GlucoseWithSuspFS + ",";
