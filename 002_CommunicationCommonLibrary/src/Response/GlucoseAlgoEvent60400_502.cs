@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommunicationCommonLibrary.Common;
 using CommunicationCommonLibrary.Util;
 
@@ -195,34 +196,34 @@ namespace CommunicationCommonLibrary.Response
 
                 // Read as signed, unlike the unsigned accelerometer value before it.
                 this.STMTemperature = Convert.ToString(BitConverter.ToInt16(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.STMTemperature));
-                this.GlucoseWithSuspFS = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.GlucoseWithSuspFS));
-                this.GlucoseWithoutSuspFS = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.GlucoseWithoutSuspFS));
-                this.Temperature = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.Temperature));
-                this.RefTemperature = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.RefTemperature));
-                this.DualGainW1 = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.DualGainW1));
-                this.SigOnOff_nA = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.SigOnOff_nA));
-                this.S1_1PGC_OpacityMF1Predicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_1PGC_OpacityMF1Predicted));
-                this.S1_SGC_sminest = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_SGC_sminest));
-                this.S1_SGC_smaxest = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_SGC_smaxest));
-                this.S1_ISF_Glucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_ISF_Glucose));
-                this.S1_UnalteredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_UnalteredBloodGlucose));
-                this.S1_DiffusionTimeSec = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_DiffusionTimeSec));
-                this.S1_BloodGlucoseOriginal = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_BloodGlucoseOriginal));
-                this.S1_BloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_BloodGlucose));
-                this.S2_2PGC_NMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_2PGC_NMopPredicted));
-                this.S2_2PGC_MopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_2PGC_MopPredicted));
-                this.S2_ISF_Glucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_ISF_Glucose));
-                this.S2_UnalteredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_UnalteredBloodGlucose));
-                this.S2_DiffusionTimeSec = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_DiffusionTimeSec));
-                this.S2_BloodGlucoseOriginal = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_BloodGlucoseOriginal));
-                this.S2_BloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_BloodGlucose));
-                this.MepSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepSpike));
-                this.MepLowRef = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepLowRef));
-                this.MepDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepDrift));
-                this.MepRefChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepRefChannelInstability));
-                this.Mep = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.Mep));
-                this.BloodGlucoseTrendValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.BloodGlucoseTrendValue));
-                this.BloodGlucoseTrendValueRSquare = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.BloodGlucoseTrendValueRSquare));
+                this.GlucoseWithSuspFS = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.GlucoseWithSuspFS), CultureInfo.InvariantCulture);
+                this.GlucoseWithoutSuspFS = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.GlucoseWithoutSuspFS), CultureInfo.InvariantCulture);
+                this.Temperature = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.Temperature), CultureInfo.InvariantCulture);
+                this.RefTemperature = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.RefTemperature), CultureInfo.InvariantCulture);
+                this.DualGainW1 = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.DualGainW1), CultureInfo.InvariantCulture);
+                this.SigOnOff_nA = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.SigOnOff_nA), CultureInfo.InvariantCulture);
+                this.S1_1PGC_OpacityMF1Predicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_1PGC_OpacityMF1Predicted), CultureInfo.InvariantCulture);
+                this.S1_SGC_sminest = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_SGC_sminest), CultureInfo.InvariantCulture);
+                this.S1_SGC_smaxest = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_SGC_smaxest), CultureInfo.InvariantCulture);
+                this.S1_ISF_Glucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_ISF_Glucose), CultureInfo.InvariantCulture);
+                this.S1_UnalteredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_UnalteredBloodGlucose), CultureInfo.InvariantCulture);
+                this.S1_DiffusionTimeSec = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_DiffusionTimeSec), CultureInfo.InvariantCulture);
+                this.S1_BloodGlucoseOriginal = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_BloodGlucoseOriginal), CultureInfo.InvariantCulture);
+                this.S1_BloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S1_BloodGlucose), CultureInfo.InvariantCulture);
+                this.S2_2PGC_NMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_2PGC_NMopPredicted), CultureInfo.InvariantCulture);
+                this.S2_2PGC_MopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_2PGC_MopPredicted), CultureInfo.InvariantCulture);
+                this.S2_ISF_Glucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_ISF_Glucose), CultureInfo.InvariantCulture);
+                this.S2_UnalteredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_UnalteredBloodGlucose), CultureInfo.InvariantCulture);
+                this.S2_DiffusionTimeSec = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_DiffusionTimeSec), CultureInfo.InvariantCulture);
+                this.S2_BloodGlucoseOriginal = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_BloodGlucoseOriginal), CultureInfo.InvariantCulture);
+                this.S2_BloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.S2_BloodGlucose), CultureInfo.InvariantCulture);
+                this.MepSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepSpike), CultureInfo.InvariantCulture);
+                this.MepLowRef = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepLowRef), CultureInfo.InvariantCulture);
+                this.MepDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepDrift), CultureInfo.InvariantCulture);
+                this.MepRefChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.MepRefChannelInstability), CultureInfo.InvariantCulture);
+                this.Mep = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.Mep), CultureInfo.InvariantCulture);
+                this.BloodGlucoseTrendValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.BloodGlucoseTrendValue), CultureInfo.InvariantCulture);
+                this.BloodGlucoseTrendValueRSquare = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), GlucoseAlgoEvent60400_502.Offset.BloodGlucoseTrendValueRSquare), CultureInfo.InvariantCulture);
                 // The flags byte is stored as its decimal text, for example "5". GetCSVLine parses
                 // it back into a byte.
                 this.SignalQualitFlags = Convert.ToString(eventBytes.ToArray()[GlucoseAlgoEvent60400_502.Offset.SignalQualitFlags]);
@@ -338,7 +339,7 @@ namespace CommunicationCommonLibrary.Response
                 // same bytes. Those two calls fill the Drift through AccelZ columns and the Trend
                 // Direction column, with AccelTemp between them.
                 line += (CommonSensorGlucose.Gen16ExGetMultiPurposeAccelerometerField(Helper.ToByteArray(this.AccelerometerValue, 2)) + ",");
-                line += (Convert.ToString(this.AccelerometerTemperature) + ",");
+                line += (Convert.ToString(this.AccelerometerTemperature, CultureInfo.InvariantCulture) + ",");
                 line += (CommonSensorGlucose.Gen16ExGetTrend(Helper.ToByteArray(this.AccelerometerValue, 2)) + ",");
                 line += (this.GlucoseWithSuspFS + ",");
                 line += (this.GlucoseWithoutSuspFS + ",");
