@@ -177,9 +177,9 @@ namespace CommunicationCommonLibrary.Response
                 csvLine += EventTime;
                 for (int x = 0; x < NoOfParameter; x++)
                 {
-                    // Floats use the current culture's ToString, so a decimal comma would split a
+                    // Floats use the invariant culture's ToString, so a decimal comma cannot split a
                     // value into two CSV fields.
-                    csvLine = csvLine + "," + MathParams[x].ToString();
+                    csvLine = csvLine + "," + MathParams[x].ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
                 csvLine = csvLine + "," + GetRecordNumber();
             }
