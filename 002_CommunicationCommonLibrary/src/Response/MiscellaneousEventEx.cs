@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Util;
 using CommunicationCommonLibrary.Util.Extensions;
@@ -350,12 +351,12 @@ namespace CommunicationCommonLibrary.Response
                         {
                             UInt16 previousinfoUint16 = eventBytes[Offset.AdditionalInfo + 1];
                             float previousInfoFloat = Convert.ToSingle(previousinfoUint16) / 10.0f;
-                            // ToString("0.0") uses the current culture, so the decimal mark may be
-                            // a comma. That comma would then split the CSV field.
-                            previousInfo = previousInfoFloat.ToString("0.0");
+                            // ToString("0.0") uses the invariant culture, so the decimal mark is
+                            // always a dot and never splits the CSV field.
+                            previousInfo = previousInfoFloat.ToString("0.0", CultureInfo.InvariantCulture);
                             UInt16 currentinfoUint16 = eventBytes[Offset.AdditionalInfo + 2];
                             float currentInfoFloat = Convert.ToSingle(currentinfoUint16) / 10.0f;
-                            currentInfo = currentInfoFloat.ToString("0.0");
+                            currentInfo = currentInfoFloat.ToString("0.0", CultureInfo.InvariantCulture);
 
                             remainingInfo = Helper.FormatBytesToString(eventBytes.GetRange(Offset.AdditionalInfo + 3, Size.AdditionalInfo - 3).ToArray(), ' ');
                             retValue = previousInfo + "," + currentInfo + "," + Convert.ToString(eventBytes[Offset.AdditionalInfo]) + "," + remainingInfo;
@@ -682,10 +683,10 @@ namespace CommunicationCommonLibrary.Response
                     case 55:
                         {
                             previousInfo = "Subtype: " + getMEPSubtype(Convert.ToString(eventBytes[Offset.AdditionalInfo]));
-                            // The float starts at the unaligned offset +1. Its text depends on the
-                            // current culture. Convert.ToString never returns null for a float, so
+                            // The float starts at the unaligned offset +1. Its text uses the
+                            // invariant culture. Convert.ToString never returns null for a float, so
                             // the ?? fallback never applies.
-                            currentInfo = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AdditionalInfo + 1)) ?? "";
+                            currentInfo = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AdditionalInfo + 1), CultureInfo.InvariantCulture) ?? "";
                             remainingInfo = Helper.FormatBytesToString(eventBytes.GetRange(Offset.AdditionalInfo + 5, Size.AdditionalInfo - 5).ToArray(), ' ');
                             // Type 55 adds a fifth column holding all 8 raw bytes, one column more
                             // than the header declares.
@@ -695,12 +696,12 @@ namespace CommunicationCommonLibrary.Response
                     case 76:
                         {
                             previousInfo = "";
-                            // Two 32-bit floats fill all 8 bytes. Only two columns are written, so
-                            // this line is shorter than the header.
-                            currentInfo = "Threshold = " + Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AdditionalInfo));
-                            currentInfo += " Value = " + Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AdditionalInfo + 4));
+                            // Two 32-bit floats fill all 8 bytes. The Other and Remaining columns
+                            // are left empty.
+                            currentInfo = "Threshold = " + Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AdditionalInfo), CultureInfo.InvariantCulture);
+                            currentInfo += " Value = " + Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.AdditionalInfo + 4), CultureInfo.InvariantCulture);
                             remainingInfo = "";
-                            retValue = previousInfo + "," + currentInfo;
+                            retValue = previousInfo + "," + currentInfo + ",," + remainingInfo;
                         }
                         break;
                     default:
