@@ -117,7 +117,8 @@ namespace CommunicationCommonLibrary.Response
 				_RecordNo = Convert.ToString(BitConverter.ToUInt16(record_no.ToArray(), 0));
 				// The event type is a single byte, read at offset 10 or 6 depending on the
 				// counter.
-				_EventType = (EventType)eventBytes.ToArray()[Offset._EventType];
+				bool hasGlobalCounter = (fwFullVersion >= 70001 || fwFullVersion == 60205) || fwFullVersion >= 60207;
+				_EventType = (EventType)eventBytes.ToArray()[hasGlobalCounter ? Offset._GlobalCounter + sizeof(uint) : Offset._GlobalCounter];
                 _DateEvent = DateUtil.SensorDateToDisplayDate(BitConverter.ToUInt16(eventBytes.ToArray(), Offset._DateEvent));
                 _TimeEvent = DateUtil.SensorTimeToDisplayTime(BitConverter.ToUInt16(eventBytes.ToArray(), Offset._TimeEvent));
 
