@@ -138,8 +138,8 @@ namespace CommunicationCommonLibrary.Response
         /// <param name="noOfBytes"></param>
         public static string ProcessFlashRegisterResponse(TCPMessage tcpMessage, int noOfBytes)
         {
-            // Takes the ID from the tcpMessage argument, but the typed responses below are built
-            // from the port's last message.
+            // Takes the ID from the tcpMessage argument, and the typed responses below are built
+            // from the same message.
             ResponseID responseID;
             ResponseBase responseBase = new ResponseBase(tcpMessage);
             responseID = responseBase.responseHeader.ResponseID;
@@ -155,21 +155,21 @@ namespace CommunicationCommonLibrary.Response
                     switch (noOfBytes)
                     {
                         case 1:
-                            ReadSingleByteSerialFlashRegisterResponse respSingleByte = new ReadSingleByteSerialFlashRegisterResponse(new TCPMessage(Transmitter.Port.tcpMessage));
+                            ReadSingleByteSerialFlashRegisterResponse respSingleByte = new ReadSingleByteSerialFlashRegisterResponse(tcpMessage);
                             strRespMessage = Convert.ToString(respSingleByte.RegValue);
                             break;
                         case 2:
-                            ReadTwoByteSerialFlashRegisterResponse respTwoByte = new ReadTwoByteSerialFlashRegisterResponse(new TCPMessage(Transmitter.Port.tcpMessage));
+                            ReadTwoByteSerialFlashRegisterResponse respTwoByte = new ReadTwoByteSerialFlashRegisterResponse(tcpMessage);
                             strRespMessage = Convert.ToString(respTwoByte.RegValue);
                             break;
                         case 4:
-                            ReadFourByteSerialFlashRegisterResponse respFourByte = new ReadFourByteSerialFlashRegisterResponse(new TCPMessage(Transmitter.Port.tcpMessage));
+                            ReadFourByteSerialFlashRegisterResponse respFourByte = new ReadFourByteSerialFlashRegisterResponse(tcpMessage);
                             strRespMessage = Convert.ToString(respFourByte.RegValue);
                             break;
                         default:
                             // Widths other than 1, 2 or 4 are read as a byte string and shown as
                             // ASCII.
-                            ReadNByteSerialFlashRegisterResponse respNbyte = new ReadNByteSerialFlashRegisterResponse(new TCPMessage(Transmitter.Port.tcpMessage));
+                            ReadNByteSerialFlashRegisterResponse respNbyte = new ReadNByteSerialFlashRegisterResponse(tcpMessage);
                             strRespMessage = Helper.BytesToASCII(respNbyte.RegValue);
                             break;
                     }
@@ -181,15 +181,15 @@ namespace CommunicationCommonLibrary.Response
                     switch (noOfBytes)
                     {
                         case 1:
-                            WriteSingleByteSerialFlashRegisterResponse respSingleByte = new WriteSingleByteSerialFlashRegisterResponse(new TCPMessage(Transmitter.Port.tcpMessage));
+                            WriteSingleByteSerialFlashRegisterResponse respSingleByte = new WriteSingleByteSerialFlashRegisterResponse(tcpMessage);
                             strRespMessage = Convert.ToString(respSingleByte.RegValue);
                             break;
                         case 2:
-                            WriteTwoByteSerialFlashRegisterResponse respTwoByte = new WriteTwoByteSerialFlashRegisterResponse(new TCPMessage(Transmitter.Port.tcpMessage));
+                            WriteTwoByteSerialFlashRegisterResponse respTwoByte = new WriteTwoByteSerialFlashRegisterResponse(tcpMessage);
                             strRespMessage = Convert.ToString(respTwoByte.RegValue);
                             break;
                         case 4:
-                            WriteFourByteSerialFlashRegisterResponse respFourByte = new WriteFourByteSerialFlashRegisterResponse(new TCPMessage(Transmitter.Port.tcpMessage));
+                            WriteFourByteSerialFlashRegisterResponse respFourByte = new WriteFourByteSerialFlashRegisterResponse(tcpMessage);
                             strRespMessage = Convert.ToString(respFourByte.RegValue);
                             break;
                         // No N-byte write parser exists here, so other widths return an empty
