@@ -234,7 +234,7 @@ namespace CommunicationCommonLibrary.Response
                 // The accelerometer text is turned back into 2 bytes so the shared formatter can
                 // split it into its fields.
                 csvLine += CommonSensorGlucose.GetMultiPurposeAccelerometerField(CommunicationCommonLibrary.Util.Helper.ToByteArray(AccelerometerValue,2)) + ",";
-                csvLine += Convert.ToString(AccelerometerTemperature) + ",";
+                csvLine += Convert.ToString(AccelerometerTemperature, CultureInfo.InvariantCulture) + ",";
                 csvLine += Convert.ToString(GlucoseValue) + ",";
                 csvLine += "mg/dL,";
                 csvLine += GlucoseAlertFlag + ",";
