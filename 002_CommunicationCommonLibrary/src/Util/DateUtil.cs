@@ -153,12 +153,12 @@ namespace CommunicationCommonLibrary.Util
 
                 if (convertToLocal)
                 {
-                    // The bare date is parsed as Unspecified kind, and ToLocalTime treats it as
-                    // UTC, so midnight can move to the previous or next day.
+                    // The bare date is parsed as a local date, so ToLocalTime keeps midnight on
+                    // the same calendar day.
                     if (culture == null) culture = CultureInfo.CreateSpecificCulture("en-US");
 
                     // Convert into local time
-                    sDate = DateTime.Parse(sDate, culture, System.Globalization.DateTimeStyles.None).ToLocalTime().ToString(DATE_FORMAT);
+                    sDate = DateTime.Parse(sDate, culture, System.Globalization.DateTimeStyles.AssumeLocal).ToLocalTime().ToString(DATE_FORMAT);
                 }
 
                 return sDate;
@@ -201,7 +201,7 @@ namespace CommunicationCommonLibrary.Util
                 if (convertToLocal)
                 {
                     // Convert into local time
-                    dtDate = dtSDate.ToLocalTime();
+                    dtDate = DateTime.SpecifyKind(dtSDate, DateTimeKind.Local).ToLocalTime();
                 }
                 else
                 {
@@ -305,11 +305,11 @@ namespace CommunicationCommonLibrary.Util
         {
             IFormatProvider culture = CultureInfo.CreateSpecificCulture("en-US");
             DateTime SystemTime = DateTime.Parse(sGMTDate + " " + sGMTTime, culture, System.Globalization.DateTimeStyles.None);
-            DateTime TempTime = DateTime.Parse(sGMTTime, culture, System.Globalization.DateTimeStyles.None);
+            DateTime TempTime = DateTime.Parse(timeOffset, culture, System.Globalization.DateTimeStyles.None);
             // DateTime is immutable. AddHours and AddMinutes return new values, which are
-            // discarded here, so SystemTime is returned as parsed and timeOffset is never read.
-            SystemTime.AddHours(TempTime.Hour);
-            SystemTime.AddMinutes(TempTime.Minute);
+            // assigned back, so the hours and minutes of timeOffset are applied.
+            SystemTime = SystemTime.AddHours(TempTime.Hour);
+            SystemTime = SystemTime.AddMinutes(TempTime.Minute);
             return SystemTime;
         }
 
