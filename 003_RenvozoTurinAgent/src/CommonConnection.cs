@@ -220,6 +220,8 @@ namespace Renvozo.Turin.Agent
                         /// special case for Raw Sensor Download start
                         ///////////////////////////////////////////////
                         specialDownloadforSensorLog(recordsToDownload);
+                        if (bProgressStatus == ProgressStatus.ERROR)
+                            rStatus = ResponseStatus.INVALID_RESPONSE;
                         ///////////////////////////////////////////////
                         /// special case for Raw Sensor Download end
                         ///////////////////////////////////////////////
@@ -395,8 +397,12 @@ namespace Renvozo.Turin.Agent
 
                     // Drops the first 12 characters of the spaced hex text and keeps 12287
                     // characters, which is 4096 two-digit bytes with 4095 separators. A shorter
-                    // reply makes Substring throw.
-                    fullMessage = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ').Substring(12, 12287);
+                    // reply yields whatever follows the first 12 characters.
+                    string formatted = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ');
+                    if (formatted.Length >= 12 + 12287)
+                        fullMessage = formatted.Substring(12, 12287);
+                    else if (formatted.Length > 12)
+                        fullMessage = formatted.Substring(12);
 
                     return fullMessage;
                 }
