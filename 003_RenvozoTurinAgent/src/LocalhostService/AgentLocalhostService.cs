@@ -257,6 +257,7 @@ namespace Renvozo.Turin.Agent.LocalhostService
         {
             byte b = 0;
             bool exit = false;
+            bufferIndex = 0;
 
             while (!exit && !error)
             {
@@ -269,9 +270,14 @@ namespace Renvozo.Turin.Agent.LocalhostService
                     error = true;
                 }
 
-                // The index grows with no bound check; more than 1024 bytes without a terminating
-                // frame throws IndexOutOfRangeException from this event handler. On a read failure
+                // The index starts at 0 for each frame; a full buffer without a terminating byte
+                // sets the error flag and ends the loop. On a read failure
                 // the last byte is stored again before the loop ends on the error flag.
+                if (bufferIndex >= bufferReceivedBoot.Length)
+                {
+                    error = true;
+                    break;
+                }
                 bufferReceivedBoot[bufferIndex++] = b;
 
                 // A 4 ends the frame only when the run of 5s just before it has even length; an
@@ -870,13 +876,13 @@ namespace Renvozo.Turin.Agent.LocalhostService
         {
             try
             {
-                ConnectToTransmitter();
+                return ConnectToTransmitter();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
             }
-            return true;
+            return false;
 
         }
 
