@@ -122,8 +122,7 @@ namespace Renvozo.Turin.BLL.CSV
         }
         protected void FinishExport()
         {
-            // The length counts characters written, not encoded bytes, so it matches the body only
-            // when every character encodes to a single byte.
+            // The length counts encoded bytes written, so it matches the body in the response encoding.
             HttpContext.Current.Response.AddHeader("Content-Length",
               _lDataLength.ToString(CultureInfo.InvariantCulture));
             HttpContext.Current.Response.Flush();
@@ -149,16 +148,17 @@ namespace Renvozo.Turin.BLL.CSV
         protected void Write(string str)
         {
             // Keeps a running total used later for the Content-Length header.
-            _lDataLength += str.Length;
+            _lDataLength += HttpContext.Current.Response.ContentEncoding.GetByteCount(str);
             HttpContext.Current.Response.Write(str);
         }
         #endregion
         #region public methods
         public bool Export()
         {
+            SqlConnection dbcon = null;
             try
             {
-                SqlConnection dbcon = new SqlConnection(_strConnect);
+                dbcon = new SqlConnection(_strConnect);
                 dbcon.Open();
                 SqlCommand dbcmd = new SqlCommand(_strQuery, dbcon);
                 SqlDataReader rdr = dbcmd.ExecuteReader();
@@ -193,13 +193,18 @@ namespace Renvozo.Turin.BLL.CSV
                     }
                     Write(_strRowTerminator);
                 }
-                // On the success path only the reader is closed; the connection stays open.
+                // On the success path the reader is closed here; the connection is disposed below.
                 rdr.Close();
             }
             catch
             {
                 ClearResponse();
                 return false;
+            }
+            finally
+            {
+                if (dbcon != null)
+                    dbcon.Dispose();
             }
             // Flushing and completing the request ends the response so no page markup follows the
             // CSV data.
