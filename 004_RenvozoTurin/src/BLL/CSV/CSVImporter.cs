@@ -149,12 +149,16 @@ namespace Renvozo.Turin.BLL.CSV
         strQuery = string.Format("SELECT COUNT(*) FROM OPENROWSET (BULK '{0}', FORMATFILE='{1}', FIRSTROW={2}, LASTROW={3}) AS a", QuoteLiteral(_strSourceFile), QuoteLiteral(fmtFile), _uFirstRow, _uLastRow);
       else
         strQuery = string.Format("SELECT COUNT(*) FROM OPENROWSET (BULK '{0}', FORMATFILE='{1}', FIRSTROW={2}) AS a", QuoteLiteral(_strSourceFile), QuoteLiteral(fmtFile), _uFirstRow);
-      SqlConnection dbcon = new SqlConnection(_strConnect);
-      dbcon.Open();
-      SqlCommand dbcmd = new SqlCommand(strQuery, dbcon);
-      SqlDataReader rdr = dbcmd.ExecuteReader();
-      if (rdr.Read())
-        iCount = UInt32.Parse(rdr[0].ToString());
+      using (SqlConnection dbcon = new SqlConnection(_strConnect))
+      {
+        dbcon.Open();
+        SqlCommand dbcmd = new SqlCommand(strQuery, dbcon);
+        using (SqlDataReader rdr = dbcmd.ExecuteReader())
+        {
+          if (rdr.Read())
+            iCount = UInt32.Parse(rdr[0].ToString());
+        }
+      }
       return iCount;
     }
     /// <summary>
@@ -179,12 +183,14 @@ namespace Renvozo.Turin.BLL.CSV
 
     protected bool ExecImport(string strQuery)
     {
-      SqlConnection dbcon = new SqlConnection(_strConnect);
-      dbcon.Open();
-      SqlCommand dbcmd = new SqlCommand(strQuery, dbcon);
-      // ExecuteNonQuery returns the number of inserted rows; the method returns true, and any
-      // error surfaces as an exception instead of false.
-      _uRowsAdded = (UInt32)dbcmd.ExecuteNonQuery();
+      using (SqlConnection dbcon = new SqlConnection(_strConnect))
+      {
+        dbcon.Open();
+        SqlCommand dbcmd = new SqlCommand(strQuery, dbcon);
+        // ExecuteNonQuery returns the number of inserted rows; the method returns true, and any
+        // error surfaces as an exception instead of false.
+        _uRowsAdded = (UInt32)dbcmd.ExecuteNonQuery();
+      }
       return true;
     }
     #endregion
