@@ -109,12 +109,11 @@ namespace Renvozo.Turin.BLL
 
             foreach (TransmitterModel tResult in tResults)
             { 
-               // CodeList is replaced on each pass, so only the last record with a non-empty value
-               // supplies alerts. Earlier records' codes are dropped.
+               // Each record with a non-empty value adds its codes to CodeList.
                if ((tResult.LastCriticalAlarm != "") && (tResult.LastCriticalAlarm != null))
                { 
                  // An empty entry, such as one left by a trailing ';', also fails the parse below.
-                 CodeList = tResult.LastCriticalAlarm.Split(';');
+                 CodeList = (CodeList ?? new string[0]).Concat(tResult.LastCriticalAlarm.Split(';')).ToArray();
                }
             }
 
@@ -224,14 +223,14 @@ namespace Renvozo.Turin.BLL
         {
             EversenseHarmony context = GetContext();
 
-            // Keeps only events at the single latest date among this user's events for devices
-            // other than the current transmitter. Several rows come back when events tie on that
+            // For each device other than the current transmitter, keeps the events at that
+            // device's latest date. Several rows come back when a device's events tie on that
             // date.
             var tx = from t in context.Events
                      join u in context.Users on t.UserId equals u.UserID
                      where
                             u.UserID == userID && 
-                            t.EventDate == (from e1 in context.Events where e1.UserId == u.UserID && e1.DeviceID != u.TransmitterID select e1.EventDate).Max() &&
+                            t.EventDate == (from e1 in context.Events where e1.UserId == u.UserID && e1.DeviceID == t.DeviceID && e1.DeviceID != u.TransmitterID select e1.EventDate).Max() &&
                             t.DeviceID != u.TransmitterID
 
                      select new UsedTransmittersModel() { TxSerialNo = t.DeviceID , DateLastSynced = t.EventDate };
