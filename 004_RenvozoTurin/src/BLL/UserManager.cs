@@ -45,7 +45,7 @@ namespace Renvozo.Turin.BLL
 		{
 			using (var context = GetContext())
 			{
-				var result = context.Users.Select((User u) => u).ToList();
+				var result = context.Users.Where((User u) => u.Active == active).Select((User u) => u).ToList();
 				if (result == null)
 				{
 					throw new UserDoesNotExistException();
@@ -197,9 +197,9 @@ namespace Renvozo.Turin.BLL
 			{
 				return GetUserByID(userId).UserName;
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				return "Some Error" + ex.Message;
+				return null;
 			}
 		}
 
