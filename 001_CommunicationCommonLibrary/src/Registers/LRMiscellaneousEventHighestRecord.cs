@@ -45,8 +45,8 @@ namespace CommunicationCommonLibrary.Registers
         }
 
         /// <summary>
-        /// Builds "raw hex,shown value" for export. It returns true even when the read reports
-        /// failure, as long as nothing throws.
+        /// Builds "raw hex,shown value" for export. It returns false when the read reports
+        /// failure or anything throws.
         /// </summary>
         public override bool GetCSVLine(string regAddress, int noOfBytes, out string CSV, out string errorMessage)
         {
@@ -56,8 +56,11 @@ namespace CommunicationCommonLibrary.Registers
             {
 
                 // This read must come first, because the hex column is copied from the reply it
-                // leaves in Port.tcpMessage. Its return value is not used here.
-                base.ReadData(regAddress, noOfBytes, out errorMessage);
+                // leaves in Port.tcpMessage. A failed read returns false with its message.
+                if (!base.ReadData(regAddress, noOfBytes, out errorMessage))
+                {
+                    return false;
+                }
 
                 // Replies for 1, 2 or 4 bytes hold the value from body offset 4, and other lengths
                 // from offset 6. A body that is too short makes GetRange throw, which returns
