@@ -484,7 +484,7 @@ namespace CommunicationCommonLibrary.Util
     /// </summary>
     public enum BitShifter : int
     {
-        UID_BYTE1 = 0,
+        UID_BYTE1 = 8,
         UID_BYTE2 = 0,
         GAIN = 10,
         TIMESLOT = 5,
