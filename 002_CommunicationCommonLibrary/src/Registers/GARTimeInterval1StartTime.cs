@@ -30,7 +30,7 @@ namespace CommunicationCommonLibrary.Registers
         #region ReadWriteRegisterHelper Methods
 
         /// <summary>
-        /// Writes the picker value, or the NoGlucose marker when the control text is empty.
+        /// Writes the picker value, or the NoGlucose marker when the control text is blank.
         /// </summary>
         public  override bool WriteData(String regAddress, Int32 noOfBytes, out string errorMessage)
         {
@@ -38,7 +38,7 @@ namespace CommunicationCommonLibrary.Registers
             try
             {
                 ResponseStatus resp;
-                if (this.Text == "")
+                if (this.Text.Trim() == "")
                 {
                     // Converts the marker to noOfBytes bytes, so with noOfBytes 2 it fills the
                     // register with 65535.

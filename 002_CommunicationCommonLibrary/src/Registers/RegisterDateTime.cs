@@ -228,9 +228,9 @@ namespace CommunicationCommonLibrary.Registers
                 ResponseStatus responseStatus;
 
                 List<byte> timeReg = new List<byte>();
-                // The blank CustomFormat makes Text empty, so an empty Text here means the field
-                // is unset and all-FF bytes are written back.
-                if (Text == "")
+                // The blank CustomFormat makes Text a single space, so a blank Text here means the
+                // field is unset and all-FF bytes are written back.
+                if (Text.Trim() == "")
                 {
                     timeReg.Add(0xFF);
                     timeReg.Add(0xFF);
