@@ -230,7 +230,7 @@ namespace CommunicationCommonLibrary.Response
                     break;
             }
 
-            return Convert.ToString(eventType) + ":" + eventValue;
+            return eventValue == string.Empty ? string.Empty : Convert.ToString(eventType) + ":" + eventValue;
         }
 
         public ushort GetSize()
