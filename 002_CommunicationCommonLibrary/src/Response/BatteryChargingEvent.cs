@@ -95,7 +95,7 @@ namespace CommunicationCommonLibrary.Response
                     // The raw value is scaled by 0.006 V per count, e.g. 700 gives 4.2 and the
                     // maximum 65535 gives about 393.21. The text comes from double formatting, so
                     // it can show binary rounding digits.
-                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingEvent.Offset._BatteryVoltage) * 0.006);
+                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingEvent.Offset._BatteryVoltage) * 0.006, System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception ex)

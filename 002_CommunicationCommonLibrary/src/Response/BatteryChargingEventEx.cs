@@ -98,14 +98,14 @@ namespace CommunicationCommonLibrary.Response
                 }
                 else
                 {
-                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingEventEx.Offset._BatteryVoltage) * 0.006);
+                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingEventEx.Offset._BatteryVoltage) * 0.006, System.Globalization.CultureInfo.InvariantCulture);
                     // For event 7 the average field is read as signed, so it can be negative. For
                     // example, raw 0xFFFF gives -1 * 0.006 = -0.006, while other events read the
                     // same bytes as 65535 * 0.006 = 393.21. The float cast only affects precision
                     // before the product becomes a double.
                     if (_EventType == GetEventType(7))
-                        _AvgBatteryVoltage = Convert.ToString((float)BitConverter.ToInt16(eventBytes.ToArray(), BatteryChargingEventEx.Offset._AvgBatteryVoltage) * 0.006);
-                    else _AvgBatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingEventEx.Offset._AvgBatteryVoltage) * 0.006);
+                        _AvgBatteryVoltage = Convert.ToString((float)BitConverter.ToInt16(eventBytes.ToArray(), BatteryChargingEventEx.Offset._AvgBatteryVoltage) * 0.006, System.Globalization.CultureInfo.InvariantCulture);
+                    else _AvgBatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingEventEx.Offset._AvgBatteryVoltage) * 0.006, System.Globalization.CultureInfo.InvariantCulture);
                     // The byte is a step code; only 0, 2, 4, 7 and 11 map to a percentage.
                     _BatteryPercentComplete = getBatteryPercentCompleteString(eventBytes.ToArray()[BatteryChargingEventEx.Offset._BatteryPercentComplete]);
                 }

@@ -95,8 +95,8 @@ namespace CommunicationCommonLibrary.Response
                 {
                     // Both voltages use 0.006 V per count, e.g. raw 650 gives 3.9. They are read
                     // as unsigned values, so they are never negative.
-                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingWithAvgVoltageEvent.Offset._BatteryVoltage) * 0.006);
-                    _AvgBatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingWithAvgVoltageEvent.Offset._AvgBatteryVoltage) * 0.006);
+                    _BatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingWithAvgVoltageEvent.Offset._BatteryVoltage) * 0.006, System.Globalization.CultureInfo.InvariantCulture);
+                    _AvgBatteryVoltage = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), BatteryChargingWithAvgVoltageEvent.Offset._AvgBatteryVoltage) * 0.006, System.Globalization.CultureInfo.InvariantCulture);
                     // The percentage byte is a code, not a number; see
                     // getBatteryPercentCompleteString.
                     _BatteryPercentComplete = getBatteryPercentCompleteString(eventBytes.ToArray()[BatteryChargingWithAvgVoltageEvent.Offset._BatteryPercentComplete]);
