@@ -1,6 +1,7 @@
 using System;
 using CommunicationCommonLibrary.Util;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace CommunicationCommonLibrary.Response
 {
@@ -160,7 +161,7 @@ namespace CommunicationCommonLibrary.Response
                     // becomes 1.3, and "0.0" always prints one decimal place.
                     var realGlucoseRate = Convert.ToSingle(glucoseRate) / 10;
 
-                    GlucoseRateValue = realGlucoseRate.ToString("0.0");
+                    GlucoseRateValue = realGlucoseRate.ToString("0.0", CultureInfo.InvariantCulture);
 
                     AlertThreshold = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AlertThreshold));
                 }

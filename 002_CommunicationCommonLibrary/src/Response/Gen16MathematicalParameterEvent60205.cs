@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CommunicationCommonLibrary.Util;
 
@@ -95,7 +96,7 @@ namespace CommunicationCommonLibrary.Response
                     }
                     else
                     {
-                        temp = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), start));
+                        temp = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), start), CultureInfo.InvariantCulture);
                     }
                     MathParams.Add(temp);
                 }

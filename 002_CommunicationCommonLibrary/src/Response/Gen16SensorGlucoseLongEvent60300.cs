@@ -239,31 +239,31 @@ namespace CommunicationCommonLibrary.Response
                 Led0to255 = Convert.ToString(eventBytes.ToArray()[Offset.Led0to255]);
 
                 // The stored value is a signed tenth. For example, raw -15 becomes -1.5 and is
-                // written as "-1.50". The format uses the current culture's decimal separator.
+                // written as "-1.50". The format uses the invariant culture, so the separator is a dot.
                 float iTrendValue = BitConverter.ToInt16(eventBytes.ToArray(), Offset.TrendValue) / 10f;
-                TrendValue = string.Format("{0:f2}", iTrendValue);
+                TrendValue = string.Format(CultureInfo.InvariantCulture, "{0:f2}", iTrendValue);
 
                 GlucoseValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.GlucoseValue));
 
-                MddmISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmISFGlucose));
-                MddmBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBloodGlucose));
-                MddmBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBGBeforeDenoising));
-                MddmUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmUnaltaredBloodGlucose));
-                MddmDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmDiffusionTime));
-                MddmTrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmTrendBeforeDenoising));
+                MddmISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmISFGlucose), CultureInfo.InvariantCulture);
+                MddmBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBloodGlucose), CultureInfo.InvariantCulture);
+                MddmBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBGBeforeDenoising), CultureInfo.InvariantCulture);
+                MddmUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmUnaltaredBloodGlucose), CultureInfo.InvariantCulture);
+                MddmDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmDiffusionTime), CultureInfo.InvariantCulture);
+                MddmTrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmTrendBeforeDenoising), CultureInfo.InvariantCulture);
 
-                RatioISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioISFGlucose));
-                RatioBGValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGValue));
-                RatioBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGBeforeDenoising));
-                RatioUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioUnaltaredBloodGlucose));
-                RatioDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioDiffusionTime));
-                RatiotrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatiotrendBeforeDenoising));
+                RatioISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioISFGlucose), CultureInfo.InvariantCulture);
+                RatioBGValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGValue), CultureInfo.InvariantCulture);
+                RatioBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGBeforeDenoising), CultureInfo.InvariantCulture);
+                RatioUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioUnaltaredBloodGlucose), CultureInfo.InvariantCulture);
+                RatioDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioDiffusionTime), CultureInfo.InvariantCulture);
+                RatiotrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatiotrendBeforeDenoising), CultureInfo.InvariantCulture);
 
-                MEPValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPValue));
-                MEPReferenceChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPReferenceChannelInstability));
-                MEPDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPDrift));
-                MEPLowReferenceValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPLowReferenceValue));
-                MEPSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPSpike));
+                MEPValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPValue), CultureInfo.InvariantCulture);
+                MEPReferenceChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPReferenceChannelInstability), CultureInfo.InvariantCulture);
+                MEPDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPDrift), CultureInfo.InvariantCulture);
+                MEPLowReferenceValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPLowReferenceValue), CultureInfo.InvariantCulture);
+                MEPSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPSpike), CultureInfo.InvariantCulture);
 
                 AccelerometerValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AccelerometerValue));
 
@@ -280,13 +280,13 @@ namespace CommunicationCommonLibrary.Response
                 GlucoseAlertFlag = CommonSensorGlucose.Gen16GetGlucoseAlertFlagTwoBytes(eventBytes.ToArray()[Offset.GlucoseAlertFlag], calibrationManagerBlindingCause);
                 GlucoseAlertFlagDesc = CommonSensorGlucose.Gen16GetGlucoseAlertFlags(eventBytes.ToArray()[Offset.GlucoseAlertFlag], calibrationManagerBlindingCause);
 
-                MddmMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmMopPredicted));
-                MddmNMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmNMopPredicted));
-                DualGainW1 = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.DualGainW1));
-                SigOnOff_nA = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.SigOnOff_nA));
-                RatioMF1Predicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioMF1Predicted));
-                BGTrendValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValue));
-                BGTrendValueRSquare = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValueRSquare));
+                MddmMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmMopPredicted), CultureInfo.InvariantCulture);
+                MddmNMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmNMopPredicted), CultureInfo.InvariantCulture);
+                DualGainW1 = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.DualGainW1), CultureInfo.InvariantCulture);
+                SigOnOff_nA = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.SigOnOff_nA), CultureInfo.InvariantCulture);
+                RatioMF1Predicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioMF1Predicted), CultureInfo.InvariantCulture);
+                BGTrendValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValue), CultureInfo.InvariantCulture);
+                BGTrendValueRSquare = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValueRSquare), CultureInfo.InvariantCulture);
                 // The last two fields are single bytes at 141 and 142. They are written as their
                 // decimal value.
                 IsGlucoseSpike = Convert.ToString(eventBytes.ToArray()[Offset.IsGlucoseSpike]);
@@ -492,7 +492,7 @@ namespace CommunicationCommonLibrary.Response
                 // also taken from the accelerometer word.
                 csvLine += CommonSensorGlucose.Gen16ExGetMultiPurposeAccelerometerField(AccelerometerValue.ToByteArray(2)) + ",";
 
-                csvLine += Convert.ToString(AccelerometerTemperature) + ",";
+                csvLine += Convert.ToString(AccelerometerTemperature, CultureInfo.InvariantCulture) + ",";
                 csvLine += MddmISFGlucose + ",";
                 csvLine += MddmBloodGlucose + ",";
                 // The trend-before-denoising value comes before BG-before-denoising, matching the

@@ -221,25 +221,25 @@ namespace CommunicationCommonLibrary.Response
                 // The trend is a signed tenth-unit value. A raw -25 becomes -2.5 and is written as
                 // "-2.50".
                 float tmpTrent = (BitConverter.ToInt16(eventBytes.ToArray(), Offset.TrendValue)/10.0f);
-                TrendValue = String.Format("{0:f2}",tmpTrent);
+                TrendValue = string.Format(CultureInfo.InvariantCulture, "{0:f2}", tmpTrent);
                 GlucoseValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.GlucoseValue));
-                MddmISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmISFGlucose));
-                MddmBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBloodGlucose));
-                MddmBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBGBeforeDenoising));
-                MddmUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmUnaltaredBloodGlucose));
-                MddmDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmDiffusionTime));
-                MddmTrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmTrendBeforeDenoising));
-                RatioISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioISFGlucose));
-                RatioBGValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGValue));
-                RatioBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGBeforeDenoising));
-                RatioUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioUnaltaredBloodGlucose));
-                RatioDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioDiffusionTime));
-                RatiotrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatiotrendBeforeDenoising));
-                MEPValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPValue));
-                MEPReferenceChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPReferenceChannelInstability));
-                MEPDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPDrift));
-                MEPLowReferenceValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPLowReferenceValue));
-                MEPSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPSpike));
+                MddmISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmISFGlucose), CultureInfo.InvariantCulture);
+                MddmBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBloodGlucose), CultureInfo.InvariantCulture);
+                MddmBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmBGBeforeDenoising), CultureInfo.InvariantCulture);
+                MddmUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmUnaltaredBloodGlucose), CultureInfo.InvariantCulture);
+                MddmDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmDiffusionTime), CultureInfo.InvariantCulture);
+                MddmTrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmTrendBeforeDenoising), CultureInfo.InvariantCulture);
+                RatioISFGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioISFGlucose), CultureInfo.InvariantCulture);
+                RatioBGValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGValue), CultureInfo.InvariantCulture);
+                RatioBGBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioBGBeforeDenoising), CultureInfo.InvariantCulture);
+                RatioUnaltaredBloodGlucose = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioUnaltaredBloodGlucose), CultureInfo.InvariantCulture);
+                RatioDiffusionTime = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioDiffusionTime), CultureInfo.InvariantCulture);
+                RatiotrendBeforeDenoising = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatiotrendBeforeDenoising), CultureInfo.InvariantCulture);
+                MEPValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPValue), CultureInfo.InvariantCulture);
+                MEPReferenceChannelInstability = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPReferenceChannelInstability), CultureInfo.InvariantCulture);
+                MEPDrift = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPDrift), CultureInfo.InvariantCulture);
+                MEPLowReferenceValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPLowReferenceValue), CultureInfo.InvariantCulture);
+                MEPSpike = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MEPSpike), CultureInfo.InvariantCulture);
                 AccelerometerValue = Convert.ToString(BitConverter.ToUInt16(eventBytes.ToArray(), Offset.AccelerometerValue));
                 // The temperature is a signed byte in half-degree steps around 24. A raw 0xFE (-2)
                 // gives 23.0, and 0x04 gives 26.0.
@@ -260,13 +260,13 @@ namespace CommunicationCommonLibrary.Response
 
                 GlucoseAlertFlagDesc = CommonSensorGlucose.Gen16GetGlucoseAlertFlags(eventBytes.ToArray()[Offset.GlucoseAlertFlag], blindCause);
                 
-                MddmMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmMopPredicted));
-                MddmNMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmNMopPredicted));
-                DualGainW1 = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.DualGainW1));
-                SigOnOff_nA = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.SigOnOff_nA));
-                RatioMF1Predicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioMF1Predicted));
-                BGTrendValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValue));
-                BGTrendValueRSquare = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValueRSquare));
+                MddmMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmMopPredicted), CultureInfo.InvariantCulture);
+                MddmNMopPredicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.MddmNMopPredicted), CultureInfo.InvariantCulture);
+                DualGainW1 = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.DualGainW1), CultureInfo.InvariantCulture);
+                SigOnOff_nA = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.SigOnOff_nA), CultureInfo.InvariantCulture);
+                RatioMF1Predicted = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.RatioMF1Predicted), CultureInfo.InvariantCulture);
+                BGTrendValue = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValue), CultureInfo.InvariantCulture);
+                BGTrendValueRSquare = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(), Offset.BGTrendValueRSquare), CultureInfo.InvariantCulture);
                 IsGlucoseSpike = Convert.ToString(eventBytes.ToArray()[Offset.IsGlucoseSpike]);
                 IsGlucoseSpikePhysiologicalMax = Convert.ToString(eventBytes.ToArray()[Offset.IsGlucoseSpikePhysiologicalMax]);
             }
@@ -515,7 +515,7 @@ namespace CommunicationCommonLibrary.Response
                 csvLine = csvLine + GlucoseAlertFlag + ",";
                 csvLine = csvLine + GlucoseAlertFlagDesc + ",";
                 csvLine = csvLine + CommonSensorGlucose.Gen16ExGetMultiPurposeAccelerometerField(AccelerometerValue.ToByteArray(2)) + ",";
-                csvLine = csvLine + Convert.ToString(AccelerometerTemperature) + ",";
+                csvLine = csvLine + Convert.ToString(AccelerometerTemperature, CultureInfo.InvariantCulture) + ",";
                 csvLine = csvLine + (MddmISFGlucose) + ",";
                 csvLine = csvLine + MddmBloodGlucose + ",";
                 // The trend column is written before the BG-before-denoising column, which is the

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommunicationCommonLibrary.Command;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;
@@ -203,10 +204,10 @@ namespace CommunicationCommonLibrary.Response {
                         // remaining data.
                         ushort uiValue3info = (eventBytes[Offset.AdditionalInfo + 1]);
                         Single vif3info = Convert.ToSingle(uiValue3info) / 10f;
-                        previousInfo = vif3info.ToString("0.0");
+                        previousInfo = vif3info.ToString("0.0", CultureInfo.InvariantCulture);
                         ushort ui4value3info = (eventBytes[Offset.AdditionalInfo + 2]);
                         Single vif4info = Convert.ToSingle(ui4value3info) / 10f;
-                        currentInfo = vif4info.ToString("0.0");
+                        currentInfo = vif4info.ToString("0.0", CultureInfo.InvariantCulture);
                         remainingInfo = Helper.FormatBytesToString(eventBytes.GetRange(Offset.AdditionalInfo + 3, (Size.AdditionalInfo - 3)).ToArray(), ' ');
                         retInfo = previousInfo + "," + currentInfo + "," + Convert.ToString(eventBytes[Offset.AdditionalInfo]) + "," + remainingInfo;
                         break;
@@ -394,7 +395,7 @@ namespace CommunicationCommonLibrary.Response {
                         // Byte 0 is the subtype and bytes 1–4 are a float. Bytes 5–7 are written
                         // in the Other Information column, and all eight raw bytes are appended as
                         // the Remaining Data column.
-                        currentInfo = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(),Offset.AdditionalInfo + 1)) ?? "";
+                        currentInfo = Convert.ToString(BitConverter.ToSingle(eventBytes.ToArray(),Offset.AdditionalInfo + 1), CultureInfo.InvariantCulture) ?? "";
                         remainingInfo = Helper.FormatBytesToString(eventBytes.GetRange(Offset.AdditionalInfo + 5, (Size.AdditionalInfo - 5)).ToArray(), ' ');
                         retInfo = previousInfo + "," + currentInfo + "," + remainingInfo + "," +
                                   Helper.FormatBytesToString(eventBytes.GetRange(Offset.AdditionalInfo, Size.AdditionalInfo).ToArray(), ' ');
