@@ -1289,9 +1289,10 @@ namespace Renvozo.Turin.Agent
                     // The slice counts three characters per byte, two digits and the separating
                     // space. Skipping 12 characters drops the first four bytes, and 4096 * 3 - 1 =
                     // 12287 characters cover 4096 bytes with no trailing space, so splitting on '
-                    // ' yields 4096 entries. A reply shorter than that throws here instead of
-                    // returning an empty string.
-                    string readBLockBytesPerRecord = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ').Substring(12, (4096 * 3) - 1);
+                    // ' yields 4096 entries. A shorter reply gives fewer entries, which the callers
+                    // ask for again.
+                    string formatted = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ');
+                    string readBLockBytesPerRecord = formatted.Length > 12 ? formatted.Substring(12, Math.Min(formatted.Length - 12, (4096 * 3) - 1)) : string.Empty;
                     return readBLockBytesPerRecord;
                 }
                 else
@@ -1703,7 +1704,8 @@ namespace Renvozo.Turin.Agent
                 string readBLockBytesPerRecord = string.Empty;
                 if (Transmitter.ReadTCPMessage(CommandTimeout.CMD_ALL) == ResponseStatus.OK)
                 {
-                    readBLockBytesPerRecord = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ').Substring(12, (4096 * 3) - 1);
+                    string formatted = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ');
+                    readBLockBytesPerRecord = formatted.Length > 12 ? formatted.Substring(12, Math.Min(formatted.Length - 12, (4096 * 3) - 1)) : string.Empty;
 
                     return readBLockBytesPerRecord;
                 }
