@@ -106,9 +106,9 @@ namespace CommunicationCommonLibrary.Util
                 if (convertToLocal)
                 {
                     var ciUS = CultureInfo.CreateSpecificCulture("en-US");
-                    var tempDT = DateTime.Parse(sDate, ciUS, DateTimeStyles.None);
-                    // The Unspecified value is treated as UTC midnight, so west of UTC the
-                    // displayed date is the previous day.
+                    var tempDT = DateTime.Parse(sDate, ciUS, DateTimeStyles.AssumeLocal);
+                    // The value is parsed as a local date, so midnight stays on the same calendar
+                    // day.
                     var localDT = tempDT.ToLocalTime();
                     sDate = localDT.ToString(DATE_FORMAT);
                 }
@@ -147,7 +147,7 @@ namespace CommunicationCommonLibrary.Util
                 var ciUS = CultureInfo.CreateSpecificCulture("en-US");
                 var tempDT = DateTime.Parse(sDate, ciUS, DateTimeStyles.None);
                 if (convertToLocal)
-                    localDT = tempDT.ToLocalTime();
+                    localDT = DateTime.SpecifyKind(tempDT, DateTimeKind.Local).ToLocalTime();
                 else
                     localDT = tempDT;
             }
