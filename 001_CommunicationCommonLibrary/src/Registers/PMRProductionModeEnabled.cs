@@ -51,7 +51,13 @@ namespace CommunicationCommonLibrary.Registers
                             }
                         }
 
-                        // The selection is deferred until the control's visibility changes,
+                        if (this.Visible)
+                        {
+                            this.SelectedIndex = defaultIndex;
+                            return true;
+                        }
+
+                        // While hidden, the selection is deferred until the control's visibility changes,
                         // because the index may not take effect while the control is hidden. The
                         // handler removes itself, so it runs only once.
                         EventHandler visibleChangedHandler = null;

@@ -69,6 +69,12 @@ namespace CommunicationCommonLibrary.Registers
                                 defaultIndex = i;
                             }
                         }
+                        if (this.Visible)
+                        {
+                            this.SelectedIndex = defaultIndex;
+                            return true;
+                        }
+
                         // Create an EventHandler that will be used for the event handling 
                         EventHandler visibleChangedHandler = null;
                         // The selection is applied once, when visibility next changes, and the
@@ -1060,6 +1066,12 @@ namespace CommunicationCommonLibrary.Registers
                                 defaultIndex = i;
                             }
                         }
+                        if (this.Visible)
+                        {
+                            this.SelectedIndex = defaultIndex;
+                            return true;
+                        }
+
                         // Create an EventHandler that will be used for the event handling 
                         EventHandler visibleChangedHandler = null;
                         // As in PSRTimeZoneOffset, the index is applied once when visibility next

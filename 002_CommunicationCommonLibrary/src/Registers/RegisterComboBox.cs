@@ -96,6 +96,12 @@ namespace CommunicationCommonLibrary.Registers
                                 defaultIndex = i;
                         }
 
+                        if (this.Visible)
+                        {
+                            this.SelectedIndex = defaultIndex;
+                            return true;
+                        }
+
                         EventHandler visibleChangedHandler = null;
                         // Setting SelectedIndex before the control is shown would not hold, so the
                         // selection is deferred to the first visibility change, and the handler
