@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using CommunicationCommonLibrary.Response;
 using CommunicationCommonLibrary.Util;
 using Xunit;
@@ -55,6 +57,32 @@ namespace Renvozo.Turin.Tests.CommLib
             ILogEvent logEvent = LogEventFactory.GetEvent(EventType.MEAL_EVENT, record.ToList(), false, Fw);
 
             AssertCsvLine(logEvent, "MEAL", "9");
+        }
+
+        /// <summary>
+        /// Under a culture whose decimal mark is a comma, a battery voltage (raw 700, 4.2 V) is
+        /// written with a dot and keeps the header's columns.
+        /// </summary>
+        [Fact]
+        public void BatteryVoltageKeepsItsColumnUnderACommaCulture()
+        {
+            byte[] record = new byte[LogEventFactory.GetEvent(LogType.BATTERYAVGVOLT, null, false, Fw, 5, "5.02").GetSize()];
+            record[0] = 3;
+            record[11] = 0xBC;
+            record[12] = 0x02;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ILogEvent logEvent = LogEventFactory.GetEvent(LogType.BATTERYAVGVOLT, record.ToList(), false, Fw, 5, "5.02");
+
+                AssertCsvLine(logEvent, "READERBATTERY", "3");
+                Assert.Contains(",4.2,", logEvent.GetCSVLine(true));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         private static void AssertCsvLine(ILogEvent logEvent, string tag, string recordNumber)

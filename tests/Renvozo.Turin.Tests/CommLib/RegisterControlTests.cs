@@ -112,7 +112,8 @@ namespace Renvozo.Turin.Tests.CommLib
         }
 
         /// <summary>
-        /// Checked list box: each set bit of the flags register checks its item; 0 checks "None".
+        /// Checked list box: each set bit of the flags register checks its item, and only those; 0
+        /// checks "None". Writing sends the bits of the checked items.
         /// </summary>
         [Fact]
         public void CheckedListBoxChecksTheSetBits()
@@ -124,6 +125,33 @@ namespace Renvozo.Turin.Tests.CommLib
 
             Assert.True(control.ReadData(address, noOfBytes, out errorMessage), errorMessage);
             Assert.Equal("Out of Range High Glucose, Ambient Light Error", Shown(control));
+
+            Poke(address, 0x04);
+            Assert.True(control.ReadData(address, noOfBytes, out errorMessage), errorMessage);
+            Assert.Equal("Ambient Light Error", Shown(control));
+            Poke(address, 0x00);
+            Assert.True(control.WriteData(address, noOfBytes, out errorMessage), errorMessage);
+            Assert.Equal(new byte[] { 0x04 }, Peek(address, noOfBytes));
+        }
+
+        /// <summary>
+        /// A date register that holds the erased value is shown blank and written back erased, not
+        /// as the date the blank picker still holds.
+        /// </summary>
+        [Theory]
+        [InlineData("PTRCurrentDate", new byte[] { 0xFF, 0xFF })]
+        [InlineData("PMRClinicalModeDateTime", new byte[] { 0xFF, 0xFF, 0xFF, 0xFF })]
+        public void BlankDateIsWrittenBackErased(string registerType, byte[] erased)
+        {
+            string address, errorMessage;
+            int noOfBytes;
+            IRegisterControl control = GetControl(null, registerType, out address, out noOfBytes);
+            Poke(address, erased);
+            control.ReadData(address, noOfBytes, out errorMessage);
+            Poke(address, new byte[noOfBytes]);
+
+            Assert.True(control.WriteData(address, noOfBytes, out errorMessage), errorMessage);
+            Assert.Equal(erased, Peek(address, noOfBytes));
         }
 
         #region Helpers
