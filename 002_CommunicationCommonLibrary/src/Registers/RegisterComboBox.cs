@@ -76,7 +76,7 @@ namespace CommunicationCommonLibrary.Registers
                     // Register values arrive as decimal or "0x"-prefixed strings. Only the low
                     // byte is kept before it is cast to BitSetting; for example "0x102" parses as
                     // 258 and truncates to 2.
-                    this.SelectedValue = (BitSetting)(Byte)(paramValue.StartsWith("0x") ? Convert.ToUInt32(paramValue.Substring(2), 16) : uint.Parse(paramValue)); //PCGUI-2302
+                    this.SelectedValue = (BitSetting)(Byte)(paramValue.StartsWith("0x") ? Convert.ToUInt32(paramValue.Substring(2), 16) : uint.Parse(paramValue));
                 }
                 else
                 {
@@ -113,7 +113,7 @@ namespace CommunicationCommonLibrary.Registers
                         };
                         this.VisibleChanged += visibleChangedHandler;
                     }
-                    catch (Exception) //Whenever an error occurs use the baseline value provided always as this indicated we are reading a new transmitter - PCGUI-2297
+                    catch (Exception) //Whenever an error occurs use the baseline value provided always as this indicated we are reading a new transmitter
                     { }
                 }
                 // An empty Text means SelectedValue matched no entry in the list, so the read

@@ -178,7 +178,7 @@ namespace CommunicationCommonLibrary.Registers
                         // GMT to local time, so Value always holds local time.
                         DateTime localDateTime = DateUtil.GMTToDisplayDateTime(sensorDate, sensorTime, true, null);
 
-                        //Change Format Dynamically To OS Date Format (PCGUI-2173)
+                        //Change Format Dynamically To OS Date Format
                         CultureInfo mCurrentCulture = System.Globalization.CultureInfo.CurrentCulture;
 
                         System.Globalization.DateTimeFormatInfo myDTFI;
@@ -396,7 +396,7 @@ namespace CommunicationCommonLibrary.Registers
 
                         DateTime localDateTime = DateUtil.GMTToDisplayDateTime(sensorDate, sensorTime, true, null);
 
-                        //Change Format Dynamically To OS Date Format (PCGUI-2173)
+                        //Change Format Dynamically To OS Date Format
                         CultureInfo mCurrentCulture = System.Globalization.CultureInfo.CurrentCulture;
 
                         System.Globalization.DateTimeFormatInfo myDTFI;

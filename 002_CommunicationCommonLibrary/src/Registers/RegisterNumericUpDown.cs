@@ -207,7 +207,7 @@ namespace CommunicationCommonLibrary.Registers
                 //
                 // Convert to bytes in little endian
                 //
-                byte[] val = Helper.ToByteArray(Value.ToString(), noOfBytes); //PCGUI-1470
+                byte[] val = Helper.ToByteArray(Value.ToString(), noOfBytes);
 
                 ResponseStatus responseStatus = QuickCommands.WriteFlashRegisterMemory(val, regAddress, noOfBytes, CommandTimeout.CMD_ALL);
 
