@@ -493,21 +493,21 @@ namespace Renvozo.Turin.Agent
                         List<string> strTemp = listString.GetRange(i, 28);
                         List<byte> byteTemp = new List<byte>();
 
-                        bool zeroBytes = true;
+                        bool blankRecord = true;
 
                         foreach (string s in strTemp)
                         {
                             byte b = Helper.StringToByteArray(s)[0];
 
                             // A record whose 28 bytes are all 0xFF is treated as blank and is not
-                            // written or counted, despite the flag's name.
+                            // written or counted.
                             if (b != 0xFF)
-                                zeroBytes = false;
+                                blankRecord = false;
 
                             byteTemp.Add(b);
                         }
 
-                        if (!zeroBytes)
+                        if (!blankRecord)
                         {
                             // Passing true turns the 28 raw bytes into a raw-sensor CSV row.
                             string rsrecord = new SensorGlucoseLongEvent(byteTemp, true).GetCSVLine(true);

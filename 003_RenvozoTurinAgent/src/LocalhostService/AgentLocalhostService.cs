@@ -284,19 +284,19 @@ namespace Renvozo.Turin.Agent.LocalhostService
                 // odd run means the 4 itself was escaped by a 5 and reading continues.
                 if (b == 4)
                 {
-                    int numFour = 0;
+                    int numEnq = 0;
                     // count number of ENQ that is behind us
                     for (int i = bufferIndex - 2; i > 0; i--)
                     {
                         if (bufferReceivedBoot[i] == 5)
                         {
-                            numFour++;
+                            numEnq++;
                         }
                         else
                         {
                             // Example: bytes 01 05 05 04 give a run of two 5s, which is even, so
                             // the loop exits; 01 05 04 gives a run of one, so it keeps reading.
-                            if (numFour % 2 == 0)
+                            if (numEnq % 2 == 0)
                             {
                                 exit = true;
                             }
