@@ -399,10 +399,7 @@ namespace Renvozo.Turin.Agent
                     // characters, which is 4096 two-digit bytes with 4095 separators. A shorter
                     // reply yields whatever follows the first 12 characters.
                     string formatted = Helper.FormatBytesToString(Helper.GetTCPBytes(Transmitter.Port.tcpMessage), ' ');
-                    if (formatted.Length >= 12 + 12287)
-                        fullMessage = formatted.Substring(12, 12287);
-                    else if (formatted.Length > 12)
-                        fullMessage = formatted.Substring(12);
+                    fullMessage = formatted.Length > 12 ? formatted.Substring(12, Math.Min(formatted.Length - 12, 12287)) : string.Empty;
 
                     return fullMessage;
                 }
