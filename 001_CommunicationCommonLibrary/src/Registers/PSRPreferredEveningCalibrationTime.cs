@@ -87,10 +87,18 @@ namespace CommunicationCommonLibrary.Registers
             TimeField timeField;
             try
             {
-                // The value is written as an HH:mm:ss time field, and the picker's date part is
-                // ignored.
-                timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
-                resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                // A blank field writes the 65535 marker.
+                if (CustomFormat == " ")
+                {
+                    resp = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
+                else
+                {
+                    // The value is written as an HH:mm:ss time field, and the picker's date part is
+                    // ignored.
+                    timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
+                    resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
                 if (resp == ResponseStatus.SUCCESS)
                 {
                     ResponseFactory.ProcessFlashRegisterResponse(Port.tcpMessage, noOfBytes);

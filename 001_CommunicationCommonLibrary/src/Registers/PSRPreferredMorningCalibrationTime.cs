@@ -86,9 +86,17 @@ namespace CommunicationCommonLibrary.Registers
             
             try
             {
-                // Only the time of day is written; the date part of the picker's Value is dropped.
-                timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
-                resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                // A blank field writes the 65535 marker.
+                if (CustomFormat == " ")
+                {
+                    resp = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
+                else
+                {
+                    // Only the time of day is written; the date part of the picker's Value is dropped.
+                    timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
+                    resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
                 
                 if (resp == ResponseStatus.SUCCESS)
                 {

@@ -124,8 +124,7 @@ namespace CommunicationCommonLibrary.Util
         }
 
         /// <summary>
-        /// On a decode or parse failure this returns DateTime.Now, captured at entry, rather than
-        /// throwing.
+        /// A decode or parse failure, such as month 0, is logged and passed on to the caller.
         /// </summary>
         public static DateTime SensorDateToDisplayDateValue(ushort inpDate, bool convertToLocal = true)
         {
@@ -154,6 +153,7 @@ namespace CommunicationCommonLibrary.Util
             catch (Exception ex)
             {
                 CommLibraryLogger.ErrorDump(ex);
+                throw;
             }
 
             return localDT;

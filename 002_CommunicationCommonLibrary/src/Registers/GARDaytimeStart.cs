@@ -76,8 +76,7 @@ namespace CommunicationCommonLibrary.Registers
         }
 
         /// <summary>
-        /// Unlike the time interval start, this always writes a time; there is no empty or marker
-        /// case.
+        /// Writes the picker's time, or the 65535 marker when the field is blank.
         /// </summary>
         public override bool WriteData(String regAddress, Int32 noOfBytes, out string errorMessage)
         {
@@ -85,8 +84,15 @@ namespace CommunicationCommonLibrary.Registers
             try
             {
                 ResponseStatus resp;                
-                TimeField timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
-                resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                if (CustomFormat == " ")
+                {
+                    resp = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
+                else
+                {
+                    TimeField timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
+                    resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+                }
 
                 if (resp == ResponseStatus.OK)
                 {

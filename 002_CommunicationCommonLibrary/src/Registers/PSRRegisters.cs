@@ -290,11 +290,19 @@ namespace CommunicationCommonLibrary.Registers
           
             ResponseStatus result;
 
-            // The picker's local value is sent as its GMT time of day (ReadData shows GMT as local)
-            // in 24-hour "HH:mm:ss" form, and the date part is dropped.
-            TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
+            // A blank field writes the 65535 marker. Otherwise the picker's local value is sent as
+            // its GMT time of day (ReadData shows GMT as local) in 24-hour "HH:mm:ss" form, and the
+            // date part is dropped.
+            if (CustomFormat == " ")
+            {
+              result = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+            }
+            else
+            {
+              TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
 
               result = QuickCommands.WriteFlashRegisterMemory(objTimeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+            }
               
             if (result == ResponseStatus.OK)
             {
@@ -383,11 +391,19 @@ namespace CommunicationCommonLibrary.Registers
           
             ResponseStatus result;
 
-            // The picker's local value is sent as its GMT time of day (ReadData shows GMT as local)
-            // in 24-hour "HH:mm:ss" form, and the date part is dropped.
-            TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
+            // A blank field writes the 65535 marker. Otherwise the picker's local value is sent as
+            // its GMT time of day (ReadData shows GMT as local) in 24-hour "HH:mm:ss" form, and the
+            // date part is dropped.
+            if (CustomFormat == " ")
+            {
+              result = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+            }
+            else
+            {
+              TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
 
               result = QuickCommands.WriteFlashRegisterMemory(objTimeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
+            }
               
             if (result == ResponseStatus.OK)
             {

@@ -183,8 +183,8 @@ namespace CommunicationCommonLibrary.Util
         {
             int iYear = 0, iMonth = 0, iDate = 0;
             string sDate = string.Empty;
-            // DateTime.Now is the value returned when decoding fails, so bad input looks like a
-            // real current date.
+            // Fields that do not form a valid date, such as month 0, make Parse throw; the error
+            // is logged and passed on to the caller.
             DateTime dtDate = DateTime.Now;
 
             try
@@ -211,6 +211,7 @@ namespace CommunicationCommonLibrary.Util
             catch (Exception ex)
             {
                 CommLibraryLogger.ErrorDump(ex);
+                throw;
             }
             return (dtDate);
         }

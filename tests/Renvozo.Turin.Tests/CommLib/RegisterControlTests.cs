@@ -135,18 +135,23 @@ namespace Renvozo.Turin.Tests.CommLib
         }
 
         /// <summary>
-        /// A date register that holds the erased value is shown blank and written back erased, not
-        /// as the date the blank picker still holds.
+        /// A date or time register that holds the erased value, or a date with no month, is shown
+        /// blank and written back erased, not as the date or time the blank picker still holds.
         /// </summary>
         [Theory]
-        [InlineData("PTRCurrentDate", new byte[] { 0xFF, 0xFF })]
-        [InlineData("PMRClinicalModeDateTime", new byte[] { 0xFF, 0xFF, 0xFF, 0xFF })]
-        public void BlankDateIsWrittenBackErased(string registerType, byte[] erased)
+        [InlineData("PTRCurrentDate", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
+        [InlineData("PTRCurrentDate", new byte[] { 0x01, 0x34 }, new byte[] { 0xFF, 0xFF })]
+        [InlineData("PMRClinicalModeDateTime", new byte[] { 0xFF, 0xFF, 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF })]
+        [InlineData("GARDaytimeStart", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
+        [InlineData("GARNighttimeStart", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
+        [InlineData("PSRPreferredMorningCalibrationTime", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
+        [InlineData("PSRPreferredEveningCalibrationTime", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
+        public void BlankDateIsWrittenBackErased(string registerType, byte[] held, byte[] erased)
         {
             string address, errorMessage;
             int noOfBytes;
             IRegisterControl control = GetControl(null, registerType, out address, out noOfBytes);
-            Poke(address, erased);
+            Poke(address, held);
             control.ReadData(address, noOfBytes, out errorMessage);
             Poke(address, new byte[noOfBytes]);
 
