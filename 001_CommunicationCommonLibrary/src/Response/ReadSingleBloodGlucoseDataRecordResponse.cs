@@ -7,7 +7,7 @@ using CommunicationCommonLibrary.Util;
 namespace CommunicationCommonLibrary.Response
 { 
     /// <summary>
-    /// Reply to reading one blood glucose record; the payload must be at least 13 bytes or
+    /// Reply to reading one blood glucose record; the payload must be at least 14 bytes or
     /// BitConverter throws.
     /// </summary>
     public class ReadSingleBloodGlucoseDataRecordResponse : ResponseBase, IResponse
@@ -20,7 +20,7 @@ namespace CommunicationCommonLibrary.Response
         public ushort glucoseValue;
         public ushort meterIdentifier;
         public byte calibrationFlag;
-        public ushort recordNoSensorGlucoseData;
+        public uint recordNoSensorGlucoseData;
 
         public ReadSingleBloodGlucoseDataRecordResponse(TCPMessage tcpMessage)
             : base(tcpMessage)
@@ -37,9 +37,8 @@ namespace CommunicationCommonLibrary.Response
             glucoseValue = BitConverter.ToUInt16((responseMessageBytes.ToArray()), (ushort)Offset.glucoseValue);
             meterIdentifier = BitConverter.ToUInt16((responseMessageBytes.ToArray()), (ushort)Offset.meterIdentifier);
             calibrationFlag = responseMessageBytes.ToArray()[(ushort)Offset.calibrationFlag];
-            // Only two of the three bytes the Size table lists are read here, so a value above
-            // 65535 loses its top byte.
-            recordNoSensorGlucoseData = BitConverter.ToUInt16((responseMessageBytes.ToArray()), (ushort)Offset.recordNoSensorGlucoseData);
+            // The three bytes the Size table lists get a zero high byte so ToUInt32 can read them.
+            recordNoSensorGlucoseData = BitConverter.ToUInt32(responseMessageBytes.GetRange(Offset.recordNoSensorGlucoseData, Size.recordNoSensorGlucoseData).Concat(new byte[] { 0 }).ToArray(), 0);
         }
 
         private static class Offset

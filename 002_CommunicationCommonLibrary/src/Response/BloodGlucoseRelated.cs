@@ -76,8 +76,7 @@ namespace CommunicationCommonLibrary.Response
             public const ushort meterIdentifier = sizeof(UInt16);
             public const ushort calibrationFlag = sizeof(byte);
             /// <summary>
-            /// Three bytes are reserved for this field, but the constructor reads only two of them
-            /// as a UInt16.
+            /// Three bytes, read with a zero high byte added as a UInt32.
             /// </summary>
             public const ushort recordNoSensorGlucoseData = 3;
         }
@@ -89,7 +88,7 @@ namespace CommunicationCommonLibrary.Response
         public ushort glucoseValue;
         public ushort meterIdentifier;
         public byte calibrationFlag;
-        public ushort recordNoSensorGlucoseData;
+        public uint recordNoSensorGlucoseData;
 
         /// <summary>
         /// Constructor for the response
@@ -108,7 +107,7 @@ namespace CommunicationCommonLibrary.Response
             glucoseValue = BitConverter.ToUInt16(responseMessageBytes.ToArray(), Offset.glucoseValue);
             meterIdentifier = BitConverter.ToUInt16(responseMessageBytes.ToArray(), Offset.meterIdentifier);
             calibrationFlag = responseMessageBytes.ToArray()[Offset.calibrationFlag];
-            recordNoSensorGlucoseData = BitConverter.ToUInt16(responseMessageBytes.ToArray(), Offset.recordNoSensorGlucoseData);
+            recordNoSensorGlucoseData = BitConverter.ToUInt32(responseMessageBytes.GetRange(Offset.recordNoSensorGlucoseData, Size.recordNoSensorGlucoseData).Concat(new byte[] { 0 }).ToArray(), 0);
         }
     }
 

@@ -92,9 +92,9 @@ namespace CommunicationCommonLibrary.Response
             ResponseID responseId;            
             List<Byte> msgBody = tcpMessage.messageBody;
             responseId = (ResponseID)msgBody[0];
-            // An ID with no mapping gives null here, and GetType(null) then throws
-            // ArgumentNullException.
+            // An ID with no mapping, such as the reader's error reply, gives no response object.
             string strResponseClassname = (string)hashtable[responseId];
+            if (strResponseClassname == null) return null;
             // Needs the full type name and a type defined in the same assembly as IResponse.
             Type objType = asmbly.GetType(strResponseClassname);
             // Every mapped class needs a public constructor that takes one TCPMessage, or
@@ -113,8 +113,9 @@ namespace CommunicationCommonLibrary.Response
             try
             {
                 ResponseID responseID;
-                // The base constructor swallows its own exceptions; an empty body then leaves the
-                // default ResponseID in the header.
+                // The base constructor swallows its own exceptions and would leave the default
+                // ResponseID in the header, so an empty body is refused here.
+                if (tcpMessage.messageBody.Count == 0) return ResponseStatus.ERROR;
                 ResponseBase responseBase = new ResponseBase(tcpMessage);
                 responseID = responseBase.responseHeader.ResponseID;
                 // The reader itself answered with an error ID. This differs from a transport or

@@ -36,5 +36,33 @@ namespace Renvozo.Turin.Tests.CommLib
             Assert.Equal((ushort)0x1234, response.RegValue);
             Assert.Equal(new byte[] { 0x2B, 0x1A, 0x00 }, response.RegAddress);
         }
+
+        /// <summary>
+        /// The reader's error reply has no response class and an empty reply can't be parsed: the
+        /// factory makes no object for the first, and validation reports the second as ERROR.
+        /// </summary>
+        [Fact]
+        public void ResponseFactoryAnswersAnErrorOrEmptyReply()
+        {
+            TCPMessage error = new TCPMessage();
+            error.messageBody = new List<byte> { 0x80, 0x01 };
+
+            Assert.Null(ResponseFactory.GetResponseObject(error));
+            Assert.Equal(ResponseStatus.READER_RETURNED_ERROR, ResponseFactory.ValidateReaderResponse(error));
+            Assert.Equal(ResponseStatus.ERROR, ResponseFactory.ValidateReaderResponse(new TCPMessage()));
+        }
+
+        /// <summary>
+        /// The linked sensor record number is the last three bytes of a blood glucose record, low
+        /// byte first, like the record numbers of the logs.
+        /// </summary>
+        [Fact]
+        public void BloodGlucoseRecordReadsItsThreeByteSensorRecordNumber()
+        {
+            TCPMessage reply = new TCPMessage();
+            reply.messageBody = new List<byte> { 0x96, 0x07, 0x00, 0x81, 0x35, 0x00, 0x38, 0x78, 0x00, 0x01, 0x00, 0x01, 0x03, 0x02, 0x01 };
+
+            Assert.Equal(0x010203u, new ReadSingleBloodGlucoseDataRecordResponse(reply).recordNoSensorGlucoseData);
+        }
     }
 }
