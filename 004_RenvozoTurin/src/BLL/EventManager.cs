@@ -91,7 +91,9 @@ namespace Renvozo.Turin.BLL
             List<Event> results = context.Events.Where(e => e.UserId == UserID 
                                                             && e.Value != 65535 
                                                             && e.EventDate >= startDate 
-                                                            && e.EventDate < adjustedEndDate).OrderBy(e => e.EventDate).ToList();
+                                                            && e.EventDate < adjustedEndDate
+                                                            && (!activeOnly || false == e.Deleted)
+                                                            && (!validDataOnly || (bool)e.IsValid)).OrderBy(e => e.EventDate).ToList();
 
 
             return results;
@@ -113,7 +115,8 @@ namespace Renvozo.Turin.BLL
                                                             && e.EventDate >= startDate
                                                             && e.EventDate < adjustedEndDate);
 
-            var userSetting = new UserSetting();
+            // The calling user's own report settings; a user with none gets no type filter.
+            var userSetting = context.UserSettings.FirstOrDefault(s => s.UserId == user.UserID) ?? new UserSetting();
             var bm = new BitMask((ushort)userSetting.ReportEventTypes);
             // The type filter is applied only when the setting differs from all event types. If
             // the mask has no active bits, no type filter is added at all.

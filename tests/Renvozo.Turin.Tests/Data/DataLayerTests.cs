@@ -127,7 +127,7 @@ namespace Renvozo.Turin.Tests.Data
         }
 
         [SQLiteFact]
-        public void CreateEvent_StoresRawData_AndQueriesReturnOnlyValidEvents()
+        public void CreateEvent_StoresRawData_AndQueriesReturnOnlyValidEventsOfTheChosenTypes()
         {
             User user = NewUser("eve@example.org");
             Event stored = Upload(user.UserID, 1, 7, 123);
@@ -141,6 +141,13 @@ namespace Renvozo.Turin.Tests.Data
             }
             var events = new EventManager().GetQueryableEvents(user, null, new DateTime(2021, 3, 4), new DateTime(2021, 3, 4)).ToList();
             Assert.Equal(stored.EventID, events.Single().EventID);
+            Assert.Equal(stored.EventID, new EventManager().GetFollowingUserSensorGlucose(user.UserID, new DateTime(2021, 3, 4), new DateTime(2021, 3, 4)).Single().EventID);
+
+            // The user's report settings keep only event type 3 (bit 3).
+            Event bloodGlucose = Upload(user.UserID, 3, 9, 140);
+            new UserManager().InsertUpdateUserSettings(new UserSetting { UserId = user.UserID, ReportEventTypes = 1 << 2 });
+            events = new EventManager().GetQueryableEvents(user, null, new DateTime(2021, 3, 4), new DateTime(2021, 3, 4)).ToList();
+            Assert.Equal(bloodGlucose.EventID, events.Single().EventID);
         }
 
         [SQLiteFact]
