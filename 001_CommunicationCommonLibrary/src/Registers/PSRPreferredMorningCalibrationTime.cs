@@ -81,22 +81,16 @@ namespace CommunicationCommonLibrary.Registers
         public override bool WriteData(string regAddress, int noOfBytes, out string errorMessage)
         {
             errorMessage = "";
+            // A blank field keeps the 65535 marker, written by RegisterTime.
+            if (CustomFormat == " ") return base.WriteData("65535", regAddress, noOfBytes, out errorMessage);
             ResponseStatus resp;
             TimeField timeField;
             
             try
             {
-                // A blank field writes the 65535 marker.
-                if (CustomFormat == " ")
-                {
-                    resp = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-                }
-                else
-                {
-                    // Only the time of day is written; the date part of the picker's Value is dropped.
-                    timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
-                    resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-                }
+                // Only the time of day is written; the date part of the picker's Value is dropped.
+                timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
+                resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
                 
                 if (resp == ResponseStatus.SUCCESS)
                 {

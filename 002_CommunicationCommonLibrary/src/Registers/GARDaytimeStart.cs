@@ -81,18 +81,13 @@ namespace CommunicationCommonLibrary.Registers
         public override bool WriteData(String regAddress, Int32 noOfBytes, out string errorMessage)
         {
             errorMessage = "";
+            // A blank field keeps the 65535 marker, written by RegisterTime.
+            if (CustomFormat == " ") return base.WriteData("65535", regAddress, noOfBytes, out errorMessage);
             try
             {
                 ResponseStatus resp;                
-                if (CustomFormat == " ")
-                {
-                    resp = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-                }
-                else
-                {
-                    TimeField timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
-                    resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-                }
+                TimeField timeField = new TimeField(Value.ToString("HH:mm:ss"), CommandFieldType.TimeField);
+                resp = QuickCommands.WriteFlashRegisterMemory(timeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
 
                 if (resp == ResponseStatus.OK)
                 {

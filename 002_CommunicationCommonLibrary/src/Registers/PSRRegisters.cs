@@ -283,6 +283,8 @@ namespace CommunicationCommonLibrary.Registers
       public override bool WriteData(string regAddress, int noOfBytes, out string errorMessage)
       {
         errorMessage = "";
+        // A blank field keeps the 65535 marker, written by RegisterTime.
+        if (CustomFormat == " ") return base.WriteData("65535", regAddress, noOfBytes, out errorMessage);
 
         try
         {
@@ -290,19 +292,11 @@ namespace CommunicationCommonLibrary.Registers
           
             ResponseStatus result;
 
-            // A blank field writes the 65535 marker. Otherwise the picker's local value is sent as
-            // its GMT time of day (ReadData shows GMT as local) in 24-hour "HH:mm:ss" form, and the
-            // date part is dropped.
-            if (CustomFormat == " ")
-            {
-              result = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-            }
-            else
-            {
-              TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
+            // The picker's local value is sent as its GMT time of day (ReadData shows GMT as local)
+            // in 24-hour "HH:mm:ss" form, and the date part is dropped.
+            TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
 
               result = QuickCommands.WriteFlashRegisterMemory(objTimeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-            }
               
             if (result == ResponseStatus.OK)
             {
@@ -384,6 +378,8 @@ namespace CommunicationCommonLibrary.Registers
       public override bool WriteData(string regAddress, int noOfBytes, out string errorMessage)
       {
         errorMessage = "";
+        // A blank field keeps the 65535 marker, written by RegisterTime.
+        if (CustomFormat == " ") return base.WriteData("65535", regAddress, noOfBytes, out errorMessage);
 
         try
         {
@@ -391,19 +387,11 @@ namespace CommunicationCommonLibrary.Registers
           
             ResponseStatus result;
 
-            // A blank field writes the 65535 marker. Otherwise the picker's local value is sent as
-            // its GMT time of day (ReadData shows GMT as local) in 24-hour "HH:mm:ss" form, and the
-            // date part is dropped.
-            if (CustomFormat == " ")
-            {
-              result = QuickCommands.WriteFlashRegisterMemory(Helper.ToByteArray("65535", noOfBytes), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-            }
-            else
-            {
-              TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
+            // The picker's local value is sent as its GMT time of day (ReadData shows GMT as local)
+            // in 24-hour "HH:mm:ss" form, and the date part is dropped.
+            TimeField objTimeField = new TimeField(this.Value.ToUniversalTime().ToString("HH:mm:ss"), CommandFieldType.TimeField);
 
               result = QuickCommands.WriteFlashRegisterMemory(objTimeField.GetBytes(), regAddress, noOfBytes, CommandTimeout.CMD_ALL);
-            }
               
             if (result == ResponseStatus.OK)
             {

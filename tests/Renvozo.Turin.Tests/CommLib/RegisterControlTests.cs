@@ -146,7 +146,7 @@ namespace Renvozo.Turin.Tests.CommLib
         [InlineData("GARNighttimeStart", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
         [InlineData("PSRPreferredMorningCalibrationTime", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
         [InlineData("PSRPreferredEveningCalibrationTime", new byte[] { 0xFF, 0xFF }, new byte[] { 0xFF, 0xFF })]
-        public void BlankDateIsWrittenBackErased(string registerType, byte[] held, byte[] erased)
+        public void BlankDateOrTimeIsWrittenBackErased(string registerType, byte[] held, byte[] erased)
         {
             string address, errorMessage;
             int noOfBytes;
